@@ -1,0 +1,122 @@
+using UnityEngine;
+using System.Collections;
+using System;
+using System.Collections.Generic;
+
+public class ArenaPlug : MonoBehaviour {
+
+	public static bool IsLoggedIn;
+
+	public static string MoreGamesLink;
+	public static string UserName;
+	public static string BaseUrl;
+	public static string Cookies;
+	public static string FBAccessToken;
+	public static string GameKey = "king_web";
+
+	public static void InitMoreGamesButton() {
+		#if UNITY_WEBGL
+			Application.ExternalCall("initMoreGamesButton");
+		#endif
+	}
+
+	public static void GetBaseUrl() {
+		#if UNITY_WEBGL
+			Application.ExternalCall("getBaseUrl");
+		#endif
+	}
+
+	public static void GetLocale() {
+		#if UNITY_WEBGL
+			Application.ExternalCall("getLocale");
+		#endif
+	}
+
+	public static void ArenaLogin() {
+		#if UNITY_WEBGL
+		Application.ExternalCall("loginToArena");
+		#endif
+	}
+
+	public static IEnumerator ArenaLogout() {
+		string url = ArenaPlug.BaseUrl + "logout";
+		WWW www = new WWW(url);
+		yield return www;
+		IsLoggedIn = false;
+	}
+
+	public static void TrackPageView(string page) {
+		#if UNITY_WEBGL
+		Application.ExternalCall("sendToGA", page);
+		#endif
+	}
+
+	public static void TrackEvent(string category, string action, string param, string value) {
+		#if UNITY_WEBGL
+		Application.ExternalCall("sendEventToGA", category, action, param, value);
+		#endif
+	}
+
+	//Get screen shot.
+	public static Texture2D GetScreenshot (int a_Width, int a_Height) {
+		var _Screenshot = RenderTexture.GetTemporary (a_Width, a_Height, 24);
+		RenderTexture.active = _Screenshot;
+		var _Texture = new Texture2D (a_Width, a_Height, TextureFormat.ARGB32, false);
+		_Texture.ReadPixels (new Rect(0, 0, a_Width, a_Height), 0, 0, false);
+		_Texture.Apply ();
+		RenderTexture.active = null;
+		RenderTexture.ReleaseTemporary (_Screenshot);
+		return _Texture;
+	}
+
+	public static IEnumerator GetUserData() {
+		string url = ArenaPlug.BaseUrl + "me";
+		WWW www = new WWW(url);
+		yield return www;
+		SimpleJSON.JSONNode Userdata = SimpleJSON.JSONNode.Parse(www.text);
+		FBAccessToken = Userdata["social"]["access_token"].Value;
+		UserName = Userdata["nickname"].Value;
+		if (FBAccessToken != String.Empty) {
+			IsLoggedIn = true;
+			url = ArenaPlug.BaseUrl + "my/gamedata/" + GameKey;
+			www = new WWW(url);
+			yield return www;
+
+			//Get Data
+			Userdata = SimpleJSON.JSONNode.Parse(www.text);
+
+			//Get LevelsCompleted
+			int temp = Userdata["s1progress"].AsInt;
+			if (temp > GameController.S1LevelsCompleted)
+				GameController.S1LevelsCompleted = temp;
+
+			//Get Achievements data
+			string[] ach = Userdata["ach"].Value.Split(' ');
+			for (int i = 0; i < AchievementController.ACount; i++)
+				AchievementController.AProgress[i] = Int32.Parse(ach[i]);
+		}
+	}
+
+	public static void SaveData(int s1progress)
+	{
+		#if UNITY_WEBGL
+		string jsonString = "{"
+			+ " \"s1progress\" : " + s1progress + ","
+			+ "\"ach\": " + "\"";
+			for (int i = 0; i < AchievementController.ACount; i++)
+			{
+				jsonString += AchievementController.AProgress[i] + " ";
+			}
+		jsonString += "\"}";
+		Debug.Log(jsonString);
+		#endif
+	}
+
+	public static IEnumerator SaveToLeaderboard(int season, int score) {
+		string jsonString = "{ \"score\" : " + score + ", \"level\" : " + season + "}";
+		byte[] body = System.Text.Encoding.UTF8.GetBytes(jsonString);
+		string url = ArenaPlug.BaseUrl + "my/leaderboard/" + GameKey;
+		WWW www = new WWW(url, body);
+		yield return www;
+	}
+}
