@@ -52,6 +52,28 @@ public class AchievementsScreenMain : MonoBehaviour
     }
     void Update()
     {
+        if (Input.GetMouseButtonUp(0))
+        {
+            _touchStarted = false;
+        }
+
+        if (_touchStarted && Ready)
+        {
+            // A drag of more than 25 px to the left moves forward; to the right moves back.
+            if (_touchX - Input.mousePosition.x > DeltaTouch)
+            {
+                StartCoroutine(Zoomed ? MoveZoomedPic(1) : MovePages(1));
+            }
+            else if (_touchX - Input.mousePosition.x < -DeltaTouch)
+            {
+                StartCoroutine(Zoomed ? MoveZoomedPic(-1) : MovePages(-1));
+            }
+        }
+        if (Input.GetMouseButtonDown(0))
+        {
+            _touchStarted = true;
+            _touchX = Input.mousePosition.x;
+        }
     }
 
     public IEnumerator MovePages(int direction)

@@ -109,6 +109,7 @@ public class ArenaPlug : MonoBehaviour {
 			}
 		jsonString += "\"}";
 		Debug.Log(jsonString);
+		new WWW(BaseUrl + "my/gamedata/" + GameKey, System.Text.Encoding.UTF8.GetBytes(jsonString));
 		#endif
 	}
 

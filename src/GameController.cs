@@ -47,6 +47,7 @@ public class GameController : MonoBehaviour {
 		
 		S1LevelsCompleted = SavesManager.GetInt("Season1LevelsCompleted", 0);
 		S2LevelsCompleted = SavesManager.GetInt("Season2LevelsCompleted", 0);
+		ArenaPlug.GetBaseUrl();
 		ArenaPlug.GetLocale();
 		S1Gifts = SavesManager.GetString("S1Gifts", "00000");
 		S2Gifts = SavesManager.GetString("S2Gifts", "00000");

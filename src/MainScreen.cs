@@ -15,6 +15,7 @@ public class MainScreen : MonoBehaviour
     {
         UserName.gameObject.SetActive(false);
         ArenaPlug.TrackPageView("runningking/main_menu");
+        StartCoroutine(Flash());
         // Starts the menu track only when there is no clip or a different one, so coming back to
         // the menu does not restart it.
         if (!MainMusic.clip)

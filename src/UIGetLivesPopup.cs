@@ -47,6 +47,7 @@ public class UIGetLivesPopup : MonoBehaviour
 	void ShowPopup ()
     {
         visibleObject.SetActive(true);
+        StartCoroutine(WaitFrame());
     }
 
     void HidePopup()

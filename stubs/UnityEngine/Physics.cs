@@ -1,0 +1,236 @@
+// Stand-in for the Unity engine (2D physics and camera), plain: bodies move by their velocity,
+// with no gravity and no collision response; colliders are axis-aligned boxes in world space;
+// overlaps send the trigger and collision messages. The camera is orthographic.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float angularVelocity;
+        public float drag, angularDrag = 0.05f;
+        public bool isKinematic;
+        public float gravityScale = 1f;
+        public float mass = 1f;
+
+        public void AddForce(Vector2 force) { velocity += force / (mass > 0 ? mass : 1f) * Time.fixedDeltaTime; }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+
+        internal virtual Vector2 Size { get { return Vector2.one; } }
+
+        internal Rect Bounds
+        {
+            get
+            {
+                var s = transform.lossyScale;
+                var size = Size;
+                float w = Mathf.Abs(size.x * s.x), h = Mathf.Abs(size.y * s.y);
+                var c = transform.position + new Vector3(offset.x * s.x, offset.y * s.y);
+                return new Rect(c.x - w / 2, c.y - h / 2, w, h);
+            }
+        }
+
+        internal bool Live { get { return !destroyed && enabled && gameObject.activeInHierarchy; } }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+        internal override Vector2 Size { get { return size; } }
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius = 0.5f;
+        internal override Vector2 Size { get { return new Vector2(radius * 2, radius * 2); } }
+    }
+
+    // Taken as the object's unit box.
+    public class PolygonCollider2D : Collider2D { }
+
+    public struct ContactPoint2D
+    {
+        public Vector2 point;
+    }
+
+    public class Collision2D
+    {
+        public Collider2D collider { get; internal set; }
+        public GameObject gameObject { get { return collider.gameObject; } }
+        public Transform transform { get { return collider.transform; } }
+        public ContactPoint2D[] contacts { get; internal set; }
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Vector2 point { get; internal set; }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+    }
+
+    public class Joint2D : Behaviour
+    {
+        public Rigidbody2D connectedBody;
+    }
+
+    public class RelativeJoint2D : Joint2D
+    {
+        public float correctionScale = 0.3f;
+        public Vector2 linearOffset;
+        public bool autoConfigureOffset = true;
+    }
+
+    public class HingeJoint2D : Joint2D { }
+
+    public class SliderJoint2D : Joint2D
+    {
+        public float angle;
+        public bool autoConfigureAngle = true;
+    }
+
+    public static class Physics2D
+    {
+        static readonly HashSet<KeyValuePair<Collider2D, Collider2D>> _contacts = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
+
+        static List<Collider2D> Colliders()
+        {
+            return Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+        }
+
+        // A ray with no direction gives the colliders that hold the point, as the engine's does.
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
+        {
+            var all = RaycastAll(origin, direction);
+            return all.Length > 0 ? all[0] : new RaycastHit2D();
+        }
+
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
+        {
+            return OverlapPointAll(origin).Select(c => new RaycastHit2D { collider = c, point = origin }).ToArray();
+        }
+
+        public static Collider2D[] OverlapPointAll(Vector2 point)
+        {
+            return Colliders().Where(c => Contains(c.Bounds, point)).ToArray();
+        }
+
+        static bool Contains(Rect r, Vector2 p) { return p.x >= r.x && p.x <= r.x + r.width && p.y >= r.y && p.y <= r.y + r.height; }
+
+        static bool Overlap(Rect a, Rect b)
+        {
+            return a.x < b.x + b.width && b.x < a.x + a.width && a.y < b.y + b.height && b.y < a.y + a.height;
+        }
+
+        internal static void Reset() { _contacts.Clear(); }
+
+        internal static void Simulate(float dt)
+        {
+            foreach (var go in Engine.Live())
+            {
+                var body = go.GetComponent<Rigidbody2D>();
+                if (body == null || !go.activeInHierarchy) continue;
+                body.velocity *= Mathf.Clamp01(1f - body.drag * dt);
+                body.angularVelocity *= Mathf.Clamp01(1f - body.angularDrag * dt);
+                go.transform.position += (Vector3)(body.velocity * dt);
+                if (body.angularVelocity != 0) go.transform.Rotate(0, 0, body.angularVelocity * dt);
+            }
+
+            var colliders = Colliders();
+            var now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider2D a = colliders[i], b = colliders[j];
+                    var ba = a.GetComponentInParent<Rigidbody2D>();
+                    var bb = b.GetComponentInParent<Rigidbody2D>();
+                    if ((ba == null && bb == null) || ReferenceEquals(ba, bb)) continue;
+                    Rect ra = a.Bounds, rb = b.Bounds;
+                    if (!Overlap(ra, rb)) continue;
+                    var pair = new KeyValuePair<Collider2D, Collider2D>(a, b);
+                    now.Add(pair);
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    if (!_contacts.Contains(pair))
+                    {
+                        if (trigger) Send(a, b, "OnTriggerEnter2D", b, a);
+                        else
+                        {
+                            var point = new Vector2((Mathf.Max(ra.x, rb.x) + Mathf.Min(ra.x + ra.width, rb.x + rb.width)) / 2,
+                                                    (Mathf.Max(ra.y, rb.y) + Mathf.Min(ra.y + ra.height, rb.y + rb.height)) / 2);
+                            var contacts = new[] { new ContactPoint2D { point = point } };
+                            Send(a, b, "OnCollisionEnter2D", new Collision2D { collider = b, contacts = contacts }, new Collision2D { collider = a, contacts = contacts });
+                        }
+                    }
+                    else if (trigger) Send(a, b, "OnTriggerStay2D", b, a);
+                }
+            }
+            // Contacts that ended, also by a collider that was disabled or destroyed.
+            foreach (var pair in _contacts)
+            {
+                if (now.Contains(pair) || !(pair.Key.isTrigger || pair.Value.isTrigger)) continue;
+                Send(pair.Key, pair.Value, "OnTriggerExit2D", pair.Value, pair.Key);
+            }
+            _contacts.Clear();
+            _contacts.UnionWith(now);
+        }
+
+        // Each side hears of the other, on its own object and on its body's object.
+        static void Send(Collider2D a, Collider2D b, string message, object toA, object toB)
+        {
+            Deliver(a, message, toA);
+            Deliver(b, message, toB);
+        }
+
+        static void Deliver(Collider2D c, string message, object arg)
+        {
+            if (c.destroyed || !c.gameObject.activeInHierarchy) return;
+            c.gameObject.SendMessage(message, arg);
+            var body = c.GetComponentInParent<Rigidbody2D>();
+            if (body != null && body.gameObject != c.gameObject) body.gameObject.SendMessage(message, arg);
+        }
+    }
+
+    public class Camera : Behaviour
+    {
+        public bool orthographic = true;
+        public float orthographicSize = 5f;
+
+        float aspect { get { return (float)Screen.width / Screen.height; } }
+
+        // The camera object tagged MainCamera, or else the one named "Camera".
+        public static Camera main
+        {
+            get
+            {
+                var live = Engine.Live().Where(g => g.activeInHierarchy && g.GetComponent<Camera>() != null).ToList();
+                var go = live.FirstOrDefault(g => g.tag == "MainCamera") ?? live.FirstOrDefault(g => g.name == "Camera");
+                return go == null ? null : go.GetComponent<Camera>();
+            }
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            return ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z));
+        }
+
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            var c = transform.position;
+            return new Vector3((p.x - c.x) / (2 * orthographicSize * aspect) + 0.5f, (p.y - c.y) / (2 * orthographicSize) + 0.5f, p.z - c.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 v)
+        {
+            var c = transform.position;
+            return new Vector3(c.x + (v.x - 0.5f) * 2 * orthographicSize * aspect, c.y + (v.y - 0.5f) * 2 * orthographicSize, c.z + v.z);
+        }
+    }
+}
