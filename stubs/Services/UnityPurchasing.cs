@@ -267,8 +267,10 @@ namespace UnityEngine.Purchasing
 
             if (product == null)
             {
+                // Not in the store: answered with a product of that id that the collection does not hold.
                 Debug.Log("[UnityIAP] InitiatePurchase " + productId + " -> ProductUnavailable next frame");
-                Engine.Post(() => _listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable));
+                var unknown = new Product(new ProductDefinition(productId, ProductType.Consumable));
+                Engine.Post(() => _listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable));
                 return;
             }
 

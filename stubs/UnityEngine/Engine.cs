@@ -64,10 +64,11 @@ namespace UnityEngine
         public static readonly List<Exception> Errors = new List<Exception>();
         public static bool QuitRequested { get; internal set; }
 
-        // Forgets every object, scene, prefab and timer; reloads PlayerPrefs from their file.
+        // Destroys every object (with their OnDisable and OnDestroy), forgets every scene, prefab
+        // and timer, and reloads PlayerPrefs from their file.
         public static void Reset()
         {
-            foreach (var go in _objects) go.destroyed = true;
+            foreach (var go in Live()) if (go.transform.parent == null) DestroyNow(go);
             _objects.Clear(); _coroutines.Clear(); _invokes.Clear(); _destroys.Clear(); _posted.Clear();
             _scenes.Clear(); prefabs.Clear(); _visible.Clear(); _mouseTargets.Clear(); Errors.Clear();
             pendingScene = null; QuitRequested = false; assetDepth = deferDepth = 0;
