@@ -207,7 +207,7 @@ public static class Scenes
         }
     }
 
-    static void BuildLevel()
+    public static void BuildLevel()
     {
         var cameraGo = Obj("Camera");
         cameraGo.tag = "MainCamera";
@@ -283,11 +283,11 @@ public static class Scenes
         var next = Obj("NextLevelButton", root.FinishPopup);
         next.AddComponent<UITexture>();
         next.AddComponent<GameNextLevelButton>();
-        Obj("FinishRestartButton", root.FinishPopup).AddComponent<GameRestartButton>().ButtonType = GameToMenuButton.MenuButtomType.LevelFinish;
-        Obj("FinishMenuButton", root.FinishPopup).AddComponent<GameToMenuButton>().ButtonType = GameToMenuButton.MenuButtomType.LevelFinish;
+        Label<UITexture>("FinishRestartButton", root.FinishPopup).gameObject.AddComponent<GameRestartButton>().ButtonType = GameToMenuButton.MenuButtomType.LevelFinish;
+        Label<UITexture>("FinishMenuButton", root.FinishPopup).gameObject.AddComponent<GameToMenuButton>().ButtonType = GameToMenuButton.MenuButtomType.LevelFinish;
         root.LosePopup = Popup("LosePopup", root.gameObject);
-        Obj("LoseRestartButton", root.LosePopup).AddComponent<GameRestartButton>().ButtonType = GameToMenuButton.MenuButtomType.LevelLose;
-        var toMenu = Obj("LoseMenuButton", root.LosePopup).AddComponent<GameToMenuButton>();
+        Label<UITexture>("LoseRestartButton", root.LosePopup).gameObject.AddComponent<GameRestartButton>().ButtonType = GameToMenuButton.MenuButtomType.LevelLose;
+        var toMenu = Label<UITexture>("LoseMenuButton", root.LosePopup).gameObject.AddComponent<GameToMenuButton>();
         toMenu.ButtonType = GameToMenuButton.MenuButtomType.LevelLose;
         toMenu.BackToLevelSelect = true;
         root.KeyPopup = Popup("KeyPopup", root.gameObject);

@@ -27,4 +27,23 @@ public class StartTests : GameTest
         Assert.True(Get("LivesManager"));
         Assert.Equal(10, LivesManager.Instance.Lives);
     }
+
+    [Fact]
+    public void MenuOpensTheViewItsStateNamesAndTheScreenBandIsKept()
+    {
+        Engine.SetScreen(1024, 768);
+        OpenMenu("SeasonSelect");
+        Assert.True(Get("SeasonSelect").activeSelf);
+        Assert.False(Get("Main").activeSelf);
+        Assert.Equal(43, GameController.ScreenProportionsId);
+
+        Engine.SetScreen(2560, 1080);
+        GameController.LoadSettings();
+        Assert.Equal(-1, GameController.ScreenProportionsId);
+        Assert.Equal("Main", GameController.LoadMenuState);
+        GameController.LoadMenuState = "Nowhere";
+        Engine.LoadScene("Menu");
+        Engine.Step(Frame);
+        Assert.False(Get("Main").activeSelf || Get("SeasonSelect").activeSelf || Get("Season1").activeSelf);
+    }
 }

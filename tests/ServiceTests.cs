@@ -1,0 +1,429 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GooglePlayGames;
+using Portal;
+using UnityEngine;
+using Xunit;
+using static Scenes;
+
+public class ServiceTests : GameTest, IDisposable
+{
+    static PlayGamesPlatform Gp => PlayGamesPlatform.Instance;
+    static readonly string Key = ArenaPlug.GameKey;
+    const float Net = 60f;
+
+    public new void Dispose()
+    {
+        Gp.AchievementProgress.Clear();
+        Gp.BestScores.Clear();
+        Environment.SetEnvironmentVariable(PortalServer.HostsVariable, null);
+        base.Dispose();
+    }
+
+    // The survival scene: the example's level scene with its controller in survival mode.
+    static void RegisterSurvival()
+    {
+        Engine.RegisterScene("SurvivalMode", () => { BuildLevel(); Get("LevelController").GetComponent<LevelController>().Survival = true; });
+        Scenes.RegisterLevelPrefabs();
+        GameController.LoadLevelName = "1-1";
+    }
+
+    static int RunAndDie(float seconds)
+    {
+        Engine.Step(Frame);
+        Assert.True(Until(() => Get("Player").activeSelf, 5f));
+        Run(seconds);
+        var player = Get("Player");
+        int score = (int)player.transform.position.x;
+        player.GetComponent<PlayerController>().KillPlayer("Crowd");
+        return score;
+    }
+
+    static GooglePlayButtonsPanel GpPanel()
+    {
+        GooglePlayButtonsPanel p = null;
+        Engine.Build(() =>
+        {
+            p = Obj("GooglePlay").AddComponent<GooglePlayButtonsPanel>();
+            p.loginButton = Obj("GpLogin", p.gameObject);
+            p.logoutButton = Obj("GpLogout", p.gameObject);
+            p.achievementsButton = Obj("GpAchievements", p.gameObject);
+            p.leaderboardButton = Obj("GpLeaderboard", p.gameObject);
+        });
+        return p;
+    }
+
+    static string Shown(GooglePlayButtonsPanel p)
+    {
+        return string.Concat(new[] { p.loginButton, p.logoutButton, p.achievementsButton, p.leaderboardButton }.Select(b => b.activeSelf ? 1 : 0));
+    }
+
+    // The survival seasons view with the friends leaderboard, wired as the menu scene holds it.
+    static LeaderboardMain Leaderboard()
+    {
+        LeaderboardMain lm = null;
+        Engine.Build(() =>
+        {
+            var view = Obj("SurvivalView", null, false);
+            var sss = view.AddComponent<SeasonSelectScroll>();
+            sss.SurvivalMode = true;
+            sss.MainMusic = view.AddComponent<AudioSource>();
+            sss.CameraTweenPosition = Tween<TweenPosition>(Obj("SCamera", view));
+            sss.KingTweenPosition = Tween<TweenPosition>(Obj("SKing", view));
+            sss.CameraPositions = Obj("SCameraPositions", view).transform;
+            sss.KingPositions = Obj("SKingPositions", view).transform;
+            foreach (var s in new[] { "1", "2" }) { Obj(s, sss.CameraPositions.gameObject); Obj(s, sss.KingPositions.gameObject); }
+            sss.Clouds = new[] { Obj("SCloud", view) };
+            var rope = Obj("SRope", view);
+            rope.AddComponent<UI2DSprite>();
+            (sss.ContainerRopeAnimator = rope.AddComponent<ContainerRopeAnimator>()).Sprites = new Sprite[2];
+            lm = view.AddComponent<LeaderboardMain>();
+            lm.Sss = sss;
+            var panel = Obj("LbPanel", view);
+            lm.LoginBoard = Obj("LoginBoard", panel);
+            Obj("LbLogin", lm.LoginBoard).AddComponent<LeaderboardLogin>().Lm = lm;
+            lm.LeaderBoard = Obj("Board", panel);
+            var rows = Obj("Rows", lm.LeaderBoard);
+            (lm.ElementsContainer = rows.transform).localPosition = new Vector3(0, 175);
+            lm.Element = Obj("Row", rows, false);
+            lm.Element.AddComponent<UITexture>();
+            var e = lm.Element.AddComponent<LeaderboardElement>();
+            e.Place = Obj("RowPlace", lm.Element).AddComponent<UILabel>();
+            e.Score = Obj("RowScore", lm.Element).AddComponent<UILabel>();
+            e.Img = Obj("RowImg", lm.Element).AddComponent<UITexture>();
+            e.PlaceIcon = Obj("RowMedal", lm.Element).AddComponent<UITexture>();
+            var scroll = Obj("RowsTouch", lm.LeaderBoard).AddComponent<LeaderboardElementsScroll>();
+            scroll.sss = sss; scroll.ScrollWidget = rows.transform; scroll.LeaderboardM = lm;
+            var tab = Obj("PullTab", view).AddComponent<LeaderboardShowButton>();
+            tab.Tp = Tween<TweenPosition>(panel);
+            tab.LeaderboardText = Obj("PullHint", view, false);
+            tab.ScrollArrows = Obj("ScrollArrows", view, false);
+        });
+        return lm;
+    }
+
+    // Rows top to bottom as "place|score|medal|avatar|background".
+    static string[] Rows(LeaderboardMain lm)
+    {
+        var t = lm.ElementsContainer;
+        return Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).GetComponent<LeaderboardElement>())
+            .OrderByDescending(e => e.transform.localPosition.y)
+            .Select(e => string.Join("|", e.Place.text, e.Score.text, e.PlaceIcon.mainTexture?.name, e.Img.mainTexture?.name, e.GetComponent<UITexture>().mainTexture?.name)).ToArray();
+    }
+
+    [Fact]
+    public void SurvivalRunScoresItsDistanceAndSavesAndPostsANewBest()
+    {
+        Boot();
+        RegisterSurvival();
+        PlayServicesController.Login(true, null);
+        var select = Obj("Survival1Button").AddComponent<SurvivalSeasonSelect>();
+        select.SeasonId = 1;
+        select.TargetKey = "Season1LevelsCompleted";
+        select.TargetKeyValue = 3;
+        Engine.Click(select.gameObject);
+        Engine.Step(Frame);
+        Assert.Equal("Splash", Application.loadedLevelName);
+        SavesManager.SetInt("Season1LevelsCompleted", 3);
+        Engine.Click(select.gameObject);
+        int score = RunAndDie(3f);
+        Assert.Equal("SurvivalMode", Application.loadedLevelName);
+        Assert.True(score > 3);
+        Assert.Equal(score, SavesManager.GetInt("S1SurvivalHighscore"));
+        Assert.Equal(score, Gp.BestScores[GPGSIds.leaderboard_distance_in_survival_mode]);
+        Assert.True(Until(() => Get("LosePopup").activeSelf, 2f));
+        Assert.Equal(10, LivesManager.Instance.Lives);
+    }
+
+    [Fact]
+    public void SurvivalKeepsTheBestPerSeasonAndSendsEveryRun()
+    {
+        var page = new WebPage(null);
+        page.Install();
+        Boot();
+        RegisterSurvival();
+        SavesManager.SetInt("S2SurvivalHighscore", 100000);
+        LevelController.SeasonId = 1;
+        Application.LoadLevel("SurvivalMode");
+        int best = RunAndDie(3f);
+        Application.LoadLevel("SurvivalMode");
+        int lower = RunAndDie(1.5f);
+        Assert.InRange(lower, 1, best - 1);
+        Assert.Equal(best, SavesManager.GetInt("S1SurvivalHighscore"));
+        Assert.Equal(100000, SavesManager.GetInt("S2SurvivalHighscore"));
+        Assert.Equal(new[] { best + " 1", lower + " 1" }, page.Events.Where(e => e.Category == "runningking/survival").Select(e => e.Param + " " + e.Value));
+        Assert.DoesNotContain(page.PageViews, v => v.StartsWith("runningking/level_"));
+        var runs = AppMetrica.Events.Where(e => e.Key == "survival").Select(e => string.Join(" ", e.Value.Values));
+        Assert.Equal(new[] { best + " 0 0 10", lower + " 0 1 10" }, runs);
+    }
+
+    [Fact]
+    public void GooglePlayButtonsFollowSignInAndOpenTheScreens()
+    {
+        Boot();
+        var panel = GpPanel();
+        Assert.Equal("0000", Shown(panel));
+        Engine.Step(Frame);
+        Assert.Equal("1000", Shown(panel));
+        panel.OnLoginButtonClick();
+        Assert.Equal("0111", Shown(panel));
+        int achievements = Gp.AchievementsUIShown, leaderboard = Gp.LeaderboardUIShown;
+        panel.OnachievementsButtonClick();
+        panel.OnLeaderboardButtonClick();
+        Assert.Equal(achievements + 1, Gp.AchievementsUIShown);
+        Assert.Equal(leaderboard + 1, Gp.LeaderboardUIShown);
+        panel.OnLogOutButtonClick();
+        Assert.False(PlayServicesController.IsLoggedIn);
+        Assert.Equal("1000", Shown(panel));
+    }
+
+    [Fact]
+    public void GooglePlayLostSessionFallsBackToLoginAndProgressIsAShareOfTheGoal()
+    {
+        Boot();
+        PlayServicesController.Login(true, null);
+        var panel = GpPanel();
+        Engine.Step(Frame);
+        Assert.Equal("0111", Shown(panel));
+        PlayServicesController.LogOut();
+        int shown = Gp.AchievementsUIShown + Gp.LeaderboardUIShown;
+        panel.OnachievementsButtonClick();
+        Assert.Equal("1000", Shown(panel));
+        panel.OnLeaderboardButtonClick();
+        Assert.Equal(shown, Gp.AchievementsUIShown + Gp.LeaderboardUIShown);
+
+        PlayServicesController.Login(true, null);
+        var ids = AchievementController.GooglePlayAchievementIds;
+        PlayServicesController.ReportAchievements(ids[1], 25);
+        PlayServicesController.ReportAchievements(ids[2], -1);
+        Assert.Equal(50, Gp.AchievementProgress[ids[1]]);
+        Assert.Equal(100, Gp.AchievementProgress[ids[2]]);
+    }
+
+    [Fact]
+    public void PortalLoginMergesProgressSavesItBackShowsFriendsAndLogsOut()
+    {
+        using (var portal = new PortalServer())
+        using (var page = new WebPage(portal, "ann", "uk-UA"))
+        {
+            portal.Start();
+            portal.AddUser("ann", "fb1", "tok1", "fb2");
+            portal.AddUser("bob", "fb2", "tok2", "fb1");
+            portal.SetGameData("ann", Key, "{\"s1progress\": 7, \"ach\": \"0 1 2 3 4 0 0 7 8 0 \"}");
+            portal.SetScore("ann", Key, 1, 300);
+            portal.SetScore("bob", Key, 1, 900);
+            portal.RouteGraphApiHere();
+            page.Install();
+            OpenMenu();
+            Assert.Equal(portal.BaseUrl, ArenaPlug.BaseUrl);
+            Assert.Equal(2, GameController.OptLangId);
+            SavesManager.SetInt("S2SurvivalHighscore", 50);
+            var lm = Leaderboard();
+            var icon = Obj("FacebookLogin").AddComponent<MenuFacebookLogin>();
+            icon.Texture = icon.gameObject.AddComponent<UITexture>();
+            icon.on = Resources.Load<Texture2D>("Fb/on");
+            icon.off = Resources.Load<Texture2D>("Fb/off");
+            Engine.Step(Frame);
+            Assert.Equal("off", icon.Texture.mainTexture.name);
+
+            Engine.Click(icon.gameObject);
+            Assert.True(Until(() => AchievementController.AProgress[8] == 8, Net));
+            Assert.Equal(7, GameController.S1LevelsCompleted);
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 0, 0, 7, 8, 0 }, AchievementController.AProgress);
+            Engine.Step(Frame);
+            Assert.Equal("on", icon.Texture.mainTexture.name);
+            GameController.S1LevelsCompleted = 8;
+            GameController.SaveGameData();
+            Assert.True(Until(() => SimpleJSON.JSONNode.Parse(portal.GetGameData("ann", Key))["s1progress"].AsInt == 8, Net));
+
+            Get("SurvivalView").SetActive(true);
+            Engine.Click(Get("PullTab"));
+            Assert.True(Until(() => portal.GetScore("ann", Key, 2) == 50, Net));
+            Assert.True(Until(() => Rows(lm).Length == 2 && Rows(lm).All(r => r.Contains("avatar")), Net));
+            Assert.Equal(new[] { "1|900|1st|" + portal.AvatarUrl("fb2") + "|", "2|300|2nd|" + portal.AvatarUrl("fb1") + "|playerback" }, Rows(lm));
+            Run(1.2f);
+            Assert.Equal(-600f, Get("LbPanel").transform.localPosition.y, 1);
+            Assert.True(Get("ScrollArrows").activeSelf);
+
+            Engine.Click(icon.gameObject);
+            Assert.True(Until(() => !ArenaPlug.IsLoggedIn, Net));
+            Assert.Null(portal.SignedInNickname);
+            Engine.Step(Frame);
+            Assert.Equal("off", icon.Texture.mainTexture.name);
+        }
+    }
+
+    [Fact]
+    public void PageCallbacksSetLanguageAndMoreGamesLinkAndGetPageViews()
+    {
+        using (var page = new WebPage(null, null, "ru-RU") { BaseUrl = "http://portal/" })
+        {
+            page.Install();
+            OpenMenu();
+            Assert.Equal(1, GameController.OptLangId);
+            page.Locale = "de-DE";
+            page.SendLocale();
+            Assert.Equal(0, GameController.OptLangId);
+            Assert.Contains("runningking/main_menu", page.PageViews);
+            string opened = null;
+            Application.OpenURLHandler = u => opened = u;
+            MoreGames more = null;
+            Engine.Build(() => { more = Obj("MoreGames").AddComponent<MoreGames>(); more.Cloud = more.gameObject.AddComponent<Animator>(); });
+            Engine.Step(Frame);
+            Engine.Click(more.gameObject);
+            Assert.Equal("http://portal/games", opened);
+        }
+    }
+
+    [Fact]
+    public void PortalLoginNeverLowersLocalProgress()
+    {
+        using (var portal = new PortalServer())
+        using (var page = new WebPage(portal, null))
+        {
+            portal.Start();
+            portal.AddUser("ann", "fb1", "tok1");
+            portal.SetGameData("ann", Key, "{\"s1progress\": 2, \"ach\": \"0 3 0 0 0 0 0 0 0 0\"}");
+            page.Install();
+            SavesManager.SetInt("Season1LevelsCompleted", 5);
+            OpenMenu();
+            ArenaPlug.ArenaLogin();
+            Run(0.2f);
+            Assert.False(ArenaPlug.IsLoggedIn);
+            page.LoginNickname = "ann";
+            ArenaPlug.ArenaLogin();
+            Assert.True(Until(() => AchievementController.AProgress[1] == 3, Net));
+            Assert.True(ArenaPlug.IsLoggedIn);
+            Assert.Equal(5, GameController.S1LevelsCompleted);
+        }
+    }
+
+    [Fact]
+    public void LeaderboardLogsInRefetchesPerSeasonAndScrollsWithinItsRows()
+    {
+        using (var portal = new PortalServer())
+        using (var page = new WebPage(portal, "ann"))
+        {
+            portal.Start();
+            var friends = new[] { "fb2", "fb3", "fb4", "fb5", "fb6" };
+            portal.AddUser("ann", "fb1", "tok1", friends);
+            portal.SetGameData("ann", Key, "{\"s1progress\": 0, \"ach\": \"0 0 0 0 0 0 0 0 0 0\"}");
+            portal.SetScore("ann", Key, 1, 1000);
+            portal.SetScore("ann", Key, 2, 10);
+            for (int i = 2; i <= 6; i++)
+            {
+                portal.AddUser("u" + i, "fb" + i, "tok" + i, "fb1");
+                portal.SetScore("u" + i, Key, 1, i * 100);
+                portal.SetScore("u" + i, Key, 2, i * 10);
+            }
+            portal.RouteGraphApiHere();
+            page.Install();
+            OpenMenu();
+            GameController.S2LevelsCompleted = 20;
+            var lm = Leaderboard();
+            Get("SurvivalView").SetActive(true);
+            Engine.Step(Frame);
+            Assert.False(Get("Board").activeSelf);
+            Engine.Click(Get("LbLogin"));
+            Assert.True(Until(() => Rows(lm).Length == 6 && Rows(lm)[5].StartsWith("6|200|"), Net));
+            Assert.True(Get("Board").activeSelf);
+            Assert.StartsWith("1|1000|1st|", Rows(lm)[0]);
+
+            Engine.MouseDown(Vector2.zero);
+            Get("RowsTouch").SendMessage("OnPress", true);
+            Engine.Step(Frame);
+            Engine.MouseMove(new Vector2(0, 1000));
+            Engine.Step(Frame);
+            Assert.Equal(285f, lm.ElementsContainer.localPosition.y, 1);
+            Engine.MouseMove(new Vector2(0, -1000));
+            Engine.Step(Frame);
+            Assert.Equal(175f, lm.ElementsContainer.localPosition.y, 1);
+            Engine.MouseUp();
+            Engine.Step(Frame);
+            Assert.Equal(1, lm.Sss.SelectedSeason);
+
+            Engine.MouseDown(Vector2.zero);
+            Engine.Step(Frame);
+            Engine.MouseMove(new Vector2(0, 50));
+            Engine.Step(Frame);
+            Engine.MouseUp();
+            Assert.Equal(2, lm.Sss.SelectedSeason);
+            Assert.True(Until(() => Rows(lm).Length == 6 && Rows(lm)[0].StartsWith("1|60|"), Net));
+            Assert.Equal("playerback", Rows(lm)[5].Split('|')[4]);
+        }
+    }
+
+    [Fact]
+    public void LevelStartFailAndLosePopupActionReachEveryService()
+    {
+        PlayLevel("1-1");
+        Engine.Step(Frame);
+        Get("Player").GetComponent<PlayerController>().KillPlayer("Fire");
+        Assert.True(Until(() => Get("LosePopup").activeSelf, 3f));
+        Get("LoseRestartButton").SendMessage("OnClick");
+        var expected = new[] { "level_start 1 0 10", "level_failded 1 1 9", "level_failed_postAction 1 0 9 restart" };
+        foreach (var events in new[] { DevToDev.Analytics.Events, UnityEngine.Analytics.Analytics.Events, AppMetrica.Events })
+            Assert.Equal(expected, events.Where(e => e.Key.StartsWith("level_")).Select(e => e.Key + " " + string.Join(" ", e.Value.Values)));
+    }
+
+    [Fact]
+    public void AnalyticsLevelNumbersAndParamTypesPerService()
+    {
+        Boot();
+        GameController.S1LevelsCompleted = 4; GameController.S2LevelsCompleted = 2;
+        AnalyticsManager.TrackLevelCompleted("2-3");
+        AnalyticsManager.TrackLevelFailed("bonus");
+        AnalyticsManager.TrackRewardVideo(true);
+        AnalyticsManager.TrackIap("lives_pack", 0.99m, "USD");
+        AnalyticsManager.TrackRewardVideo(false);
+        AnalyticsManager.TrackOpenDonateWindow("fail_popup");
+        Func<List<KeyValuePair<string, Dictionary<string, object>>>, IEnumerable<string>> show = l => l.Select(e => e.Key + " " + string.Join(" ", e.Value.Select(p => p.Key + "=" + p.Value)));
+        var custom = new[] { "level_succeed level=103 attempts=0 lives=10", "level_failded level=-1 attempts=0 lives=10",
+            "video_reward finished=True level=6 depositor=False", "video_reward finished=False level=6 depositor=True", "open_donate from=fail_popup level=6" };
+        Assert.Equal(custom, show(AppMetrica.Events));
+        Assert.Equal(new[] { custom[0], custom[1], custom[2], "Transaction productId=lives_pack amount=0.99 currency=USD", custom[3], custom[4] }, show(UnityEngine.Analytics.Analytics.Events));
+        Assert.Equal(new[] { custom[0], "LevelUp level=103", custom[1], "video_reward finished=1 level=6 depositor=0", "video_reward finished=0 level=6 depositor=1", custom[4] }, show(DevToDev.Analytics.Events));
+    }
+
+    [Fact]
+    public void SavedValuesSurviveARestartWithThePreviousUnderOld()
+    {
+        Boot();
+        SavesManager.SetString("S1Gifts", "01000");
+        SavesManager.SetInt("Season1LevelsCompleted", 3);
+        SavesManager.SetInt("Season1LevelsCompleted", 4);
+        SavesManager.SetFloat("Volume", 0.5f);
+        SavesManager.SetFloat("Volume", 0.25f);
+        SavesManager.SaveAll();
+        Assert.Empty(Engine.Errors);
+        Engine.Reset();
+        Assert.Equal("00000", PlayerPrefs.GetString("old_S1Gifts"));
+        Assert.Equal(3, PlayerPrefs.GetInt("old_Season1LevelsCompleted"));
+        Assert.Equal(0.25f, PlayerPrefs.GetFloat("Volume"));
+        Assert.Equal(0.5f, PlayerPrefs.GetFloat("old_Volume"));
+        TextData.Data.Clear();
+        Scenes.Register();
+        Boot();
+        Assert.Equal(4, GameController.S1LevelsCompleted);
+        Assert.Equal("01000", GameController.S1Gifts);
+    }
+
+    [Fact]
+    public void SaveAllWithoutForceWritesOnlyAfterAChange()
+    {
+        SavesManager.LoadAll();
+        PlayerPrefs.SetInt("a", 1);
+        SavesManager.SaveAll(false);
+        Engine.Reset();
+        Assert.False(PlayerPrefs.HasKey("a"));
+        SavesManager.SetInt("b", 2);
+        SavesManager.SaveAll(false);
+        PlayerPrefs.SetInt("c", 3);
+        SavesManager.SaveAll(false);
+        Engine.Reset();
+        Assert.Equal(2, PlayerPrefs.GetInt("b"));
+        Assert.Equal(0, PlayerPrefs.GetInt("old_b", -1));
+        Assert.False(PlayerPrefs.HasKey("c"));
+    }
+}
