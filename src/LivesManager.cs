@@ -99,6 +99,8 @@ public class LivesManager : MonoBehaviour
         int lastLives = SavesManager.GetInt("lastLives", 0);
         int lastSaveTime = SavesManager.GetInt("lastSaveTime", 0);
         int lastTimerTime = SavesManager.GetInt("lastTimerTime", 0);
+        // Full lives need no timer; the branches below that leave fewer set it again.
+        TimeToNextLife = 0;
 
         // All three keys at 0 means nothing was saved yet, so start full.
         if (lastLives == 0 && lastSaveTime == 0 && lastTimerTime == 0)

@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", _prefs);
+        Environment.SetEnvironmentVariable("UNITY_WWW_HOSTS", null);
         Debug.ToConsole = false;
         Engine.Reset();
         TextData.Data.Clear();
@@ -31,6 +32,8 @@ public abstract class GameTest : IDisposable
         DevToDev.Analytics.Events.Clear();
         UnityEngine.Analytics.Analytics.Events.Clear();
         AppMetrica.Events.Clear();
+        GooglePlayGames.PlayGamesPlatform.Instance.AchievementProgress.Clear();
+        GooglePlayGames.PlayGamesPlatform.Instance.BestScores.Clear();
     }
 
     public void Dispose()

@@ -7,19 +7,11 @@ using UnityEngine;
 using Xunit;
 using static Scenes;
 
-public class ServiceTests : GameTest, IDisposable
+public class ServiceTests : GameTest
 {
     static PlayGamesPlatform Gp => PlayGamesPlatform.Instance;
     static readonly string Key = ArenaPlug.GameKey;
     const float Net = 60f;
-
-    public new void Dispose()
-    {
-        Gp.AchievementProgress.Clear();
-        Gp.BestScores.Clear();
-        Environment.SetEnvironmentVariable(PortalServer.HostsVariable, null);
-        base.Dispose();
-    }
 
     // The survival scene: the example's level scene with its controller in survival mode.
     static void RegisterSurvival()

@@ -1,0 +1,485 @@
+using System.Linq;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.Purchasing;
+using Xunit;
+using static Scenes;
+
+public class PlayTests : GameTest
+{
+    static readonly string[] PauseTexts = { "Pause", "Coffee break", "Chill out", "Calm down", "Why so serious?" };
+    static Vector3 At(string name) { return Get(name).transform.localPosition; }
+    static string Text(string name) { return Get(name).GetComponent<UILabel>().text; }
+    static string Pic(string name) { return Get(name).GetComponent<UITexture>().mainTexture.name; }
+    static T Button<T>(string name, GameObject parent) where T : Component
+    {
+        var b = Obj(name, parent);
+        b.AddComponent<UITexture>();
+        Tween<TweenRotation>(b);
+        Tween<TweenScale>(b);
+        return b.AddComponent<T>();
+    }
+
+    // The pause menu as the level scene holds it: a pause button in "Ui", the menu beside it.
+    static void BuildPause()
+    {
+        Engine.Build(() =>
+        {
+            var ui = Get("Ui");
+            var menu = Obj("PauseMenu", null, false);
+            var pm = menu.AddComponent<GamePauseMenu>();
+            pm.LevelName = Obj("PauseLevel", menu).AddComponent<UILabel>();
+            pm.PauseText = Obj("PauseText", menu).AddComponent<UILabel>();
+            pm.PauseText.gameObject.AddComponent<TextLoad>().Key = "%PAUSE0%";
+            var back = Obj("PauseBack", menu);
+            back.AddComponent<UITexture>();
+            Tween<TweenAlpha>(back);
+            back.AddComponent<TweenPauseBackground>();
+            var cloud = Obj("Cloud", menu);
+            cloud.transform.localPosition = new Vector3(0, 900);
+            Tween<TweenPosition>(cloud);
+            cloud.AddComponent<PauseMenuClouds>().To = new Vector3(0, 400);
+            var sound = Button<GameSoundButton>("PauseSound", menu);
+            sound.On = Resources.Load<Texture2D>("UI/SoundOn");
+            sound.Off = Resources.Load<Texture2D>("UI/SoundOff");
+            Button<GameRestartButton>("PauseRestart", menu).ButtonType = GameToMenuButton.MenuButtomType.LevelPause;
+            Button<GameToMenuButton>("PauseToMenu", menu).ButtonType = GameToMenuButton.MenuButtomType.LevelPause;
+            var tips = Obj("Tips", menu, false);
+            Button<GamePauseFUE>("TipsOn", menu).Target = tips;
+            Get("TipsOn").GetComponent<GamePauseFUE>().Show = true;
+            Button<GamePauseFUE>("TipsOff", tips).Target = tips;
+            var resume = Button<GameResumeButton>("Resume", menu);
+            resume.Activate = ui;
+            resume.Deactivate = menu;
+            resume.Pmc = cloud.GetComponent<PauseMenuClouds>();
+            resume.Buttons = new[] { sound.gameObject, Get("PauseRestart"), Get("PauseToMenu") };
+            resume.Background = back.GetComponent<TweenAlpha>();
+            resume.Clouds = new[] { cloud.GetComponent<TweenPosition>() };
+            resume.TitleText = pm.PauseText.gameObject;
+            var pause = Obj("PauseButton", ui).AddComponent<GamePauseButton>();
+            pause.gameObject.AddComponent<UITexture>();
+            pause.Activate = menu;
+            pause.Deactivate = ui;
+        });
+    }
+
+    [Fact]
+    public void FinishedLevelShowsKeyThenWinPopupAndNextLoadsTheNextLevel()
+    {
+        PlayLevel("1-1");
+        Engine.Build(() =>
+        {
+            var item = Obj("FinishCoin", Get("FinishPopup"));
+            item.AddComponent<UITexture>().alpha = 0;
+            Tween<TweenAlpha>(item);
+            Tween<TweenScale>(item);
+            item.AddComponent<FinishItem>();
+            var share = Obj("SharePanel", Get("FinishPopup"));
+            Tween<TweenPosition>(share);
+            share.AddComponent<PopupSharePanel>();
+            Obj("AchievementShare", share).AddComponent<AchievementShare>();
+        });
+        var root = Get("FinishPopups").GetComponent<PopupsRoot>();
+        Assert.True(Until(() => Get("KeyPopup").activeSelf, 10f));
+        Assert.Equal(new[] { "[K]", "[C]" }, root.Queue);
+        Assert.True(Get("BlackScreen").activeSelf);
+        Assert.False(Get("Ui").activeSelf);
+        Assert.False(Get("FinishPopup").activeSelf);
+        Assert.Equal("10000", PlayerPrefs.GetString("S1Gifts"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Season1LevelsCompleted"));
+        Run(2f);
+        Assert.Equal(new Vector3(0, 30), At("KeyPopup"));
+        Assert.Equal(Vector3.one, Get("KeyPopupTitle").transform.localScale);
+
+        Engine.Click(Get("KeyPopupOk"));
+        Engine.Click(Get("KeyPopupOk"));
+        Run(2f);
+        Assert.Equal(new Vector3(-1000, 30), At("KeyPopup"));
+        Assert.Equal(new Vector3(0, 30), At("FinishPopup"));
+        Assert.Equal(Vector3.one, Get("FinishCoin").transform.localScale);
+        Assert.Equal(1f, Get("FinishCoin").GetComponent<UITexture>().alpha);
+        Assert.Equal(new Vector3(-155, 100), At("SharePanel"));
+        Assert.False(Get("AchievementShare").activeSelf);
+
+        Engine.Click(Get("NextLevelButton"));
+        Assert.Equal("1-2", GameController.LoadLevelName);
+        Engine.Step(Frame);
+        Assert.NotSame(root.gameObject, Get("FinishPopups"));
+    }
+
+    [Fact]
+    public void PauseFreezesTheLevelWithAMessageAndResumePlaysOn()
+    {
+        PlayLevel("1-1");
+        BuildPause();
+        Run(0.5f);
+        var player = Get("Player").transform;
+        Engine.Click(Get("PauseButton"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(LevelController.Paused);
+        Assert.False(Get("Ui").activeSelf);
+        Assert.Contains(Text("PauseText"), PauseTexts);
+        Assert.Equal("1-1", Text("PauseLevel"));
+        var x = player.position.x;
+        Run(1.5f);
+        Assert.Equal(x, player.position.x);
+        Assert.Equal(0f, Get("LevelMusic").GetComponent<AudioSource>().pitch);
+        Assert.Equal(0.3f, Get("PauseBack").GetComponent<UITexture>().alpha, 3);
+        Assert.Equal(new Vector3(0, 400), At("Cloud"));
+        Assert.Equal(Vector3.one, Get("Resume").transform.localScale);
+
+        Engine.Click(Get("Resume"));
+        Assert.Equal(Beldedor.InGameTimeScale, Time.timeScale);
+        Assert.True(Get("Ui").activeSelf);
+        Assert.False(Get("PauseText").activeSelf);
+        Run(0.5f);
+        Assert.False(LevelController.Paused);
+        Assert.False(Get("PauseMenu").activeSelf);
+        Assert.True(player.position.x > x + 0.5f);
+        Assert.Equal(1f, Get("LevelMusic").GetComponent<AudioSource>().pitch);
+    }
+
+    [Fact]
+    public void EscapeTogglesPauseAndPauseButtonsSwitchSoundAndTipsAndChargeALife()
+    {
+        PlayLevel("1-1");
+        BuildPause();
+        Engine.Step(Frame);
+        for (int i = 0; i < 12; i++)
+        {
+            Engine.PressKey(KeyCode.Escape);
+            Run(0.1f);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Contains(Text("PauseText"), PauseTexts);
+            Engine.PressKey(KeyCode.Escape);
+            Run(0.5f);
+            Assert.False(Get("PauseMenu").activeSelf);
+            Assert.False(LevelController.Paused);
+        }
+        Engine.Click(Get("PauseButton"));
+        Engine.Click(Get("PauseSound"));
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.Equal(0, PlayerPrefs.GetInt("OptSound"));
+        Assert.Equal("SoundOff", Pic("PauseSound"));
+        Engine.Click(Get("PauseSound"));
+        Assert.Equal(1f, AudioListener.volume);
+        Assert.Equal(1, PlayerPrefs.GetInt("OptSound"));
+        Assert.Equal("SoundOn", Pic("PauseSound"));
+        Engine.Click(Get("TipsOn"));
+        Assert.True(Get("Tips").activeSelf);
+        Engine.Click(Get("TipsOff"));
+        Assert.False(Get("Tips").activeSelf);
+
+        var ui = Get("Ui");
+        Engine.Click(Get("PauseRestart"));
+        Assert.Equal(9, LivesManager.Instance.Lives);
+        Assert.Equal(Beldedor.InGameTimeScale, Time.timeScale);
+        Engine.Step(Frame);
+        Assert.NotSame(ui, Get("Ui"));
+        Assert.True(Until(() => Get("Player").activeSelf, 5f));
+        BuildPause();
+        Engine.Step(Frame);
+        Engine.Click(Get("PauseButton"));
+        Engine.Click(Get("PauseToMenu"));
+        Assert.Equal(8, LivesManager.Instance.Lives);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("Main", GameController.LoadMenuState);
+        Engine.Step(Frame);
+        Assert.Equal("Menu", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void LivesPanelCountsDownAndTheOfferGivesALifeForAnAdButNotForAnUnpaidPurchase()
+    {
+        OpenMenu();
+        UILivesPanel panel = null;
+        Engine.Build(() =>
+        {
+            panel = Obj("LivesPanel").AddComponent<UILivesPanel>();
+            panel.LivesCount = Obj("LivesCount", panel.gameObject).AddComponent<UILabel>();
+            panel.RepairContainer = Obj("Repair", panel.gameObject);
+            panel.RepairTime = Obj("RepairTime", panel.RepairContainer).AddComponent<UILabel>();
+            panel.AddButton = Obj("AddLives", panel.gameObject).AddComponent<UIButton>();
+        });
+        Engine.Step(Frame);
+        Assert.Equal("10", Text("LivesCount"));
+        Assert.False(Get("Repair").activeSelf);
+        Assert.False(panel.AddButton.isEnabled);
+        for (int i = 0; i < 10; i++) LivesManager.Instance.Lives -= 1;
+        Assert.Equal(1800, PlayerPrefs.GetInt("lastTimerTime"));
+        Engine.Run(59.5f, 0.5f);
+        Assert.Equal("0", Text("LivesCount"));
+        Assert.True(Get("Repair").activeSelf);
+        Assert.Equal("29:00", Text("RepairTime"));
+        Assert.True(panel.AddButton.isEnabled);
+
+        panel.OnAddLivesButtonClick();
+        var popup = Get("GetLivesPopup").GetComponent<UIGetLivesPopup>();
+        Assert.True(Get("GetLivesVisible").activeSelf);
+        Assert.Equal("x0", Text("GetLivesCount"));
+        Assert.True(Get("WatchAdsButton").activeSelf);
+        var purchases = StoreStandIn.Purchases.Count;
+        popup.OnBuyButtonClick();
+        Run(0.1f);
+        Assert.Equal("lives_pack", StoreStandIn.Purchases.Last());
+        Assert.Equal(purchases + 1, StoreStandIn.Purchases.Count);
+        Assert.Equal(0, LivesManager.Instance.Lives);
+        Assert.True(Get("GetLivesVisible").activeSelf);
+        popup.OnAdsButtonClick();
+        Engine.Step(Frame);
+        Assert.Equal("rewardedVideo", Advertisement.Shows.Last());
+        Assert.Equal(1, LivesManager.Instance.Lives);
+        Assert.False(Get("GetLivesVisible").activeSelf);
+        Assert.Equal("1", Text("LivesCount"));
+    }
+
+    static void Restart(int lives, int timer, int away)
+    {
+        PlayerPrefs.SetInt("lastLives", lives);
+        PlayerPrefs.SetInt("lastTimerTime", timer);
+        PlayerPrefs.SetInt("lastSaveTime", DateTimeUtils.GetCurrentTime() - away);
+        PlayerPrefs.Save();
+        Engine.Reset();
+        Register();
+        TextData.Data.Clear();
+        Boot();
+    }
+
+    [Fact]
+    public void TimeAwayIsCreditedOnLoadAndOnResume()
+    {
+        void Expect(int lives, float timer)
+        {
+            Assert.Equal(lives, LivesManager.Instance.Lives);
+            Assert.InRange(LivesManager.TimeToNextLife, timer - 2, timer + 1);
+        }
+        Restart(7, 600, 100);
+        Expect(7, 500);
+        Restart(7, 600, 1000);
+        Expect(8, 1400);
+        Restart(7, 600, 4000);
+        Expect(9, 200);
+        Restart(10, 0, 9000);
+        Assert.Equal(10, LivesManager.Instance.Lives);
+        Restart(7, 600, 10000);
+        Expect(10, 0);
+        LivesManager.Instance.Lives -= 1;
+        Expect(9, 1800);
+
+        Engine.PauseApp(true);
+        Assert.Equal(9, PlayerPrefs.GetInt("lastLives"));
+        PlayerPrefs.SetInt("lastSaveTime", DateTimeUtils.GetCurrentTime() - 1000);
+        Engine.PauseApp(false);
+        Expect(9, 800);
+        Engine.PauseApp(true);
+        PlayerPrefs.SetInt("lastSaveTime", DateTimeUtils.GetCurrentTime() - 7200);
+        Engine.PauseApp(false);
+        Assert.Equal(10, LivesManager.Instance.Lives);
+        LivesManager.Instance.Lives -= 1;
+        Expect(9, 1800);
+        Engine.Run(1801f, 10f);
+        Expect(10, 0);
+    }
+
+    [Fact]
+    public void LosingDropsTheKeyPopupAndAtNoLivesRestartOffersLivesFirst()
+    {
+        PlayLevel("1-1");
+        LivesManager.Instance.Lives = 1;
+        var root = Get("FinishPopups").GetComponent<PopupsRoot>();
+        Assert.True(Until(() => root.Queue.Count == 1, 5f));
+        var player = Get("Player").transform;
+        player.position = new Vector3(player.position.x, -5);
+        Assert.True(Until(() => Get("LosePopup").activeSelf, 3f));
+        Assert.Equal(new[] { "[L]" }, root.Queue);
+        Assert.Equal(0, LivesManager.Instance.Lives);
+
+        Engine.Click(Get("LoseRestartButton"));
+        Run(0.2f);
+        Assert.Same(root.gameObject, Get("FinishPopups"));
+        Assert.True(Get("GetLivesVisible").activeSelf);
+        Assert.False(Get("LosePopup").activeSelf);
+        StoreStandIn.PayNextPurchase(0.99m, "USD");
+        Get("GetLivesPopup").GetComponent<UIGetLivesPopup>().OnBuyButtonClick();
+        Engine.Step(Frame);
+        Assert.Equal(5, LivesManager.Instance.Lives);
+        Assert.False(Get("GetLivesVisible").activeSelf);
+        Assert.True(Get("LosePopup").activeSelf);
+
+        Engine.Click(Get("LoseMenuButton"));
+        Assert.Equal(5, LivesManager.Instance.Lives);
+        Assert.Equal("Season1", GameController.LoadMenuState);
+        Engine.Step(Frame);
+        Assert.Equal("Menu", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void RunningUnlocksAnAchievementAtItsGoalWithAPopupReportedToGooglePlay()
+    {
+        var ids = AchievementController.GooglePlayAchievementIds;
+        var gp = PlayGamesPlatform.Instance.AchievementProgress;
+        PlayServicesController.Init();
+        PlayServicesController.Login(false, null);
+        gp[ids[1]] = 50;
+        PlayerPrefs.SetInt("AProgress_2", 990);
+        PlayLevel("1-1");
+        Assert.Equal(25, AchievementController.AProgress[1]);
+        Assert.Equal(99, gp[ids[2]], 3);
+        var root = Get("FinishPopups").GetComponent<PopupsRoot>();
+        Assert.True(Until(() => root.Queue.Count == 3, 10f));
+        Assert.Equal(new[] { "[K]", "[A1]2", "[C]" }, root.Queue);
+        Assert.Equal(-1, PlayerPrefs.GetInt("AProgress_2"));
+        Assert.Equal(100, gp[ids[2]]);
+
+        Assert.True(Until(() => Get("KeyPopup").activeSelf, 5f));
+        Run(1.5f);
+        Engine.Click(Get("KeyPopupOk"));
+        Run(1.5f);
+        Assert.Equal(new Vector3(0, 30), At("AchievementPopup1"));
+        Assert.Equal("Marathon Runner", Text("AchievementPopup1Name"));
+        Assert.Equal(TextData.Data["%A2_POPUP%_0"], Text("AchievementPopup1Description"));
+        Assert.Equal("2", Pic("AchievementPopup1Image"));
+    }
+
+    [Fact]
+    public void AchievementsUnlockOnceAtTheirGoalAndTakeTurnsOnTheTwoPopups()
+    {
+        PlayLevel("1-1");
+        var root = Get("FinishPopups").GetComponent<PopupsRoot>();
+        AchievementController.AddProgress(4, 49);
+        Engine.Step(Frame);
+        Assert.Equal(49, AchievementController.AProgress[4]);
+        foreach (var id in new[] { 4, 5, 6 }) AchievementController.AddProgress(id, 1);
+        Engine.Step(Frame);
+        AchievementController.AddProgress(4, 1);
+        Assert.Equal(-1, AchievementController.AProgress[4]);
+        Assert.Equal(-1, PlayerPrefs.GetInt("AProgress_4"));
+        Assert.Equal(new[] { "[A1]4", "[A2]5", "[A1]6" }, root.Queue);
+
+        Assert.True(Until(() => Get("AchievementPopup1").activeSelf, 10f));
+        foreach (var (popup, id) in new[] { ("AchievementPopup1", 4), ("AchievementPopup2", 5), ("AchievementPopup1", 6), ("KeyPopup", 0) })
+        {
+            Run(1.5f);
+            Assert.Equal(new Vector3(0, 30), At(popup));
+            if (popup != "KeyPopup") Assert.Equal(TextData.Data["%A" + id + "_NAME%_0"], Text(popup + "Name"));
+            Engine.Click(Get(popup + "Ok"));
+        }
+        Run(1.5f);
+        Assert.Equal(new Vector3(0, 30), At("FinishPopup"));
+        GameController.LoadLevelName = "1-" + GameController.SeasonLevels[0];
+        Engine.Click(Get("NextLevelButton"));
+        Engine.Step(Frame);
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.Equal("SeasonSelect", GameController.LoadMenuState);
+    }
+
+    [Fact]
+    public void AchievementGalleryPagesZoomsFlipsAndSwipesCards()
+    {
+        OpenMenu();
+        AchievementController.AProgress[0] = -1;
+        AchievementsScreenMain asm = null;
+        Engine.Build(() =>
+        {
+            var root = Obj("Gallery", null, false);
+            asm = root.AddComponent<AchievementsScreenMain>();
+            asm.Page = Obj("PageNumber", Obj("PageIndicator", root).AddComponent<UIWidget>().gameObject).AddComponent<UILabel>();
+            var zoom = asm.ZoomDialog = Obj("ZoomDialog", root, false);
+            (asm.Asz = zoom.AddComponent<AchievementsScreenZoom>()).Asm = asm;
+            var unzoom = Obj("Unzoom", zoom).AddComponent<AchievementsScreenUnzoom>();
+            unzoom.Asm = asm;
+            unzoom.Asz = asm.Asz;
+            asm.Pages = new GameObject[2];
+            asm.Achievements = new GameObject[10];
+            for (int p = 0; p < 2; p++)
+            {
+                var page = asm.Pages[p] = Obj("Page" + p, root, p == 0);
+                page.AddComponent<UIWidget>();
+                Tween<TweenPosition>(page);
+                Tween<TweenAlpha>(page);
+                page.AddComponent<AchievementsScreenPage>();
+                var arrow = Obj("Arrow" + p, root).AddComponent<AchievementsScreenPageButton>();
+                arrow.Asm = asm;
+                arrow.Direction = p * 2 - 1;
+            }
+            for (int i = 0; i < 10; i++)
+            {
+                var tile = asm.Achievements[i] = Obj(i.ToString(), asm.Pages[i / 8]);
+                tile.transform.localPosition = new Vector3(i % 4 * 200 - 300, i % 8 / 4 * -200 + 100);
+                Obj("Tile" + i, tile).AddComponent<UITexture>();
+                var click = tile.AddComponent<AchievementsScreenAClick>();
+                click.Asm = asm;
+                click.Zoom = zoom;
+                click.ThisWidget = asm.Pages[i / 8];
+            }
+            for (int c = 0; c < 2; c++)
+            {
+                var card = Obj("Card" + c, root);
+                card.AddComponent<UITexture>();
+                Tween<TweenPosition>(card).duration = 0.5f;
+                Tween<TweenScale>(card);
+                Tween<TweenRotation>(card);
+                var pic = card.AddComponent<AchievementsScreenZoomedPic>();
+                pic.Asm = asm;
+                pic.Front = Resources.Load<Texture2D>("UI/CardFront");
+                pic.Back = Resources.Load<Texture2D>("UI/CardBack");
+                pic.AchievementImage = Obj("Image" + c, card).AddComponent<UITexture>();
+                pic.AchievementTitle = Obj("Title" + c, card).AddComponent<UILabel>();
+                pic.AchievementDescription = Obj("Description" + c, card).AddComponent<UILabel>();
+                pic.AchievementProgress = Obj("Progress" + c, card).AddComponent<UILabel>();
+                pic.LinkedPic = Get("Card0");
+                Get("Card0").GetComponent<AchievementsScreenZoomedPic>().LinkedPic = card;
+            }
+            asm.SelectedZoomedObj = Get("Card0");
+        });
+        Get("Gallery").SetActive(true);
+        Engine.Step(Frame);
+        Assert.Equal("1", Text("PageNumber"));
+        Engine.Click(Get("Arrow0"));
+        Run(0.6f);
+        Assert.True(Get("Page1").activeSelf);
+        Assert.False(Get("Page0").activeSelf);
+        Assert.Equal("2", Text("PageNumber"));
+        Engine.Click(Get("Arrow1"));
+        Run(0.6f);
+        Assert.Equal("1", Text("PageNumber"));
+        Assert.Equal("0", Pic("Tile0"));
+        Assert.Equal("3s", Pic("Tile3"));
+
+        Engine.Click(Get("0"));
+        Run(1.1f);
+        Assert.False(Get("PageIndicator").activeSelf);
+        Assert.False(Get("Page0").activeSelf);
+        Assert.Equal(Vector3.zero, At("Card0"));
+        Assert.Equal(new Vector3(1, 1), Get("Card0").transform.localScale);
+        Assert.Equal("0", Pic("Image0"));
+        Engine.Click(Get("Card0"));
+        Run(0.6f);
+        Assert.Equal("CardBack", Pic("Card0"));
+        Assert.True(Get("Progress0").GetComponent<UILabel>().enabled);
+        Assert.Equal("1/1", Text("Progress0"));
+        Assert.Equal(TextData.Data["%A0_DESCRIPTION%_0"], Text("Description0"));
+
+        Engine.MouseDown(new Vector2(900, 500));
+        Engine.Step(Frame);
+        Engine.MouseMove(new Vector2(940, 500));
+        Run(0.6f);
+        Engine.MouseUp();
+        Assert.Equal(9, asm.SelectedAchievement);
+        Assert.Equal(new Vector3(1500, 0), At("Card0"));
+        Assert.Equal(Vector3.zero, At("Card1"));
+        Assert.Equal("9s", Pic("Image1"));
+        Assert.Equal("0/1", Text("Progress1"));
+        Engine.Click(Get("Card1"));
+        Run(0.6f);
+        Engine.Click(Get("Unzoom"));
+        Run(0.8f);
+        Assert.False(Get("ZoomDialog").activeSelf);
+        Assert.True(Get("Page1").activeSelf);
+        Assert.Equal("2", Text("PageNumber"));
+        Assert.Equal(At("9"), At("Card1"));
+        Assert.Equal("CardFront", Pic("Card1"));
+        Assert.True(Get("Image1").GetComponent<UITexture>().enabled);
+    }
+}
