@@ -13,4 +13,8 @@ public class CarpetMain : MonoBehaviour {
 		Carpet.transform.position = transform.position + CPos;
 		Destination.transform.position = transform.position + DPos;
 	}
+
+	private void Start() {
+		ApplySettings();
+	}
 }

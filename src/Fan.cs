@@ -23,7 +23,7 @@ public class Fan : MonoBehaviour
 
     void OnTriggerStay2D(Collider2D col)
     {
-        if (col.gameObject.name == "PlayerController" && Vector3.Distance(col.transform.position, transform.position) < 2.5f && Active)
+        if (col.gameObject.name == "Player" && Vector3.Distance(col.transform.position, transform.position) < 2.5f && Active)
         {
             Debug.DrawLine(col.transform.position, transform.position, Color.red);
             Debug.Log("Stay");

@@ -8,7 +8,7 @@ public class Ramp02 : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D col)
     {
-        if(col.gameObject.name =="PlayerController" && Active)
+        if(col.gameObject.name =="Player" && Active)
         {
             Debug.Log("df");
             // Keeps horizontal speed and sets upward speed to 7, once only.

@@ -13,4 +13,8 @@ public class SPlatformMain : MonoBehaviour {
 		Platform.transform.position = transform.position + PPos;
 		Destination.transform.position = transform.position + DPos;
 	}
+
+	private void Start() {
+		ApplySettings();
+	}
 }

@@ -74,5 +74,6 @@ public abstract class GameTest : IDisposable
         GameController.LoadSceneName = "Level";
         Engine.LoadScene("Level");
         Assert.True(Until(() => Get("Player").activeSelf, 5f));
+        Engine.Step(Frame);
     }
 }
