@@ -75,9 +75,16 @@ namespace UnityEngine
             _done = true;
         }
 
+        // A texture of the size a PNG's header gives (nothing is drawn, so no pixels are kept).
         public Texture2D texture
         {
-            get { return new Texture2D(1, 1, TextureFormat.ARGB32, false) { name = url }; }
+            get
+            {
+                bool png = bytes.Length >= 24 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G';
+                int w = png ? System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(16)) : 8;
+                int h = png ? System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(20)) : 8;
+                return new Texture2D(w, h, TextureFormat.ARGB32, false) { name = url };
+            }
         }
     }
 }
