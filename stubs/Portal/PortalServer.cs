@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -352,11 +351,9 @@ namespace Portal
             if (get && parts.Length == 4 && parts[0] == "external_accounts" && parts[1] == "facebook" && parts[3] == "map")
                 return MapFacebookIds(parts[2]);
             if (get && parts.Length == 2 && parts[0] == "v2.1" && parts[1] == "me")
-                return GraphMe(request.QueryString["access_token"], request.QueryString["fields"]);
+                return GraphMe(request.QueryString["access_token"]);
             if (get && parts.Length == 2 && parts[0] == "avatar" && parts[1].EndsWith(".png"))
                 return Avatar(parts[1].Substring(0, parts[1].Length - 4));
-            if (get && path == "games")
-                return GamesPage();
             return Reply.Error(404, "no route for " + method + " /" + path);
         }
 
@@ -491,111 +488,37 @@ namespace Portal
             return Reply.Json(result);
         }
 
-        // Graph API /me. fields like "id,picture,friends.fields(id,picture)"; default "id,name".
-        Reply GraphMe(string token, string fields)
+        // Graph API /me with the fields the scripts ask for: id, picture, friends with id and picture.
+        Reply GraphMe(string token)
         {
-            User user;
             lock (_lock)
-                user = string.IsNullOrEmpty(token) ? null : FindBy(x => x.AccessToken == token);
-            if (user == null)
             {
-                return Reply.Json(new JsonObject
-                {
-                    ["error"] = new JsonObject
-                    {
-                        ["message"] = "Invalid OAuth access token.",
-                        ["type"] = "OAuthException",
-                        ["code"] = 190
-                    }
-                }, 400);
+                User user = string.IsNullOrEmpty(token) ? null : FindBy(x => x.AccessToken == token);
+                if (user == null)
+                    return Reply.Json(new JsonObject { ["error"] = new JsonObject { ["message"] = "Invalid OAuth access token.", ["code"] = 190 } }, 400);
+                JsonArray friends = new JsonArray();
+                foreach (string friendId in user.Friends)
+                    friends.Add(GraphPerson(friendId));
+                JsonObject me = GraphPerson(user.FacebookId);
+                me["friends"] = new JsonObject { ["data"] = friends };
+                return Reply.Json(me);
             }
-
-            Dictionary<string, string> wanted = SplitFields(string.IsNullOrEmpty(fields) ? "id,name" : fields);
-            JsonObject me = GraphPerson(user.FacebookId, user.Nickname, wanted);
-            string friendFields;
-            if (wanted.TryGetValue("friends", out friendFields))
-            {
-                Dictionary<string, string> sub = SplitFields(string.IsNullOrEmpty(friendFields) ? "id,name" : friendFields);
-                JsonArray data = new JsonArray();
-                lock (_lock)
-                {
-                    foreach (string friendId in user.Friends)
-                    {
-                        User known = FindBy(x => x.FacebookId == friendId);
-                        data.Add(GraphPerson(friendId, known != null ? known.Nickname : null, sub));
-                    }
-                }
-                me["friends"] = new JsonObject
-                {
-                    ["data"] = data,
-                    ["summary"] = new JsonObject { ["total_count"] = data.Count }
-                };
-            }
-            return Reply.Json(me);
         }
 
-        JsonObject GraphPerson(string facebookId, string name, Dictionary<string, string> wanted)
+        JsonObject GraphPerson(string facebookId)
         {
-            JsonObject person = new JsonObject();
-            if (wanted.ContainsKey("id"))
-                person["id"] = facebookId;
-            if (wanted.ContainsKey("name") && name != null)
-                person["name"] = name;
-            if (wanted.ContainsKey("picture"))
+            return new JsonObject
             {
-                person["picture"] = new JsonObject
-                {
-                    ["data"] = new JsonObject { ["url"] = AvatarUrl(facebookId), ["is_silhouette"] = false }
-                };
-            }
-            return person;
-        }
-
-        // "a,b.fields(c,d),e{f}" -> a:"", b:"c,d", e:"f" (commas split only outside brackets).
-        static Dictionary<string, string> SplitFields(string fields)
-        {
-            Dictionary<string, string> result = new Dictionary<string, string>();
-            int depth = 0, start = 0;
-            for (int i = 0; i <= fields.Length; i++)
-            {
-                char c = i < fields.Length ? fields[i] : ',';
-                if (c == '(' || c == '{')
-                    depth++;
-                else if (c == ')' || c == '}')
-                    depth--;
-                else if (c == ',' && depth == 0)
-                {
-                    string field = fields.Substring(start, i - start).Trim();
-                    start = i + 1;
-                    if (field.Length == 0)
-                        continue;
-                    string name = field, inner = "";
-                    int open = field.IndexOfAny(new[] { '(', '{' });
-                    if (open >= 0)
-                    {
-                        name = field.Substring(0, open);
-                        inner = field.Substring(open + 1).TrimEnd(')', '}');
-                        if (name.EndsWith(".fields"))
-                            name = name.Substring(0, name.Length - ".fields".Length);
-                    }
-                    result[name.Trim()] = inner;
-                }
-            }
-            return result;
+                ["id"] = facebookId,
+                ["picture"] = new JsonObject { ["data"] = new JsonObject { ["url"] = AvatarUrl(facebookId) } }
+            };
         }
 
         Reply Avatar(string facebookId)
         {
             if (facebookId.Length == 0)
                 return Reply.Error(404, "no such picture");
-            return new Reply { ContentType = "image/png", Body = Png.Avatar(facebookId) };
-        }
-
-        Reply GamesPage()
-        {
-            string html = "<!DOCTYPE html><html><head><title>More games</title></head>"
-                + "<body><h1>More games</h1><p>The portal's game list.</p></body></html>";
-            return new Reply { ContentType = "text/html; charset=utf-8", Body = Encoding.UTF8.GetBytes(html) };
+            return new Reply { ContentType = "image/png", Body = AvatarPng };
         }
 
         static JsonNode ParseBody(string body)
@@ -628,90 +551,8 @@ namespace Portal
             return v.TryGetValue(out s) && int.TryParse(s, out value);
         }
 
-        /// <summary>Writes small solid-colour PNG pictures, the colour taken from the id.</summary>
-        static class Png
-        {
-            const int Size = 16;
-            static uint[] _crcTable;
-
-            public static byte[] Avatar(string id)
-            {
-                uint hash = 2166136261;
-                foreach (char c in id)
-                    hash = (hash ^ c) * 16777619;
-                byte r = (byte)(64 + (hash & 0x7F)), g = (byte)(64 + ((hash >> 8) & 0x7F)), b = (byte)(64 + ((hash >> 16) & 0x7F));
-
-                // Each row: filter byte 0, then RGB pixels; a darker 1-pixel frame.
-                byte[] raw = new byte[Size * (1 + Size * 3)];
-                int p = 0;
-                for (int y = 0; y < Size; y++)
-                {
-                    raw[p++] = 0;
-                    for (int x = 0; x < Size; x++)
-                    {
-                        bool edge = x == 0 || y == 0 || x == Size - 1 || y == Size - 1;
-                        raw[p++] = edge ? (byte)(r / 2) : r;
-                        raw[p++] = edge ? (byte)(g / 2) : g;
-                        raw[p++] = edge ? (byte)(b / 2) : b;
-                    }
-                }
-
-                byte[] header = new byte[13];
-                WriteBigEndian(header, 0, Size);
-                WriteBigEndian(header, 4, Size);
-                header[8] = 8;  // bit depth
-                header[9] = 2;  // colour type RGB
-                // compression, filter and interlace methods stay 0
-
-                MemoryStream packed = new MemoryStream();
-                using (ZLibStream z = new ZLibStream(packed, CompressionLevel.Optimal, true))
-                    z.Write(raw, 0, raw.Length);
-
-                MemoryStream png = new MemoryStream();
-                png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-                WriteChunk(png, "IHDR", header);
-                WriteChunk(png, "IDAT", packed.ToArray());
-                WriteChunk(png, "IEND", new byte[0]);
-                return png.ToArray();
-            }
-
-            static void WriteChunk(Stream s, string type, byte[] data)
-            {
-                byte[] buffer = new byte[12 + data.Length];
-                WriteBigEndian(buffer, 0, (uint)data.Length);
-                Encoding.ASCII.GetBytes(type, 0, 4, buffer, 4);
-                Buffer.BlockCopy(data, 0, buffer, 8, data.Length);
-                WriteBigEndian(buffer, 8 + data.Length, Crc(buffer, 4, 4 + data.Length));
-                s.Write(buffer, 0, buffer.Length);
-            }
-
-            static void WriteBigEndian(byte[] buffer, int at, uint value)
-            {
-                buffer[at] = (byte)(value >> 24);
-                buffer[at + 1] = (byte)(value >> 16);
-                buffer[at + 2] = (byte)(value >> 8);
-                buffer[at + 3] = (byte)value;
-            }
-
-            static uint Crc(byte[] data, int offset, int count)
-            {
-                if (_crcTable == null)
-                {
-                    uint[] table = new uint[256];
-                    for (uint n = 0; n < 256; n++)
-                    {
-                        uint c = n;
-                        for (int k = 0; k < 8; k++)
-                            c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
-                        table[n] = c;
-                    }
-                    _crcTable = table;
-                }
-                uint crc = 0xFFFFFFFF;
-                for (int i = offset; i < offset + count; i++)
-                    crc = _crcTable[(crc ^ data[i]) & 0xFF] ^ (crc >> 8);
-                return crc ^ 0xFFFFFFFF;
-            }
-        }
+        // A 16x16 grey PNG picture, served for every avatar.
+        static readonly byte[] AvatarPng = Convert.FromBase64String(
+            "iVBORw0KGgoAAAANSUhEUgAAABAAAAAQCAIAAACQkWg2AAAAFElEQVR42mNoIBEwjGoY1TB8NQAAJYSAELxv8c8AAAAASUVORK5CYII=");
     }
 }

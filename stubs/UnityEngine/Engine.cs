@@ -470,7 +470,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && _held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && _up; }
-        public static bool GetKey(KeyCode key) { return _keysHeld.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return _keysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return _keysUp.Contains(key); }
 
