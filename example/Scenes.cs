@@ -56,9 +56,7 @@ public static class Scenes
         popup.visibleObject = Obj("GetLivesVisible", popup.gameObject, false);
         popup.livesCount = Label<UILabel>("GetLivesCount", popup.visibleObject);
         popup.watchAdsButton = Obj("WatchAdsButton", popup.visibleObject);
-        popup.cupImage = Label<UITexture>("GetLivesCup", popup.visibleObject);
         popup.camera = Obj("PopupCamera", popup.gameObject);
-        popup.MovedTransform = popup.visibleObject.transform;
 
         var beldedor = Obj("Beldedor").AddComponent<Beldedor>();
         beldedor.BuildNumber = "1.0.0";

@@ -163,15 +163,12 @@ namespace UnityEngine
 
     public static class Debug
     {
-        // Set to false to keep the console quiet; the lines are logged either way.
+        // Set to false (or set UNITY_QUIET) to keep the console quiet.
         public static bool ToConsole = Environment.GetEnvironmentVariable("UNITY_QUIET") == null;
-        public static readonly List<string> Lines = new List<string>();
 
         static void Write(string kind, object message)
         {
-            var line = kind + message;
-            lock (Lines) Lines.Add(line);
-            if (ToConsole) Console.WriteLine(line);
+            if (ToConsole) Console.WriteLine(kind + message);
         }
 
         public static void Log(object message) { Write("", message); }
