@@ -1,5 +1,6 @@
 using System.Linq;
 using GooglePlayGames;
+using Portal;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
@@ -9,6 +10,7 @@ using static Scenes;
 public class PlayTests : GameTest
 {
     static readonly string[] PauseTexts = { "Pause", "Coffee break", "Chill out", "Calm down", "Why so serious?" };
+    static PlayGamesPlatform Gp => PlayGamesPlatform.Instance;
     static Vector3 At(string name) { return Get(name).transform.localPosition; }
     static string Text(string name) { return Get(name).GetComponent<UILabel>().text; }
     static string Pic(string name) { return Get(name).GetComponent<UITexture>().mainTexture.name; }
@@ -189,51 +191,6 @@ public class PlayTests : GameTest
         Assert.Equal("Menu", Application.loadedLevelName);
     }
 
-    [Fact]
-    public void LivesPanelCountsDownAndTheOfferGivesALifeForAnAdButNotForAnUnpaidPurchase()
-    {
-        OpenMenu();
-        UILivesPanel panel = null;
-        Engine.Build(() =>
-        {
-            panel = Obj("LivesPanel").AddComponent<UILivesPanel>();
-            panel.LivesCount = Obj("LivesCount", panel.gameObject).AddComponent<UILabel>();
-            panel.RepairContainer = Obj("Repair", panel.gameObject);
-            panel.RepairTime = Obj("RepairTime", panel.RepairContainer).AddComponent<UILabel>();
-            panel.AddButton = Obj("AddLives", panel.gameObject).AddComponent<UIButton>();
-        });
-        Engine.Step(Frame);
-        Assert.Equal("10", Text("LivesCount"));
-        Assert.False(Get("Repair").activeSelf);
-        Assert.False(panel.AddButton.isEnabled);
-        for (int i = 0; i < 10; i++) LivesManager.Instance.Lives -= 1;
-        Assert.Equal(1800, PlayerPrefs.GetInt("lastTimerTime"));
-        Engine.Run(59.5f, 0.5f);
-        Assert.Equal("0", Text("LivesCount"));
-        Assert.True(Get("Repair").activeSelf);
-        Assert.Equal("29:00", Text("RepairTime"));
-        Assert.True(panel.AddButton.isEnabled);
-
-        panel.OnAddLivesButtonClick();
-        var popup = Get("GetLivesPopup").GetComponent<UIGetLivesPopup>();
-        Assert.True(Get("GetLivesVisible").activeSelf);
-        Assert.Equal("x0", Text("GetLivesCount"));
-        Assert.True(Get("WatchAdsButton").activeSelf);
-        var purchases = StoreStandIn.Purchases.Count;
-        popup.OnBuyButtonClick();
-        Run(0.1f);
-        Assert.Equal("lives_pack", StoreStandIn.Purchases.Last());
-        Assert.Equal(purchases + 1, StoreStandIn.Purchases.Count);
-        Assert.Equal(0, LivesManager.Instance.Lives);
-        Assert.True(Get("GetLivesVisible").activeSelf);
-        popup.OnAdsButtonClick();
-        Engine.Step(Frame);
-        Assert.Equal("rewardedVideo", Advertisement.Shows.Last());
-        Assert.Equal(1, LivesManager.Instance.Lives);
-        Assert.False(Get("GetLivesVisible").activeSelf);
-        Assert.Equal("1", Text("LivesCount"));
-    }
-
     static void Restart(int lives, int timer, int away)
     {
         PlayerPrefs.SetInt("lastLives", lives);
@@ -374,112 +331,68 @@ public class PlayTests : GameTest
         Assert.Equal("SeasonSelect", GameController.LoadMenuState);
     }
 
-    [Fact]
-    public void AchievementGalleryPagesZoomsFlipsAndSwipesCards()
+    // The survival scene: the example's level scene with its controller in survival mode.
+    static void RegisterSurvival()
     {
-        OpenMenu();
-        AchievementController.AProgress[0] = -1;
-        AchievementsScreenMain asm = null;
-        Engine.Build(() =>
-        {
-            var root = Obj("Gallery", null, false);
-            asm = root.AddComponent<AchievementsScreenMain>();
-            asm.Page = Obj("PageNumber", Obj("PageIndicator", root).AddComponent<UIWidget>().gameObject).AddComponent<UILabel>();
-            var zoom = asm.ZoomDialog = Obj("ZoomDialog", root, false);
-            (asm.Asz = zoom.AddComponent<AchievementsScreenZoom>()).Asm = asm;
-            var unzoom = Obj("Unzoom", zoom).AddComponent<AchievementsScreenUnzoom>();
-            unzoom.Asm = asm;
-            unzoom.Asz = asm.Asz;
-            asm.Pages = new GameObject[2];
-            asm.Achievements = new GameObject[10];
-            for (int p = 0; p < 2; p++)
-            {
-                var page = asm.Pages[p] = Obj("Page" + p, root, p == 0);
-                page.AddComponent<UIWidget>();
-                Tween<TweenPosition>(page);
-                Tween<TweenAlpha>(page);
-                page.AddComponent<AchievementsScreenPage>();
-                var arrow = Obj("Arrow" + p, root).AddComponent<AchievementsScreenPageButton>();
-                arrow.Asm = asm;
-                arrow.Direction = p * 2 - 1;
-            }
-            for (int i = 0; i < 10; i++)
-            {
-                var tile = asm.Achievements[i] = Obj(i.ToString(), asm.Pages[i / 8]);
-                tile.transform.localPosition = new Vector3(i % 4 * 200 - 300, i % 8 / 4 * -200 + 100);
-                Obj("Tile" + i, tile).AddComponent<UITexture>();
-                var click = tile.AddComponent<AchievementsScreenAClick>();
-                click.Asm = asm;
-                click.Zoom = zoom;
-                click.ThisWidget = asm.Pages[i / 8];
-            }
-            for (int c = 0; c < 2; c++)
-            {
-                var card = Obj("Card" + c, root);
-                card.AddComponent<UITexture>();
-                Tween<TweenPosition>(card).duration = 0.5f;
-                Tween<TweenScale>(card);
-                Tween<TweenRotation>(card);
-                var pic = card.AddComponent<AchievementsScreenZoomedPic>();
-                pic.Asm = asm;
-                pic.Front = Resources.Load<Texture2D>("UI/CardFront");
-                pic.Back = Resources.Load<Texture2D>("UI/CardBack");
-                pic.AchievementImage = Obj("Image" + c, card).AddComponent<UITexture>();
-                pic.AchievementTitle = Obj("Title" + c, card).AddComponent<UILabel>();
-                pic.AchievementDescription = Obj("Description" + c, card).AddComponent<UILabel>();
-                pic.AchievementProgress = Obj("Progress" + c, card).AddComponent<UILabel>();
-                pic.LinkedPic = Get("Card0");
-                Get("Card0").GetComponent<AchievementsScreenZoomedPic>().LinkedPic = card;
-            }
-            asm.SelectedZoomedObj = Get("Card0");
-        });
-        Get("Gallery").SetActive(true);
-        Engine.Step(Frame);
-        Assert.Equal("1", Text("PageNumber"));
-        Engine.Click(Get("Arrow0"));
-        Run(0.6f);
-        Assert.True(Get("Page1").activeSelf);
-        Assert.False(Get("Page0").activeSelf);
-        Assert.Equal("2", Text("PageNumber"));
-        Engine.Click(Get("Arrow1"));
-        Run(0.6f);
-        Assert.Equal("1", Text("PageNumber"));
-        Assert.Equal("0", Pic("Tile0"));
-        Assert.Equal("3s", Pic("Tile3"));
+        Engine.RegisterScene("SurvivalMode", () => { BuildLevel(); Get("LevelController").GetComponent<LevelController>().Survival = true; });
+        Scenes.RegisterLevelPrefabs();
+        GameController.LoadLevelName = "1-1";
+    }
 
-        Engine.Click(Get("0"));
-        Run(1.1f);
-        Assert.False(Get("PageIndicator").activeSelf);
-        Assert.False(Get("Page0").activeSelf);
-        Assert.Equal(Vector3.zero, At("Card0"));
-        Assert.Equal(new Vector3(1, 1), Get("Card0").transform.localScale);
-        Assert.Equal("0", Pic("Image0"));
-        Engine.Click(Get("Card0"));
-        Run(0.6f);
-        Assert.Equal("CardBack", Pic("Card0"));
-        Assert.True(Get("Progress0").GetComponent<UILabel>().enabled);
-        Assert.Equal("1/1", Text("Progress0"));
-        Assert.Equal(TextData.Data["%A0_DESCRIPTION%_0"], Text("Description0"));
-
-        Engine.MouseDown(new Vector2(900, 500));
+    static int RunAndDie(float seconds)
+    {
         Engine.Step(Frame);
-        Engine.MouseMove(new Vector2(940, 500));
-        Run(0.6f);
-        Engine.MouseUp();
-        Assert.Equal(9, asm.SelectedAchievement);
-        Assert.Equal(new Vector3(1500, 0), At("Card0"));
-        Assert.Equal(Vector3.zero, At("Card1"));
-        Assert.Equal("9s", Pic("Image1"));
-        Assert.Equal("0/1", Text("Progress1"));
-        Engine.Click(Get("Card1"));
-        Run(0.6f);
-        Engine.Click(Get("Unzoom"));
-        Run(0.8f);
-        Assert.False(Get("ZoomDialog").activeSelf);
-        Assert.True(Get("Page1").activeSelf);
-        Assert.Equal("2", Text("PageNumber"));
-        Assert.Equal(At("9"), At("Card1"));
-        Assert.Equal("CardFront", Pic("Card1"));
-        Assert.True(Get("Image1").GetComponent<UITexture>().enabled);
+        Assert.True(Until(() => Get("Player").activeSelf, 5f));
+        Run(seconds);
+        var player = Get("Player");
+        int score = (int)player.transform.position.x;
+        player.GetComponent<PlayerController>().KillPlayer("Crowd");
+        return score;
+    }
+
+    [Fact]
+    public void SurvivalRunScoresItsDistanceAndSavesAndPostsANewBest()
+    {
+        Boot();
+        RegisterSurvival();
+        PlayServicesController.Login(true, null);
+        var select = Obj("Survival1Button").AddComponent<SurvivalSeasonSelect>();
+        select.SeasonId = 1;
+        select.TargetKey = "Season1LevelsCompleted";
+        select.TargetKeyValue = 3;
+        Engine.Click(select.gameObject);
+        Engine.Step(Frame);
+        Assert.Equal("Splash", Application.loadedLevelName);
+        SavesManager.SetInt("Season1LevelsCompleted", 3);
+        Engine.Click(select.gameObject);
+        int score = RunAndDie(3f);
+        Assert.Equal("SurvivalMode", Application.loadedLevelName);
+        Assert.True(score > 3);
+        Assert.Equal(score, SavesManager.GetInt("S1SurvivalHighscore"));
+        Assert.Equal(score, Gp.BestScores[GPGSIds.leaderboard_distance_in_survival_mode]);
+        Assert.True(Until(() => Get("LosePopup").activeSelf, 2f));
+        Assert.Equal(10, LivesManager.Instance.Lives);
+    }
+
+    [Fact]
+    public void SurvivalKeepsTheBestPerSeasonAndSendsEveryRun()
+    {
+        var page = new WebPage(null);
+        page.Install();
+        Boot();
+        RegisterSurvival();
+        SavesManager.SetInt("S2SurvivalHighscore", 100000);
+        LevelController.SeasonId = 1;
+        Application.LoadLevel("SurvivalMode");
+        int best = RunAndDie(3f);
+        Application.LoadLevel("SurvivalMode");
+        int lower = RunAndDie(1.5f);
+        Assert.InRange(lower, 1, best - 1);
+        Assert.Equal(best, SavesManager.GetInt("S1SurvivalHighscore"));
+        Assert.Equal(100000, SavesManager.GetInt("S2SurvivalHighscore"));
+        Assert.Equal(new[] { best + " 1", lower + " 1" }, page.Events.Where(e => e.Category == "runningking/survival").Select(e => e.Param + " " + e.Value));
+        Assert.DoesNotContain(page.PageViews, v => v.StartsWith("runningking/level_"));
+        var runs = AppMetrica.Events.Where(e => e.Key == "survival").Select(e => string.Join(" ", e.Value.Values));
+        Assert.Equal(new[] { best + " 0 0 10", lower + " 0 1 10" }, runs);
     }
 }

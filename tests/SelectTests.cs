@@ -1,5 +1,9 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.Purchasing;
 using Xunit;
+using static Scenes;
 
 public class SelectTests : GameTest
 {
@@ -30,6 +34,9 @@ public class SelectTests : GameTest
 
     static Sprite[] Sprites(params string[] names) { return System.Array.ConvertAll(names, Resources.Load<Sprite>); }
     static string Image(string level) { return Get(level).transform.Find("Image").GetComponent<UITexture>().mainTexture.name; }
+    static Vector3 At(string name) { return Get(name).transform.localPosition; }
+    static string Text(string name) { return Get(name).GetComponent<UILabel>().text; }
+    static string Pic(string name) { return Get(name).GetComponent<UITexture>().mainTexture.name; }
     static string Page() { return Get("PageNumber").GetComponent<UILabel>().text; }
 
     [Fact]
@@ -446,5 +453,159 @@ public class SelectTests : GameTest
             Assert.Equal(height, root.manualHeight);
             Assert.Equal(scale, Get("Popup").transform.localScale.x, 3);
         }
+    }
+
+    [Fact]
+    public void LivesPanelCountsDownAndTheOfferGivesALifeForAnAdButNotForAnUnpaidPurchase()
+    {
+        OpenMenu();
+        UILivesPanel panel = null;
+        Engine.Build(() =>
+        {
+            panel = Obj("LivesPanel").AddComponent<UILivesPanel>();
+            panel.LivesCount = Obj("LivesCount", panel.gameObject).AddComponent<UILabel>();
+            panel.RepairContainer = Obj("Repair", panel.gameObject);
+            panel.RepairTime = Obj("RepairTime", panel.RepairContainer).AddComponent<UILabel>();
+            panel.AddButton = Obj("AddLives", panel.gameObject).AddComponent<UIButton>();
+        });
+        Engine.Step(Frame);
+        Assert.Equal("10", Text("LivesCount"));
+        Assert.False(Get("Repair").activeSelf);
+        Assert.False(panel.AddButton.isEnabled);
+        for (int i = 0; i < 10; i++) LivesManager.Instance.Lives -= 1;
+        Assert.Equal(1800, PlayerPrefs.GetInt("lastTimerTime"));
+        Engine.Run(59.5f, 0.5f);
+        Assert.Equal("0", Text("LivesCount"));
+        Assert.True(Get("Repair").activeSelf);
+        Assert.Equal("29:00", Text("RepairTime"));
+        Assert.True(panel.AddButton.isEnabled);
+
+        panel.OnAddLivesButtonClick();
+        var popup = Get("GetLivesPopup").GetComponent<UIGetLivesPopup>();
+        Assert.True(Get("GetLivesVisible").activeSelf);
+        Assert.Equal("x0", Text("GetLivesCount"));
+        Assert.True(Get("WatchAdsButton").activeSelf);
+        var purchases = StoreStandIn.Purchases.Count;
+        popup.OnBuyButtonClick();
+        Run(0.1f);
+        Assert.Equal("lives_pack", StoreStandIn.Purchases.Last());
+        Assert.Equal(purchases + 1, StoreStandIn.Purchases.Count);
+        Assert.Equal(0, LivesManager.Instance.Lives);
+        Assert.True(Get("GetLivesVisible").activeSelf);
+        popup.OnAdsButtonClick();
+        Engine.Step(Frame);
+        Assert.Equal("rewardedVideo", Advertisement.Shows.Last());
+        Assert.Equal(1, LivesManager.Instance.Lives);
+        Assert.False(Get("GetLivesVisible").activeSelf);
+        Assert.Equal("1", Text("LivesCount"));
+    }
+
+    [Fact]
+    public void AchievementGalleryPagesZoomsFlipsAndSwipesCards()
+    {
+        OpenMenu();
+        AchievementController.AProgress[0] = -1;
+        AchievementsScreenMain asm = null;
+        Engine.Build(() =>
+        {
+            var root = Obj("Gallery", null, false);
+            asm = root.AddComponent<AchievementsScreenMain>();
+            asm.Page = Obj("PageNumber", Obj("PageIndicator", root).AddComponent<UIWidget>().gameObject).AddComponent<UILabel>();
+            var zoom = asm.ZoomDialog = Obj("ZoomDialog", root, false);
+            (asm.Asz = zoom.AddComponent<AchievementsScreenZoom>()).Asm = asm;
+            var unzoom = Obj("Unzoom", zoom).AddComponent<AchievementsScreenUnzoom>();
+            unzoom.Asm = asm;
+            unzoom.Asz = asm.Asz;
+            asm.Pages = new GameObject[2];
+            asm.Achievements = new GameObject[10];
+            for (int p = 0; p < 2; p++)
+            {
+                var page = asm.Pages[p] = Obj("Page" + p, root, p == 0);
+                page.AddComponent<UIWidget>();
+                Tween<TweenPosition>(page);
+                Tween<TweenAlpha>(page);
+                page.AddComponent<AchievementsScreenPage>();
+                var arrow = Obj("Arrow" + p, root).AddComponent<AchievementsScreenPageButton>();
+                arrow.Asm = asm;
+                arrow.Direction = p * 2 - 1;
+            }
+            for (int i = 0; i < 10; i++)
+            {
+                var tile = asm.Achievements[i] = Obj(i.ToString(), asm.Pages[i / 8]);
+                tile.transform.localPosition = new Vector3(i % 4 * 200 - 300, i % 8 / 4 * -200 + 100);
+                Obj("Tile" + i, tile).AddComponent<UITexture>();
+                var click = tile.AddComponent<AchievementsScreenAClick>();
+                click.Asm = asm;
+                click.Zoom = zoom;
+                click.ThisWidget = asm.Pages[i / 8];
+            }
+            for (int c = 0; c < 2; c++)
+            {
+                var card = Obj("Card" + c, root);
+                card.AddComponent<UITexture>();
+                Tween<TweenPosition>(card).duration = 0.5f;
+                Tween<TweenScale>(card);
+                Tween<TweenRotation>(card);
+                var pic = card.AddComponent<AchievementsScreenZoomedPic>();
+                pic.Asm = asm;
+                pic.Front = Resources.Load<Texture2D>("UI/CardFront");
+                pic.Back = Resources.Load<Texture2D>("UI/CardBack");
+                pic.AchievementImage = Obj("Image" + c, card).AddComponent<UITexture>();
+                pic.AchievementTitle = Obj("Title" + c, card).AddComponent<UILabel>();
+                pic.AchievementDescription = Obj("Description" + c, card).AddComponent<UILabel>();
+                pic.AchievementProgress = Obj("Progress" + c, card).AddComponent<UILabel>();
+                pic.LinkedPic = Get("Card0");
+                Get("Card0").GetComponent<AchievementsScreenZoomedPic>().LinkedPic = card;
+            }
+            asm.SelectedZoomedObj = Get("Card0");
+        });
+        Get("Gallery").SetActive(true);
+        Engine.Step(Frame);
+        Assert.Equal("1", Text("PageNumber"));
+        Engine.Click(Get("Arrow0"));
+        Run(0.6f);
+        Assert.True(Get("Page1").activeSelf);
+        Assert.False(Get("Page0").activeSelf);
+        Assert.Equal("2", Text("PageNumber"));
+        Engine.Click(Get("Arrow1"));
+        Run(0.6f);
+        Assert.Equal("1", Text("PageNumber"));
+        Assert.Equal("0", Pic("Tile0"));
+        Assert.Equal("3s", Pic("Tile3"));
+
+        Engine.Click(Get("0"));
+        Run(1.1f);
+        Assert.False(Get("PageIndicator").activeSelf);
+        Assert.False(Get("Page0").activeSelf);
+        Assert.Equal(Vector3.zero, At("Card0"));
+        Assert.Equal(new Vector3(1, 1), Get("Card0").transform.localScale);
+        Assert.Equal("0", Pic("Image0"));
+        Engine.Click(Get("Card0"));
+        Run(0.6f);
+        Assert.Equal("CardBack", Pic("Card0"));
+        Assert.True(Get("Progress0").GetComponent<UILabel>().enabled);
+        Assert.Equal("1/1", Text("Progress0"));
+        Assert.Equal(TextData.Data["%A0_DESCRIPTION%_0"], Text("Description0"));
+
+        Engine.MouseDown(new Vector2(900, 500));
+        Engine.Step(Frame);
+        Engine.MouseMove(new Vector2(940, 500));
+        Run(0.6f);
+        Engine.MouseUp();
+        Assert.Equal(9, asm.SelectedAchievement);
+        Assert.Equal(new Vector3(1500, 0), At("Card0"));
+        Assert.Equal(Vector3.zero, At("Card1"));
+        Assert.Equal("9s", Pic("Image1"));
+        Assert.Equal("0/1", Text("Progress1"));
+        Engine.Click(Get("Card1"));
+        Run(0.6f);
+        Engine.Click(Get("Unzoom"));
+        Run(0.8f);
+        Assert.False(Get("ZoomDialog").activeSelf);
+        Assert.True(Get("Page1").activeSelf);
+        Assert.Equal("2", Text("PageNumber"));
+        Assert.Equal(At("9"), At("Card1"));
+        Assert.Equal("CardFront", Pic("Card1"));
+        Assert.True(Get("Image1").GetComponent<UITexture>().enabled);
     }
 }

@@ -13,25 +13,6 @@ public class ServiceTests : GameTest
     static readonly string Key = ArenaPlug.GameKey;
     const float Net = 60f;
 
-    // The survival scene: the example's level scene with its controller in survival mode.
-    static void RegisterSurvival()
-    {
-        Engine.RegisterScene("SurvivalMode", () => { BuildLevel(); Get("LevelController").GetComponent<LevelController>().Survival = true; });
-        Scenes.RegisterLevelPrefabs();
-        GameController.LoadLevelName = "1-1";
-    }
-
-    static int RunAndDie(float seconds)
-    {
-        Engine.Step(Frame);
-        Assert.True(Until(() => Get("Player").activeSelf, 5f));
-        Run(seconds);
-        var player = Get("Player");
-        int score = (int)player.transform.position.x;
-        player.GetComponent<PlayerController>().KillPlayer("Crowd");
-        return score;
-    }
-
     static GooglePlayButtonsPanel GpPanel()
     {
         GooglePlayButtonsPanel p = null;
@@ -102,52 +83,6 @@ public class ServiceTests : GameTest
         return Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).GetComponent<LeaderboardElement>())
             .OrderByDescending(e => e.transform.localPosition.y)
             .Select(e => string.Join("|", e.Place.text, e.Score.text, e.PlaceIcon.mainTexture?.name, e.Img.mainTexture?.name, e.GetComponent<UITexture>().mainTexture?.name)).ToArray();
-    }
-
-    [Fact]
-    public void SurvivalRunScoresItsDistanceAndSavesAndPostsANewBest()
-    {
-        Boot();
-        RegisterSurvival();
-        PlayServicesController.Login(true, null);
-        var select = Obj("Survival1Button").AddComponent<SurvivalSeasonSelect>();
-        select.SeasonId = 1;
-        select.TargetKey = "Season1LevelsCompleted";
-        select.TargetKeyValue = 3;
-        Engine.Click(select.gameObject);
-        Engine.Step(Frame);
-        Assert.Equal("Splash", Application.loadedLevelName);
-        SavesManager.SetInt("Season1LevelsCompleted", 3);
-        Engine.Click(select.gameObject);
-        int score = RunAndDie(3f);
-        Assert.Equal("SurvivalMode", Application.loadedLevelName);
-        Assert.True(score > 3);
-        Assert.Equal(score, SavesManager.GetInt("S1SurvivalHighscore"));
-        Assert.Equal(score, Gp.BestScores[GPGSIds.leaderboard_distance_in_survival_mode]);
-        Assert.True(Until(() => Get("LosePopup").activeSelf, 2f));
-        Assert.Equal(10, LivesManager.Instance.Lives);
-    }
-
-    [Fact]
-    public void SurvivalKeepsTheBestPerSeasonAndSendsEveryRun()
-    {
-        var page = new WebPage(null);
-        page.Install();
-        Boot();
-        RegisterSurvival();
-        SavesManager.SetInt("S2SurvivalHighscore", 100000);
-        LevelController.SeasonId = 1;
-        Application.LoadLevel("SurvivalMode");
-        int best = RunAndDie(3f);
-        Application.LoadLevel("SurvivalMode");
-        int lower = RunAndDie(1.5f);
-        Assert.InRange(lower, 1, best - 1);
-        Assert.Equal(best, SavesManager.GetInt("S1SurvivalHighscore"));
-        Assert.Equal(100000, SavesManager.GetInt("S2SurvivalHighscore"));
-        Assert.Equal(new[] { best + " 1", lower + " 1" }, page.Events.Where(e => e.Category == "runningking/survival").Select(e => e.Param + " " + e.Value));
-        Assert.DoesNotContain(page.PageViews, v => v.StartsWith("runningking/level_"));
-        var runs = AppMetrica.Events.Where(e => e.Key == "survival").Select(e => string.Join(" ", e.Value.Values));
-        Assert.Equal(new[] { best + " 0 0 10", lower + " 0 1 10" }, runs);
     }
 
     [Fact]
