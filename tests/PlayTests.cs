@@ -14,74 +14,10 @@ public class PlayTests : GameTest
     static Vector3 At(string name) { return Get(name).transform.localPosition; }
     static string Text(string name) { return Get(name).GetComponent<UILabel>().text; }
     static string Pic(string name) { return Get(name).GetComponent<UITexture>().mainTexture.name; }
-    static T Button<T>(string name, GameObject parent) where T : Component
-    {
-        var b = Obj(name, parent);
-        b.AddComponent<UITexture>();
-        Tween<TweenRotation>(b);
-        Tween<TweenScale>(b);
-        return b.AddComponent<T>();
-    }
-
-    // The pause menu as the level scene holds it: a pause button in "Ui", the menu beside it.
-    static void BuildPause()
-    {
-        Engine.Build(() =>
-        {
-            var ui = Get("Ui");
-            var menu = Obj("PauseMenu", null, false);
-            var pm = menu.AddComponent<GamePauseMenu>();
-            pm.LevelName = Obj("PauseLevel", menu).AddComponent<UILabel>();
-            pm.PauseText = Obj("PauseText", menu).AddComponent<UILabel>();
-            pm.PauseText.gameObject.AddComponent<TextLoad>().Key = "%PAUSE0%";
-            var back = Obj("PauseBack", menu);
-            back.AddComponent<UITexture>();
-            Tween<TweenAlpha>(back);
-            back.AddComponent<TweenPauseBackground>();
-            var cloud = Obj("Cloud", menu);
-            cloud.transform.localPosition = new Vector3(0, 900);
-            Tween<TweenPosition>(cloud);
-            cloud.AddComponent<PauseMenuClouds>().To = new Vector3(0, 400);
-            var sound = Button<GameSoundButton>("PauseSound", menu);
-            sound.On = Resources.Load<Texture2D>("UI/SoundOn");
-            sound.Off = Resources.Load<Texture2D>("UI/SoundOff");
-            Button<GameRestartButton>("PauseRestart", menu).ButtonType = GameToMenuButton.MenuButtomType.LevelPause;
-            Button<GameToMenuButton>("PauseToMenu", menu).ButtonType = GameToMenuButton.MenuButtomType.LevelPause;
-            var tips = Obj("Tips", menu, false);
-            Button<GamePauseFUE>("TipsOn", menu).Target = tips;
-            Get("TipsOn").GetComponent<GamePauseFUE>().Show = true;
-            Button<GamePauseFUE>("TipsOff", tips).Target = tips;
-            var resume = Button<GameResumeButton>("Resume", menu);
-            resume.Activate = ui;
-            resume.Deactivate = menu;
-            resume.Pmc = cloud.GetComponent<PauseMenuClouds>();
-            resume.Buttons = new[] { sound.gameObject, Get("PauseRestart"), Get("PauseToMenu") };
-            resume.Background = back.GetComponent<TweenAlpha>();
-            resume.Clouds = new[] { cloud.GetComponent<TweenPosition>() };
-            resume.TitleText = pm.PauseText.gameObject;
-            var pause = Obj("PauseButton", ui).AddComponent<GamePauseButton>();
-            pause.gameObject.AddComponent<UITexture>();
-            pause.Activate = menu;
-            pause.Deactivate = ui;
-        });
-    }
-
     [Fact]
     public void FinishedLevelShowsKeyThenWinPopupAndNextLoadsTheNextLevel()
     {
         PlayLevel("1-1");
-        Engine.Build(() =>
-        {
-            var item = Obj("FinishCoin", Get("FinishPopup"));
-            item.AddComponent<UITexture>().alpha = 0;
-            Tween<TweenAlpha>(item);
-            Tween<TweenScale>(item);
-            item.AddComponent<FinishItem>();
-            var share = Obj("SharePanel", Get("FinishPopup"));
-            Tween<TweenPosition>(share);
-            share.AddComponent<PopupSharePanel>();
-            Obj("AchievementShare", share).AddComponent<AchievementShare>();
-        });
         var root = Get("FinishPopups").GetComponent<PopupsRoot>();
         Assert.True(Until(() => Get("KeyPopup").activeSelf, 10f));
         Assert.Equal(new[] { "[K]", "[C]" }, root.Queue);
@@ -108,13 +44,14 @@ public class PlayTests : GameTest
         Assert.Equal("1-2", GameController.LoadLevelName);
         Engine.Step(Frame);
         Assert.NotSame(root.gameObject, Get("FinishPopups"));
+        Assert.True(Until(() => Get("Player").activeSelf, 5f));
+        Assert.Equal(39f, GameObject.Find("FinishDoor").transform.position.x);
     }
 
     [Fact]
     public void PauseFreezesTheLevelWithAMessageAndResumePlaysOn()
     {
         PlayLevel("1-1");
-        BuildPause();
         Run(0.5f);
         var player = Get("Player").transform;
         Engine.Click(Get("PauseButton"));
@@ -128,7 +65,7 @@ public class PlayTests : GameTest
         Assert.Equal(x, player.position.x);
         Assert.Equal(0f, Get("LevelMusic").GetComponent<AudioSource>().pitch);
         Assert.Equal(0.3f, Get("PauseBack").GetComponent<UITexture>().alpha, 3);
-        Assert.Equal(new Vector3(0, 400), At("Cloud"));
+        Assert.Equal(new Vector3(0, 400), At("PauseCloud"));
         Assert.Equal(Vector3.one, Get("Resume").transform.localScale);
 
         Engine.Click(Get("Resume"));
@@ -146,7 +83,6 @@ public class PlayTests : GameTest
     public void EscapeTogglesPauseAndPauseButtonsSwitchSoundAndTipsAndChargeALife()
     {
         PlayLevel("1-1");
-        BuildPause();
         Engine.Step(Frame);
         for (int i = 0; i < 12; i++)
         {
@@ -164,6 +100,12 @@ public class PlayTests : GameTest
         Assert.Equal(0f, AudioListener.volume);
         Assert.Equal(0, PlayerPrefs.GetInt("OptSound"));
         Assert.Equal("SoundOff", Pic("PauseSound"));
+        Engine.PauseApp(true);
+        Reboot();
+        PlayLevel("1-1");
+        Engine.Click(Get("PauseButton"));
+        Assert.Equal("SoundOff", Pic("PauseSound"));
+        Assert.Equal(0f, AudioListener.volume);
         Engine.Click(Get("PauseSound"));
         Assert.Equal(1f, AudioListener.volume);
         Assert.Equal(1, PlayerPrefs.GetInt("OptSound"));
@@ -180,7 +122,6 @@ public class PlayTests : GameTest
         Engine.Step(Frame);
         Assert.NotSame(ui, Get("Ui"));
         Assert.True(Until(() => Get("Player").activeSelf, 5f));
-        BuildPause();
         Engine.Step(Frame);
         Engine.Click(Get("PauseButton"));
         Engine.Click(Get("PauseToMenu"));
@@ -197,10 +138,16 @@ public class PlayTests : GameTest
         PlayerPrefs.SetInt("lastTimerTime", timer);
         PlayerPrefs.SetInt("lastSaveTime", DateTimeUtils.GetCurrentTime() - away);
         PlayerPrefs.Save();
+        Reboot();
+        Boot();
+    }
+
+    // The app closed and started again: a fresh engine reading the saves back.
+    static void Reboot()
+    {
         Engine.Reset();
         Register();
         TextData.Data.Clear();
-        Boot();
     }
 
     [Fact]
@@ -331,42 +278,28 @@ public class PlayTests : GameTest
         Assert.Equal("SeasonSelect", GameController.LoadMenuState);
     }
 
-    // The survival scene: the example's level scene with its controller in survival mode.
-    static void RegisterSurvival()
-    {
-        Engine.RegisterScene("SurvivalMode", () => { BuildLevel(); Get("LevelController").GetComponent<LevelController>().Survival = true; });
-        Scenes.RegisterLevelPrefabs();
-        GameController.LoadLevelName = "1-1";
-    }
-
     static int RunAndDie(float seconds)
     {
         Engine.Step(Frame);
         Assert.True(Until(() => Get("Player").activeSelf, 5f));
         Run(seconds);
-        var player = Get("Player");
-        int score = (int)player.transform.position.x;
-        player.GetComponent<PlayerController>().KillPlayer("Crowd");
-        return score;
+        Get("Crowd").transform.position = Get("Player").transform.position;
+        Engine.Step(Frame);
+        Assert.False(LevelController.KingAlive);
+        return (int)Get("Player").transform.position.x;
     }
 
     [Fact]
     public void SurvivalRunScoresItsDistanceAndSavesAndPostsANewBest()
     {
         Boot();
-        RegisterSurvival();
+        RegisterLevelPrefabs();
         PlayServicesController.Login(true, null);
-        var select = Obj("Survival1Button").AddComponent<SurvivalSeasonSelect>();
-        select.SeasonId = 1;
-        select.TargetKey = "Season1LevelsCompleted";
-        select.TargetKeyValue = 3;
-        Engine.Click(select.gameObject);
-        Engine.Step(Frame);
-        Assert.Equal("Splash", Application.loadedLevelName);
-        SavesManager.SetInt("Season1LevelsCompleted", 3);
-        Engine.Click(select.gameObject);
+        LevelController.SeasonId = 1;
+        Application.LoadLevel("SurvivalMode");
         int score = RunAndDie(3f);
         Assert.Equal("SurvivalMode", Application.loadedLevelName);
+        Assert.Null(GameObject.Find("LevelLoader"));
         Assert.True(score > 3);
         Assert.Equal(score, SavesManager.GetInt("S1SurvivalHighscore"));
         Assert.Equal(score, Gp.BestScores[GPGSIds.leaderboard_distance_in_survival_mode]);
@@ -380,7 +313,7 @@ public class PlayTests : GameTest
         var page = new WebPage(null);
         page.Install();
         Boot();
-        RegisterSurvival();
+        RegisterLevelPrefabs();
         SavesManager.SetInt("S2SurvivalHighscore", 100000);
         LevelController.SeasonId = 1;
         Application.LoadLevel("SurvivalMode");
