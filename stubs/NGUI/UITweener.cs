@@ -1,6 +1,8 @@
 // Stand-in for NGUI's tweens (UITweener with TweenPosition, TweenScale, TweenRotation, TweenAlpha):
 // while enabled, a tweener moves one value of its object linearly from `from` to `to` over
-// `duration` seconds (after `delay`), then disables itself; PlayReverse runs it back to `from`.
+// `duration` seconds (after `delay`), then disables itself and runs the calls in onFinished;
+// PlayReverse runs it back to `from`.
+using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -11,6 +13,8 @@ public abstract class UITweener : MonoBehaviour
     public float delay;
     /// <summary>Run on real time (Time.unscaledDeltaTime), so it also plays while the game is paused.</summary>
     public bool ignoreTimeScale = true;
+    /// <summary>Calls run each time the tween reaches its end, as the scene wired them.</summary>
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     private float _factor;   // 0 at from, 1 at to
     private bool _reverse;   // heading back to from
@@ -72,7 +76,10 @@ public abstract class UITweener : MonoBehaviour
         _factor = Mathf.Clamp01(_factor + (_reverse ? -step : step));
         Apply(_factor);
         if (_reverse ? _factor <= 0f : _factor >= 1f)
+        {
             enabled = false;
+            EventDelegate.Execute(onFinished);
+        }
     }
 
     /// <summary>Sets the object's value for a factor (0 = from, 1 = to).</summary>

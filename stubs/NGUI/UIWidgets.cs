@@ -1,6 +1,9 @@
 // Stand-in for the NGUI UI kit (widgets and layout parts): nothing is drawn. Each component keeps
 // the state the game sets on it (alpha, depth, text, texture, sprite, clip range, root height,
-// button state), and UIAnchor keeps its object at its anchor point plus pixelOffset.
+// button state), UIAnchor keeps its object at its anchor point plus pixelOffset, a UIButton runs
+// its onClick list when clicked, and EventDelegate is the scene-wired call those lists hold.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>Base of everything NGUI lays out: has an alpha and knows its parent rect.</summary>
@@ -84,8 +87,54 @@ public class UIAnchor : MonoBehaviour
     }
 }
 
-/// <summary>A clickable button; isEnabled false marks it as not usable (greyed out).</summary>
+/// <summary>
+/// A clickable button; isEnabled false marks it as not usable (greyed out), and then a click does
+/// nothing. A click runs the calls in onClick, as the scene wired them.
+/// </summary>
 public class UIButton : MonoBehaviour
 {
     public bool isEnabled = true;
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    private void OnClick()
+    {
+        if (isEnabled)
+            EventDelegate.Execute(onClick);
+    }
+}
+
+/// <summary>
+/// A call of a public method with no parameters on a script, as a scene holds it in an onClick or
+/// onFinished list: the script and the method's name. A destroyed script is not called.
+/// </summary>
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    public MonoBehaviour target;
+    public string methodName;
+
+    public EventDelegate(Callback call)
+    {
+        target = (MonoBehaviour)call.Target;
+        methodName = call.Method.Name;
+    }
+
+    public void Execute()
+    {
+        if (target != null)
+            ((Callback)Delegate.CreateDelegate(typeof(Callback), target, methodName))();
+    }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        foreach (EventDelegate call in list.ToArray())
+            call.Execute();
+    }
+
+    /// <summary>Appends a call to a list (how a scene builder wires a button or a tween).</summary>
+    public static void Add(List<EventDelegate> list, Callback call)
+    {
+        list.Add(new EventDelegate(call));
+    }
 }
