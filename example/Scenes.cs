@@ -55,7 +55,9 @@ public static class Scenes
         var popup = Obj("GetLivesPopup", container).AddComponent<UIGetLivesPopup>();
         popup.visibleObject = Obj("GetLivesVisible", popup.gameObject, false);
         popup.livesCount = Label<UILabel>("GetLivesCount", popup.visibleObject);
-        popup.watchAdsButton = Obj("WatchAdsButton", popup.visibleObject);
+        popup.watchAdsButton = Button("WatchAdsButton", popup.visibleObject, popup.OnAdsButtonClick).gameObject;
+        Button("BuyLivesButton", popup.visibleObject, popup.OnBuyButtonClick);
+        Button("CloseLivesButton", popup.visibleObject, popup.OnCloseButtonClick);
         popup.camera = Obj("PopupCamera", popup.gameObject);
 
         var beldedor = Obj("Beldedor").AddComponent<Beldedor>();
@@ -76,28 +78,35 @@ public static class Scenes
         screen.StampParticle = Asset("Particles/StampParticle");
     }
 
+    /// <summary>The menu's localized labels, as the menu builds them; the language button relabels them all.</summary>
+    static List<TextLoad> _texts;
+
     static void BuildMenu()
     {
         Obj("Camera").AddComponent<Camera>().tag = "MainCamera";
         var music = Obj("Music").AddComponent<AudioSource>();
         var init = Obj("MenuInit").AddComponent<MenuInit>();
+        var root = Obj("UIRoot");
+        root.AddComponent<UIRootScale>().Root = root.AddComponent<UIRoot>();
+        var popups = Obj("Popups", root);
+        popups.AddComponent<PopupScaler>();
+        _texts = new List<TextLoad>();
 
-        var main = Obj("Main", null, false);
-        var season = Obj("SeasonSelect", null, false);
-        var season1 = Obj("Season1", null, false);
+        var main = Obj("Main", root, false);
+        var season = Obj("SeasonSelect", root, false);
         init.Main = main;
         init.SeasonSelect = season;
-        init.Season1 = season1;
-        init.Season2 = Obj("Season2", null, false);
-        init.Survival = Obj("Survival", null, false);
+        init.Season1 = Obj("Season1", root, false);
+        init.Season2 = Obj("Season2", root, false);
+        init.Survival = Obj("Survival", root, false);
 
         var screen = main.AddComponent<MainScreen>();
         screen.MainMusic = music;
         screen.FlashPositions = Obj("FlashPositions", main).transform;
         for (int i = 0; i < 3; i++) Obj("Flash" + i, screen.FlashPositions.gameObject).transform.localPosition = new Vector3(i * 2 - 2, 3);
         screen.FlashParticle = Asset("Particles/Flash");
-        screen.ExitPopupView = Obj("ExitPopup", null, false);
-        screen.CreditsView = Obj("Credits", null, false);
+        screen.ExitPopupView = Obj("ExitPopup", popups, false);
+        screen.CreditsView = Obj("Credits", main, false);
         screen.UserName = Label<UILabel>("UserName", main);
         screen.MenuView = Obj("MenuView", main);
 
@@ -105,15 +114,16 @@ public static class Scenes
         smm.ThisView = main;
         smm.SeasonSelectView = season;
         smm.SurvivalView = init.Survival;
-        smm.HallOfFameView = Obj("HallOfFame", null, false);
-        smm.ComicsView = Obj("Comics", null, false);
+        smm.HallOfFameView = Obj("HallOfFame", root, false);
+        smm.ComicsView = Obj("Comics", root, false);
         var positions = Obj("Positions", screen.MenuView).transform;
         for (int p = -2; p <= 2; p++) Obj(p.ToString(), positions.gameObject).transform.localPosition = new Vector3(p * 300, 0);
-        var names = new[] { "CampaignButton", "SurvivalButton", "FameHallButton" };
+        var names = new[] { "Campaign", "Survival", "FameHall" };
+        var keys = new[] { "%CAMPAIGN%", "%SURVIVAL%", "%HALLOFFAME%" };
         smm.Buttons = new MenuScrollButton[3];
         for (int i = 0; i < 3; i++)
         {
-            var button = Obj(names[i], screen.MenuView);
+            var button = Obj(names[i] + "Button", screen.MenuView);
             button.AddComponent<UI2DSprite>();
             Tween<TweenPosition>(button);
             Tween<TweenScale>(button);
@@ -121,12 +131,21 @@ public static class Scenes
             smm.Buttons[i].CurrentPosition = i;
             smm.Buttons[i].Positions = positions;
             smm.Buttons[i].Smm = smm;
+            button.AddComponent<ScrollButtonAnimation>().Sprites = Frames("Images/UI/Menu/" + names[i] + "/", 4);
+            Text(names[i] + "Label", button, keys[i]);
         }
         foreach (var b in smm.Buttons) b.ButtonsArray = smm.Buttons;
 
+        BuildMainParts(screen, smm);
+        BuildExitPopup(screen.ExitPopupView, screen.MenuView, music);
         BuildComics(smm.ComicsView, music, season);
-        BuildSeasonSelect(season, main, season1, music);
-        BuildLevelSelect(season1, season);
+        BuildSeasonSelect(season, main, init.Season1, init.Season2, music);
+        BuildLevelSelect(init.Season1, season, 1, 10);
+        BuildLevelSelect(init.Season2, season, 2, 2);
+        BuildSurvival(init.Survival, main, music);
+        BuildHallOfFame(smm.HallOfFameView, root, main, music);
+        BuildDailyBonus(popups);
+        BuildSettings(screen.MenuView);
     }
 
     static void BuildComics(GameObject view, AudioSource music, GameObject next)
@@ -151,58 +170,379 @@ public static class Scenes
         skip.TargetView = next;
     }
 
-    static void BuildSeasonSelect(GameObject view, GameObject main, GameObject season1, AudioSource music)
+    static void BuildSeasonSelect(GameObject view, GameObject main, GameObject season1, GameObject season2, AudioSource music)
+    {
+        var sss = SeasonFloors(view, "Season", main, music);
+        for (int s = 1; s <= 2; s++)
+        {
+            var button = Obj("Season" + s + "Button", view);
+            Tween<TweenRotation>(button);
+            var ssb = button.AddComponent<SeasonSelectButton>();
+            ssb.Sss = sss;
+            ssb.SeasonId = s;
+            ssb.Activate = s == 1 ? season1 : season2;
+            ssb.Deactivate = view;
+            ssb.ClickSound = Asset(SoundData.UIButtonClick);
+        }
+    }
+
+    /// <summary>
+    /// A season's level select: ten level buttons a page, the arrows that page through, the page
+    /// number. Season 1's objects have plain names, season 2's end in "2" (its levels are "2-1"...).
+    /// </summary>
+    static void BuildLevelSelect(GameObject view, GameObject seasonSelect, int season, int pages)
+    {
+        var mark = season == 1 ? "" : season.ToString();
+        view.AddComponent<LevelSelectBackAndroidButton>().SeasonSelectView = seasonSelect;
+        var levels = Obj("Levels" + mark, view);
+        var scroll = levels.AddComponent<LevelScroll>();
+        scroll.Season = season;
+        scroll.Pages = pages;
+        scroll.Tp = Tween<TweenPosition>(levels);
+        scroll.Positions = new Vector3[pages];
+        for (int p = 0; p < pages; p++) scroll.Positions[p] = new Vector3(-1500 * p, 0);
+        var indicator = Obj("PageIndicator" + mark, view);
+        scroll.Indicator = indicator.AddComponent<ScrollIndicator>();
+        scroll.Indicator.Number = Label<UILabel>("PageNumber" + mark, indicator);
+        scroll.RightButton = Button("RightArrow" + mark, view, scroll.MoveRight).gameObject;
+        scroll.LeftButton = Button("LeftArrow" + mark, view, scroll.MoveLeft).gameObject;
+        for (int l = 1; l <= pages * 10; l++)
+        {
+            var button = Obj(season + "-" + l, levels);
+            button.AddComponent<UITexture>();
+            Label<UITexture>("Image", button);
+            button.AddComponent<LevelSelectButton>();
+        }
+    }
+
+    /// <summary>An NGUI button whose click calls a script's public method (its onClick list).</summary>
+    static UIButton Button(string name, GameObject parent, EventDelegate.Callback onClick)
+    {
+        var button = Label<UIButton>(name, parent);
+        EventDelegate.Add(button.onClick, onClick);
+        return button;
+    }
+
+    /// <summary>A label that shows the text of a %KEY% of TextData in the chosen language.</summary>
+    static void Text(string name, GameObject parent, string key)
+    {
+        var text = Label<UILabel>(name, parent).gameObject.AddComponent<TextLoad>();
+        text.Key = key;
+        _texts.Add(text);
+    }
+
+    static Sprite[] Frames(string folder, int count)
+    {
+        var frames = new Sprite[count];
+        for (int i = 0; i < count; i++) frames[i] = Resources.Load<Sprite>(folder + i);
+        return frames;
+    }
+
+    /// <summary>The main view's other parts: animations, credits, version, links, sign-ins, lives.</summary>
+    static void BuildMainParts(MainScreen screen, ScrollMenuMain smm)
+    {
+        var main = screen.gameObject;
+        var menu = screen.MenuView;
+        var king = Obj("MenuKing", main);
+        king.AddComponent<UI2DSprite>();
+        king.AddComponent<Animator>();
+        var k = king.AddComponent<MenuAnimatedKing>();
+        k.Sprites = Frames("Images/UI/Menu/King/", 4);
+        k.FirstButton = smm.Buttons[0];
+        k.LastButton = smm.Buttons[2];
+        var torch = Obj("Torch", main);
+        torch.AddComponent<UI2DSprite>();
+        var flame = torch.AddComponent<UI2DSpriteAnimation>();
+        flame.Sprites = Frames("Images/UI/Menu/Torch/", 4);
+        flame.Delay = 0.1f;
+        // The airship crosses the sky; each time its flight ends it turns and flies back.
+        var flight = Obj("Airship", main).AddComponent<TweenPosition>();
+        flight.from = new Vector3(-1200, 150);
+        flight.to = new Vector3(1200, 220);
+        flight.duration = 40f;
+        EventDelegate.Add(flight.onFinished, flight.gameObject.AddComponent<Airship>().RestartAnimation);
+
+        var credits = screen.CreditsView;
+        credits.AddComponent<UILabel>();
+        var scroll = Tween<TweenPosition>(credits);
+        scroll.from = new Vector3(0, -900);
+        scroll.to = new Vector3(0, 900);
+        scroll.duration = 30f;
+        credits.AddComponent<Credits>();
+        var info = Obj("Info", menu).AddComponent<SimpleButton>();
+        info.Activate = credits;
+        info.Deactivate = menu;
+        Label<UILabel>("Version", main).gameObject.AddComponent<VersionText>();
+        var more = Obj("MoreGames", main).AddComponent<MoreGames>();
+        more.Cloud = Obj("ThunderCloud", main).AddComponent<Animator>();
+
+        var portal = Obj("FacebookLogin", menu).AddComponent<MenuFacebookLogin>();
+        portal.Texture = portal.gameObject.AddComponent<UITexture>();
+        portal.on = Resources.Load<Texture2D>("Images/UI/Menu/Facebook/on");
+        portal.off = Resources.Load<Texture2D>("Images/UI/Menu/Facebook/off");
+        var gp = Obj("GooglePlay", menu).AddComponent<GooglePlayButtonsPanel>();
+        gp.loginButton = Button("GpLogin", gp.gameObject, gp.OnLoginButtonClick).gameObject;
+        gp.logoutButton = Button("GpLogout", gp.gameObject, gp.OnLogOutButtonClick).gameObject;
+        gp.achievementsButton = Button("GpAchievements", gp.gameObject, gp.OnachievementsButtonClick).gameObject;
+        gp.leaderboardButton = Button("GpLeaderboard", gp.gameObject, gp.OnLeaderboardButtonClick).gameObject;
+
+        var lives = Obj("LivesPanel", menu).AddComponent<UILivesPanel>();
+        lives.LivesCount = Label<UILabel>("LivesCount", lives.gameObject);
+        lives.RepairContainer = Obj("Repair", lives.gameObject);
+        lives.RepairTime = Label<UILabel>("RepairTime", lives.RepairContainer);
+        lives.AddButton = Button("AddLives", lives.gameObject, lives.OnAddLivesButtonClick);
+    }
+
+    static void BuildExitPopup(GameObject view, GameObject menu, AudioSource music)
+    {
+        var exit = view.AddComponent<ExitPopupController>();
+        exit.Music = music;
+        exit.MainScreen = menu;
+        Text("ExitText", view, "%EXIT_GAME%");
+        foreach (var answer in new[] { "Yes", "No" })   // the button's name is its answer
+        {
+            var button = Label<UITexture>(answer, view).gameObject.AddComponent<ExitPopupButton>();
+            button.Controller = exit;
+            button.Normal = Resources.Load<Texture2D>("Images/UI/Menu/Exit/" + answer);
+            button.Pressed = Resources.Load<Texture2D>("Images/UI/Menu/Exit/" + answer + "Pressed");
+        }
+    }
+
+    /// <summary>The gear and its panel; built last, as its language button relabels every label.</summary>
+    static void BuildSettings(GameObject menu)
+    {
+        var panel = Obj("SettingsPanel", menu);
+        panel.transform.localPosition = new Vector3(0, -150);
+        Obj("Gear", menu).AddComponent<SettingsButton>().Panel = Tween<TweenPosition>(panel);
+        var sound = Obj("Sound", panel).AddComponent<SettingsSoundButton>();
+        sound.StateIndicator = Obj("Muted", sound.gameObject, false);
+        var lang = Obj("Lang", panel).AddComponent<LanguageButton>();
+        lang.LangIcon = lang.gameObject.AddComponent<UITexture>();
+        lang.Change = _texts.ToArray();
+    }
+
+    /// <summary>
+    /// A season select's floors, named by its prefix: the camera and king that the elevator moves
+    /// from floor to floor, the rope, the cloud over the locked second floor.
+    /// </summary>
+    static SeasonSelectScroll SeasonFloors(GameObject view, string prefix, GameObject main, AudioSource music)
     {
         var sss = view.AddComponent<SeasonSelectScroll>();
         sss.MainMenuView = main;
         sss.MainMusic = music;
-        sss.CameraTweenPosition = Tween<TweenPosition>(Obj("SeasonCamera", view));
-        sss.KingTweenPosition = Tween<TweenPosition>(Obj("SeasonKing", view));
-        sss.CameraPositions = Obj("CameraPositions", view).transform;
-        sss.KingPositions = Obj("KingPositions", view).transform;
+        sss.CameraTweenPosition = Tween<TweenPosition>(Obj(prefix + "Camera", view));
+        sss.KingTweenPosition = Tween<TweenPosition>(Obj(prefix + "King", view));
+        sss.CameraPositions = Obj(prefix + "CameraPositions", view).transform;
+        sss.KingPositions = Obj(prefix + "KingPositions", view).transform;
         for (int s = 1; s <= 2; s++)
         {
             Obj(s.ToString(), sss.CameraPositions.gameObject).transform.localPosition = new Vector3(0, (s - 1) * 700);
             Obj(s.ToString(), sss.KingPositions.gameObject).transform.localPosition = new Vector3(0, (s - 1) * 700 - 200);
         }
-        sss.Clouds = new[] { Obj("Cloud1", view) };
-        var rope = Obj("Rope", view);
+        sss.Clouds = new[] { Obj(prefix + "Cloud", view) };
+        var rope = Obj(prefix + "Rope", view);
         rope.AddComponent<UI2DSprite>();
         sss.ContainerRopeAnimator = rope.AddComponent<ContainerRopeAnimator>();
-        sss.ContainerRopeAnimator.Sprites = new[] { Resources.Load<Sprite>("Images/UI/Rope/0"), Resources.Load<Sprite>("Images/UI/Rope/1") };
-
-        var button = Obj("Season1Button", view);
-        Tween<TweenRotation>(button);
-        var ssb = button.AddComponent<SeasonSelectButton>();
-        ssb.Sss = sss;
-        ssb.SeasonId = 1;
-        ssb.Activate = season1;
-        ssb.Deactivate = view;
-        ssb.ClickSound = Asset(SoundData.UIButtonClick);
+        sss.ContainerRopeAnimator.Sprites = Frames("Images/UI/Rope/", 2);
+        return sss;
     }
 
-    static void BuildLevelSelect(GameObject view, GameObject seasonSelect)
+    /// <summary>
+    /// Survival: the seasons' floors, each with its run button that opens once the whole season is
+    /// played (a lock hint over it, which nothing in the scripts shows), the best scores, and the
+    /// friends leaderboard that pulls down over them.
+    /// </summary>
+    static void BuildSurvival(GameObject view, GameObject main, AudioSource music)
     {
-        view.AddComponent<LevelSelectBackAndroidButton>().SeasonSelectView = seasonSelect;
-        var levels = Obj("Levels", view);
-        var scroll = levels.AddComponent<LevelScroll>();
-        scroll.Season = 1;
-        scroll.Pages = 10;
-        scroll.Tp = Tween<TweenPosition>(levels);
-        scroll.Positions = new Vector3[10];
-        for (int p = 0; p < 10; p++) scroll.Positions[p] = new Vector3(-1500 * p, 0);
-        var indicator = Obj("PageIndicator", view);
-        scroll.Indicator = indicator.AddComponent<ScrollIndicator>();
-        scroll.Indicator.Number = Label<UILabel>("PageNumber", indicator);
-        scroll.RightButton = Obj("RightArrow", view);
-        scroll.LeftButton = Obj("LeftArrow", view);
-        for (int l = 1; l <= 10; l++)
+        var sss = SeasonFloors(view, "Survival", main, music);
+        sss.SurvivalMode = true;
+        var bests = view.AddComponent<SurvivalSeasonSelectMenuMain>();
+        bests.Season1Score = Label<UILabel>("Best1", view);
+        bests.Season2Score = Label<UILabel>("Best2", view);
+        for (int s = 1; s <= 2; s++)
         {
-            var button = Obj("1-" + l, levels);
-            button.AddComponent<UITexture>();
-            Label<UITexture>("Image", button);
-            button.AddComponent<LevelSelectButton>();
+            var button = Obj("S" + s + "Button", view);
+            button.AddComponent<UI2DSprite>().depth = 5;
+            Text("Text", button, "%SURVIVAL%");
+            var run = button.AddComponent<SurvivalSeasonSelect>();
+            run.SeasonId = s;
+            run.TargetKey = "Season" + s + "LevelsCompleted";
+            run.TargetKeyValue = GameController.SeasonLevels[s - 1];
+            var hint = Obj("S" + s + "Lock", button, false);
+            hint.AddComponent<UITexture>();
+            hint.AddComponent<MenuSurvivalLock>();
+            Text("S" + s + "LockText", hint, "%SURVIVALLOCK%");
         }
+
+        var lm = view.AddComponent<LeaderboardMain>();
+        lm.Sss = sss;
+        var panel = Obj("LbPanel", view);
+        lm.LoginBoard = Obj("LoginBoard", panel);
+        Obj("LbLogin", lm.LoginBoard).AddComponent<LeaderboardLogin>().Lm = lm;
+        lm.LeaderBoard = Obj("Board", panel);
+        var rows = Obj("Rows", lm.LeaderBoard);
+        (lm.ElementsContainer = rows.transform).localPosition = new Vector3(0, 175);
+        lm.Element = Obj("Row", rows, false);
+        lm.Element.AddComponent<UITexture>();
+        var row = lm.Element.AddComponent<LeaderboardElement>();
+        row.Place = Label<UILabel>("RowPlace", lm.Element);
+        row.Score = Label<UILabel>("RowScore", lm.Element);
+        row.Img = Label<UITexture>("RowImg", lm.Element);
+        row.PlaceIcon = Label<UITexture>("RowMedal", lm.Element);
+        var scroll = Obj("RowsTouch", lm.LeaderBoard).AddComponent<LeaderboardElementsScroll>();
+        scroll.sss = sss;
+        scroll.ScrollWidget = rows.transform;
+        scroll.LeaderboardM = lm;
+        var tab = Obj("PullTab", view).AddComponent<LeaderboardShowButton>();
+        tab.Tp = Tween<TweenPosition>(panel);
+        tab.LeaderboardText = Obj("PullHint", view, false);
+        tab.ScrollArrows = Obj("ScrollArrows", view, false);
+    }
+
+    /// <summary>The hall of fame: a carousel of two entries, the dungeon and the achievements gallery.</summary>
+    static void BuildHallOfFame(GameObject view, GameObject root, GameObject main, AudioSource music)
+    {
+        var hof = view.AddComponent<HallOfFameMain>();
+        hof.MainScreen = main;
+        hof.MainMusic = music;
+        var dots = hof.ScrollIndicatorScript = Obj("Dots", view).AddComponent<ScrollIndicator2>();
+        dots.Activated = Resources.Load<Texture2D>("Images/UI/HallOfFame/on");
+        dots.Deactivated = Resources.Load<Texture2D>("Images/UI/HallOfFame/off");
+        dots.Indicators = new[] { Label<UITexture>("Dot0", dots.gameObject), Label<UITexture>("Dot1", dots.gameObject) };
+        Button("FameLeft", view, hof.MoveLeft);
+        Button("FameRight", view, hof.MoveRight);
+        var entries = new[] { BuildDungeon(root, view, music), BuildGallery(root, view) };
+        var keys = new[] { "%RETIRE%", "%ACHIEVEMENTS%" };
+        hof.Buttons = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var entry = hof.Buttons[i] = Obj("Fame" + i, view);
+            entry.transform.localPosition = new Vector3(1500 * i, 0);
+            Tween<TweenPosition>(entry).duration = 0.5f;
+            Text("Fame" + i + "Label", entry, keys[i]);
+            var b = entry.AddComponent<HallOfFameButton>();
+            b.Hofm = hof;
+            b.Deactivate = view;
+            b.Activate = entries[i];
+        }
+    }
+
+    /// <summary>
+    /// The dungeon: a jailed character per season, freed by a key of three of that season's gifts
+    /// (the first, third and fifth); a missing part shows the locked tablet.
+    /// </summary>
+    static GameObject BuildDungeon(GameObject root, GameObject hallOfFame, AudioSource music)
+    {
+        var jail = Obj("Jail", root, false);
+        var init = jail.AddComponent<JailInit>();
+        init.HallOfFameView = hallOfFame;
+        init.MainMusic = music;
+        for (int c = 1; c <= 2; c++)
+        {
+            var character = Obj("Char" + c, jail).AddComponent<JailCharacter>();
+            var cell = character.gameObject;
+            character.CharacterID = "Character" + c;
+            character.Shadow = Obj("Shadow" + c, cell);
+            character.Blind = Obj("Blind" + c, cell);
+            character.BlindLeft = Obj("BlindL" + c, cell);
+            character.BlindRight = Obj("BlindR" + c, cell);
+            character.Grid = Obj("Grid" + c, cell);
+            var key = Obj("Key" + c, jail).AddComponent<KeyClick>();
+            key.Jc = character;
+            key.SaveKey = "S" + c + "Gifts";
+            key.KeyPart1 = Obj("Part" + c + "1", key.gameObject);
+            key.KeyPart2 = Obj("Part" + c + "2", key.gameObject);
+            key.KeyPart3 = Obj("Part" + c + "3", key.gameObject);
+            key.KeyPart2Id = 2;
+            key.KeyPart3Id = 4;
+            key.LockedTablet = Obj("Tablet" + c, jail, false);
+            Text("Tablet" + c + "Text", key.LockedTablet, "%JAIL_LOCKED%");
+            key.CharacterInfo = Obj("Info" + c, jail, false);
+            Text("Info" + c + "Name", key.CharacterInfo, "%CHAR" + c + "_NAME%");
+            Text("Info" + c + "Description", key.CharacterInfo, "%CHAR" + c + "_DESCRIPTION%");
+            Obj("Close" + c, key.CharacterInfo).AddComponent<JailInfoClose>();
+        }
+        return jail;
+    }
+
+    /// <summary>
+    /// The achievements gallery: two pages of tiles, each named by its achievement's number, page
+    /// arrows and number, and two cards that take turns showing a zoomed tile, flipped to its progress.
+    /// </summary>
+    static GameObject BuildGallery(GameObject root, GameObject hallOfFame)
+    {
+        var gallery = Obj("Gallery", root, false);
+        var asm = gallery.AddComponent<AchievementsScreenMain>();
+        var back = Obj("GalleryBack", gallery).AddComponent<SimpleButton>();
+        back.Activate = hallOfFame;
+        back.Deactivate = gallery;
+        asm.Page = Label<UILabel>("GalleryPage", Label<UIWidget>("GalleryPageIndicator", gallery).gameObject);
+        var zoom = asm.ZoomDialog = Obj("ZoomDialog", gallery, false);
+        (asm.Asz = zoom.AddComponent<AchievementsScreenZoom>()).Asm = asm;
+        var unzoom = Obj("Unzoom", zoom).AddComponent<AchievementsScreenUnzoom>();
+        unzoom.Asm = asm;
+        unzoom.Asz = asm.Asz;
+        asm.Pages = new GameObject[2];
+        asm.Achievements = new GameObject[10];
+        for (int p = 0; p < 2; p++)
+        {
+            var page = asm.Pages[p] = Obj("Page" + p, gallery, p == 0);
+            page.AddComponent<UIWidget>();
+            Tween<TweenPosition>(page);
+            Tween<TweenAlpha>(page);
+            page.AddComponent<AchievementsScreenPage>();
+            var arrow = Obj(p == 0 ? "PageLeft" : "PageRight", gallery).AddComponent<AchievementsScreenPageButton>();
+            arrow.Asm = asm;
+            arrow.Direction = p * 2 - 1;
+        }
+        for (int i = 0; i < 10; i++)
+        {
+            var tile = asm.Achievements[i] = Obj(i.ToString(), asm.Pages[i / 8]);
+            tile.transform.localPosition = new Vector3(i % 4 * 200 - 300, i % 8 / 4 * -200 + 100);
+            Label<UITexture>("Tile" + i, tile);
+            var click = tile.AddComponent<AchievementsScreenAClick>();
+            click.Asm = asm;
+            click.Zoom = zoom;
+            click.ThisWidget = asm.Pages[i / 8];
+        }
+        var cards = new GameObject[2];
+        for (int c = 0; c < 2; c++)
+        {
+            var card = cards[c] = Obj("Card" + c, gallery);
+            card.AddComponent<UITexture>();
+            Tween<TweenPosition>(card).duration = 0.5f;
+            Tween<TweenScale>(card);
+            Tween<TweenRotation>(card);
+            var pic = card.AddComponent<AchievementsScreenZoomedPic>();
+            pic.Asm = asm;
+            pic.Front = Resources.Load<Texture2D>("Images/UI/AchievementsScreen/CardFront");
+            pic.Back = Resources.Load<Texture2D>("Images/UI/AchievementsScreen/CardBack");
+            pic.AchievementImage = Label<UITexture>("Image" + c, card);
+            pic.AchievementTitle = Label<UILabel>("Title" + c, card);
+            pic.AchievementDescription = Label<UILabel>("Description" + c, card);
+            pic.AchievementProgress = Label<UILabel>("Progress" + c, card);
+        }
+        cards[0].GetComponent<AchievementsScreenZoomedPic>().LinkedPic = cards[1];
+        cards[1].GetComponent<AchievementsScreenZoomedPic>().LinkedPic = cards[0];
+        asm.SelectedZoomedObj = cards[0];
+        return gallery;
+    }
+
+    /// <summary>The daily bonus popup, which nothing in the scripts opens: the scene holds it closed.</summary>
+    static void BuildDailyBonus(GameObject popups)
+    {
+        var bonus = Obj("DailyBonus", popups, false).AddComponent<DailyBonusMain>();
+        bonus.OkButton = Label<UI2DSprite>("BonusOk", bonus.gameObject);
+        bonus.OkButtonSprites = Frames("Images/UI/DailyBonus/Ok/", 3);
+        var prize = Obj("Prize", bonus.gameObject, false);
+        Tween<TweenScale>(prize).from = Vector3.zero;
+        bonus.Prizes = new[] { prize };
+        var item = prize.AddComponent<DailyBonusPrizeItem>();
+        item.Rays = Obj("Rays", prize).transform;
+        item.Coin = Label<UI2DSprite>("Coin", prize);
+        item.CoinB = Tween<TweenScale>(item.Coin.gameObject);
+        item.CoinB.to = Vector3.one * 1.2f;
+        item.CoinAnimationSprites = Frames("Images/UI/DailyBonus/Coin/", 3);
     }
 
     public static void BuildLevel()

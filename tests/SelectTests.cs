@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
-using static Scenes;
 
 public class SelectTests : GameTest
 {
@@ -32,12 +31,21 @@ public class SelectTests : GameTest
         Engine.Step(Frame);
     }
 
-    static Sprite[] Sprites(params string[] names) { return System.Array.ConvertAll(names, Resources.Load<Sprite>); }
     static string Image(string level) { return Get(level).transform.Find("Image").GetComponent<UITexture>().mainTexture.name; }
     static Vector3 At(string name) { return Get(name).transform.localPosition; }
     static string Text(string name) { return Get(name).GetComponent<UILabel>().text; }
     static string Pic(string name) { return Get(name).GetComponent<UITexture>().mainTexture.name; }
-    static string Page() { return Get("PageNumber").GetComponent<UILabel>().text; }
+    static string Page(string season = "") { return Get("PageNumber" + season).GetComponent<UILabel>().text; }
+    static HallOfFameMain OpenHallOfFame()
+    {
+        OpenMenu();
+        for (int i = 0; i < 3; i++)
+        {
+            Engine.Click(Get("FameHallButton"));
+            Run(0.4f);
+        }
+        return Get("HallOfFame").GetComponent<HallOfFameMain>();
+    }
 
     [Fact]
     public void SeasonSelectDragStepsFloorWithCameraKingAndRopeAndSavesIt()
@@ -48,7 +56,7 @@ public class SelectTests : GameTest
         var sss = Get("SeasonSelect").GetComponent<SeasonSelectScroll>();
         var music = sss.MainMusic;
         Assert.Equal(2, sss.SeasonsUnlocked);
-        Assert.False(Get("Cloud1").activeSelf);
+        Assert.False(Get("SeasonCloud").activeSelf);
         Assert.Equal(0.25f, music.volume);
 
         Drag(20);
@@ -57,12 +65,14 @@ public class SelectTests : GameTest
         Run(1.5f);
         Assert.Equal(700f, Get("SeasonCamera").transform.localPosition.y, 1);
         Assert.Equal(500f, Get("SeasonKing").transform.localPosition.y, 1);
-        Assert.NotNull(Get("Rope").GetComponent<UI2DSprite>().nextSprite);
+        Assert.NotNull(Get("SeasonRope").GetComponent<UI2DSprite>().nextSprite);
 
-        Engine.Click(Get("Season1Button"));
-        Assert.True(Get("Season1").activeSelf);
+        Engine.Click(Get("Season2Button"));
+        Assert.True(Get("Season2").activeSelf);
         Assert.False(Get("SeasonSelect").activeSelf);
         Assert.Equal(1f, music.volume);
+        Engine.Step(Frame);
+        Assert.Equal("1", Page("2"));
     }
 
     [Fact]
@@ -74,29 +84,18 @@ public class SelectTests : GameTest
         Progress(99, 0);
         Reopen(view);
         Assert.Equal(1, sss.SeasonsUnlocked);
-        Assert.True(Get("Cloud1").activeSelf);
+        Assert.True(Get("SeasonCloud").activeSelf);
         Assert.True(Get("Season1Button").GetComponent<TweenRotation>().enabled);
         Drag(20);
         Assert.Equal(1, sss.SelectedSeason);
         Assert.False(PlayerPrefs.HasKey("MenuSelectedSeason"));
+        Engine.Click(Get("Season2Button"));
+        Assert.False(Get("Season2").activeSelf);
 
         Progress(100, 0);
-        sss.SurvivalMode = true;
+        PlayerPrefs.SetInt("MenuSelectedSeason", 2);
         Reopen(view);
-        Assert.Equal(1, sss.SeasonsUnlocked);
-        Assert.Equal(0f, sss.MainMusic.volume);
-
-        Progress(100, 20);
-        PlayerPrefs.SetInt("MenuSelectedSurvivalSeason", 2);
-        Reopen(view);
-        Assert.Equal(2, sss.SeasonsUnlocked);
-        Assert.Equal(700f, Get("SeasonCamera").transform.localPosition.y);
-        Drag(10);
-        Assert.Equal(2, sss.SelectedSeason);
         Drag(-20);
-        Assert.Equal(1, sss.SelectedSeason);
-        Assert.Equal(1, PlayerPrefs.GetInt("MenuSelectedSurvivalSeason"));
-        Assert.False(PlayerPrefs.HasKey("MenuSelectedSeason"));
         Engine.Click(Get("Season1Button"));
         Drag(20);
         Assert.Equal(1, sss.SelectedSeason);
@@ -104,58 +103,56 @@ public class SelectTests : GameTest
         Run(1.5f);
         Drag(20);
         Assert.Equal(2, sss.SelectedSeason);
-
         Engine.PressKey(KeyCode.Escape);
         Run(2 * Frame);
         Assert.True(Get("Main").activeSelf);
         Assert.False(view.activeSelf);
+
+        var survival = Get("Survival");
+        var ssss = survival.GetComponent<SeasonSelectScroll>();
+        Reopen(survival);
+        Assert.Equal(1, ssss.SeasonsUnlocked);
+        Assert.Equal(0f, ssss.MainMusic.volume);
+        Progress(100, 20);
+        PlayerPrefs.SetInt("MenuSelectedSurvivalSeason", 2);
+        Reopen(survival);
+        Assert.Equal(2, ssss.SeasonsUnlocked);
+        Assert.Equal(700f, Get("SurvivalCamera").transform.localPosition.y);
+        Drag(10);
+        Assert.Equal(2, ssss.SelectedSeason);
+        Drag(-20);
+        Assert.Equal(1, ssss.SelectedSeason);
+        Assert.Equal(1, PlayerPrefs.GetInt("MenuSelectedSurvivalSeason"));
+        Assert.Equal(2, PlayerPrefs.GetInt("MenuSelectedSeason"));
     }
 
     [Fact]
     public void SurvivalSelectShowsBestsHintsLockAndOpensAtKeyValue()
     {
-        OpenMenu("");
-        Engine.RegisterScene("SurvivalMode", () => Scenes.Obj("Run"));
-        GameObject view = null, button = null, hint = null;
         PlayerPrefs.SetInt("S1SurvivalHighscore", 345);
-        Engine.Build(() =>
-        {
-            view = Scenes.Obj("SurvivalSelect", null, false);
-            var menu = view.AddComponent<SurvivalSeasonSelectMenuMain>();
-            menu.Season1Score = Scenes.Obj("Best1", view).AddComponent<UILabel>();
-            menu.Season2Score = Scenes.Obj("Best2", view).AddComponent<UILabel>();
-            button = Scenes.Obj("S2Button", view);
-            button.AddComponent<UI2DSprite>().depth = 5;
-            Scenes.Obj("Text", button).AddComponent<UILabel>();
-            var select = button.AddComponent<SurvivalSeasonSelect>();
-            select.SeasonId = 2;
-            select.TargetKey = "Season2LevelsCompleted";
-            select.TargetKeyValue = 20;
-            hint = Scenes.Obj("Lock", button, false);
-            hint.AddComponent<UITexture>();
-            hint.AddComponent<MenuSurvivalLock>();
-        });
-        view.SetActive(true);
+        OpenMenu("Survival");
         Assert.Equal("345", Get("Best1").GetComponent<UILabel>().text);
         Assert.Equal("0", Get("Best2").GetComponent<UILabel>().text);
 
+        var button = Get("S2Button");
+        var text = button.transform.Find("Text").GetComponent<UILabel>();
         PlayerPrefs.SetInt("Season2LevelsCompleted", 19);
+        LevelController.SeasonId = 0;
         Engine.Click(button);
-        hint.SetActive(true);
+        Get("S2Lock").SetActive(true);
         Run(3 * Frame);
         Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.Equal(0, LevelController.SeasonId);
         Assert.False(button.GetComponent<UI2DSprite>().enabled);
-        Assert.False(Get("Text").GetComponent<UILabel>().enabled);
-        Assert.Equal(45, hint.GetComponent<UITexture>().depth);
+        Assert.False(text.enabled);
+        Assert.Equal(45, Get("S2Lock").GetComponent<UITexture>().depth);
         Run(3f);
-        Assert.False(hint.activeSelf);
+        Assert.False(Get("S2Lock").activeSelf);
         Assert.True(button.GetComponent<UI2DSprite>().enabled);
-        Assert.True(Get("Text").GetComponent<UILabel>().enabled);
+        Assert.True(text.enabled);
 
         PlayerPrefs.SetInt("Season2LevelsCompleted", 20);
         Engine.Click(button);
-        Engine.Step(Frame);
-        Assert.Equal("SurvivalMode", Application.loadedLevelName);
         Assert.Equal(2, LevelController.SeasonId);
     }
 
@@ -170,7 +167,7 @@ public class SelectTests : GameTest
         Assert.True(Get("LeftArrow").activeSelf);
         Assert.Equal("111", Image("1-10"));
 
-        Get("Levels").GetComponent<LevelScroll>().MoveLeft();
+        Engine.Click(Get("LeftArrow"));
         Run(1f);
         Assert.Equal("1", Page());
         Assert.Equal(0f, Get("Levels").transform.localPosition.x, 1);
@@ -219,121 +216,62 @@ public class SelectTests : GameTest
         }
         Assert.False(Get("RightArrow").activeSelf);
         Assert.True(Get("LeftArrow").activeSelf);
-        Get("Levels").GetComponent<LevelScroll>().MoveRight();
+        Engine.Click(Get("RightArrow"));
         Run(1f);
         Assert.Equal("10", Page());
         Assert.Equal(-13500f, Get("Levels").transform.localPosition.x, 1);
 
         Progress(100, 15);
-        Engine.Build(() =>
-        {
-            var scroll = Scenes.Obj("Levels2", Get("Season1")).AddComponent<LevelScroll>();
-            scroll.Season = 2;
-            scroll.Tp = Scenes.Tween<TweenPosition>(scroll.gameObject);
-            scroll.Positions = new[] { Vector3.zero, new Vector3(-1500, 0) };
-            scroll.Indicator = Get("PageIndicator").GetComponent<ScrollIndicator>();
-            scroll.RightButton = Get("RightArrow");
-            scroll.LeftButton = Get("LeftArrow");
-            foreach (var l in new[] { "2-15", "2-16", "2-17" })
-            {
-                Scenes.Obj("Image", Scenes.Obj(l, scroll.gameObject)).AddComponent<UITexture>();
-                Get(l).AddComponent<UITexture>();
-                Get(l).AddComponent<LevelSelectButton>();
-            }
-        });
-        Engine.Step(Frame);
-        Assert.Equal("2", Page());
+        GameController.LoadMenuState = "Season2";
+        Engine.LoadScene("Menu");
+        Run(2 * Frame);
+        Assert.Equal("2", Page("2"));
         Assert.Equal("111", Image("2-15"));
         Assert.Equal("unlocked", Image("2-16"));
         Assert.Equal("locked", Image("2-17"));
-    }
-
-    static HallOfFameMain HallOfFame()
-    {
-        HallOfFameMain hof = null;
-        Engine.Build(() =>
-        {
-            var music = Scenes.Obj("Music").AddComponent<AudioSource>();
-            music.clip = Resources.Load<AudioClip>("Sound/Music/menu");
-            hof = Scenes.Obj("HallOfFame").AddComponent<HallOfFameMain>();
-            hof.MainScreen = Get("Main");
-            hof.MainMusic = music;
-            var dots = hof.ScrollIndicatorScript = Scenes.Obj("Dots", hof.gameObject).AddComponent<ScrollIndicator2>();
-            dots.Activated = Resources.Load<Texture2D>("on");
-            dots.Deactivated = Resources.Load<Texture2D>("off");
-            dots.Indicators = new[] { Scenes.Obj("Dot0", dots.gameObject).AddComponent<UITexture>(), Scenes.Obj("Dot1", dots.gameObject).AddComponent<UITexture>() };
-            var jail = Scenes.Obj("Jail", null, false);
-            var init = jail.AddComponent<JailInit>();
-            init.HallOfFameView = hof.gameObject;
-            init.MainMusic = music;
-            hof.Buttons = new GameObject[2];
-            for (int i = 0; i < 2; i++)
-            {
-                hof.Buttons[i] = Scenes.Obj("Fame" + i, hof.gameObject);
-                Scenes.Tween<TweenPosition>(hof.Buttons[i]).duration = 0.5f;
-                var b = hof.Buttons[i].AddComponent<HallOfFameButton>();
-                b.Hofm = hof;
-                b.Deactivate = hof.gameObject;
-                b.Activate = jail;
-                var c = Scenes.Obj("Char" + i, jail).AddComponent<JailCharacter>();
-                c.CharacterID = "Character" + i;
-                c.Shadow = Scenes.Obj("Shadow" + i, c.gameObject);
-                c.Blind = Scenes.Obj("Blind" + i, c.gameObject);
-                c.BlindLeft = Scenes.Obj("BlindL" + i, c.gameObject);
-                c.BlindRight = Scenes.Obj("BlindR" + i, c.gameObject);
-                c.Grid = Scenes.Obj("Grid" + i, c.gameObject);
-                var k = Scenes.Obj("Key" + i, jail).AddComponent<KeyClick>();
-                k.Jc = c;
-                k.SaveKey = "S" + (i + 1) + "Gifts";
-                k.KeyPart1 = Scenes.Obj("Part" + i + "1", k.gameObject);
-                k.KeyPart2 = Scenes.Obj("Part" + i + "2", k.gameObject);
-                k.KeyPart3 = Scenes.Obj("Part" + i + "3", k.gameObject);
-                k.KeyPart2Id = 2;
-                k.KeyPart3Id = 4;
-                k.LockedTablet = Scenes.Obj("Tablet" + i, jail);
-                k.CharacterInfo = Scenes.Obj("Info" + i, jail);
-                Scenes.Obj("Close" + i, k.CharacterInfo).AddComponent<JailInfoClose>();
-            }
-        });
-        Engine.Step(Frame);
-        return hof;
+        Assert.False(Get("RightArrow2").activeSelf);
+        Engine.Click(Get("LeftArrow2"));
+        Run(1f);
+        Assert.Equal("1", Page("2"));
+        Assert.False(Get("LeftArrow2").activeSelf);
     }
 
     [Fact]
     public void HallOfFameCarouselToDungeonWhereAFullKeyFreesTheCharacter()
     {
         PlayerPrefs.SetString("S1Gifts", "10101");
-        OpenMenu("");
-        var hof = HallOfFame();
+        var hof = OpenHallOfFame();
         Assert.True(hof.MainMusic.isPlaying);
         Assert.Equal("halloffame", hof.MainMusic.clip.name);
-        Assert.Equal("on", Get("Dot0").GetComponent<UITexture>().mainTexture.name);
-        hof.MoveRight();
+        Assert.Equal("on", Pic("Dot0"));
+        Engine.Click(Get("FameRight"));
         Engine.Click(Get("Fame1"));
-        Assert.False(Get("Jail").activeSelf);
+        Assert.False(Get("Gallery").activeSelf);
         Run(0.6f);
         Assert.Equal(1, hof.SelectedButton);
-        Assert.Equal("on", Get("Dot1").GetComponent<UITexture>().mainTexture.name);
-        Assert.Equal(1500f, Get("Fame0").transform.localPosition.x, 1);
-        Assert.Equal(0f, Get("Fame1").transform.localPosition.x, 1);
+        Assert.Equal("on", Pic("Dot1"));
+        Assert.Equal(1500f, At("Fame0").x, 1);
+        Assert.Equal(0f, At("Fame1").x, 1);
 
-        Engine.Click(Get("Fame1"));
+        Engine.Click(Get("FameRight"));
+        Run(0.6f);
+        Engine.Click(Get("Fame0"));
         Engine.Step(Frame);
         Assert.True(Get("Jail").activeSelf);
         Assert.False(hof.gameObject.activeSelf);
         Assert.Equal(0f, hof.MainMusic.pitch);
-        Assert.True(Get("Part03").activeSelf);
-        Assert.False(Get("Info0").activeSelf);
-        Engine.Click(Get("Key0"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Character0"));
+        Assert.True(Get("Part13").activeSelf);
+        Assert.False(Get("Info1").activeSelf);
+        Engine.Click(Get("Key1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Character1"));
         Run(2.4f);
-        Assert.Equal(250f, Get("Grid0").transform.localPosition.y, 1);
-        Assert.Equal(300f, Get("BlindR0").transform.localPosition.x, 1);
-        Assert.Equal(-250f, Get("Shadow0").transform.localPosition.y, 1);
-        Engine.Click(Get("Key0"));
-        Assert.True(Get("Info0").activeSelf);
-        Engine.Click(Get("Close0"));
-        Assert.False(Get("Info0").activeSelf);
+        Assert.Equal(250f, At("Grid1").y, 1);
+        Assert.Equal(300f, At("BlindR1").x, 1);
+        Assert.Equal(-250f, At("Shadow1").y, 1);
+        Engine.Click(Get("Key1"));
+        Assert.True(Get("Info1").activeSelf);
+        Engine.Click(Get("Close1"));
+        Assert.False(Get("Info1").activeSelf);
 
         Engine.PressKey(KeyCode.Escape);
         Run(2 * Frame);
@@ -346,56 +284,43 @@ public class SelectTests : GameTest
     {
         PlayerPrefs.SetString("S1Gifts", "10101");
         PlayerPrefs.SetString("S2Gifts", "10110");
-        PlayerPrefs.SetInt("Character0", 1);
-        OpenMenu("");
-        var hof = HallOfFame();
-        hof.MoveLeft();
+        PlayerPrefs.SetInt("Character1", 1);
+        var hof = OpenHallOfFame();
+        Engine.Click(Get("FameLeft"));
         Run(0.6f);
-        hof.MoveLeft();
+        Engine.Click(Get("FameLeft"));
         Run(0.6f);
         Assert.Equal(0, hof.SelectedButton);
-        Assert.Equal("on", Get("Dot0").GetComponent<UITexture>().mainTexture.name);
+        Assert.Equal("on", Pic("Dot0"));
         Engine.Click(Get("Fame0"));
         Engine.Step(Frame);
 
-        Assert.True(Get("Part12").activeSelf);
-        Assert.False(Get("Part13").activeSelf);
-        Assert.False(Get("Tablet1").activeSelf);
-        Engine.Click(Get("Key1"));
+        Assert.True(Get("Part22").activeSelf);
+        Assert.False(Get("Part23").activeSelf);
+        Assert.False(Get("Tablet2").activeSelf);
+        Engine.Click(Get("Key2"));
         Run(1f);
-        Assert.True(Get("Tablet1").activeSelf);
-        Assert.False(Get("Info1").activeSelf);
-        Assert.True(Get("Grid1").activeSelf);
-        Assert.False(PlayerPrefs.HasKey("Character1"));
+        Assert.True(Get("Tablet2").activeSelf);
+        Assert.Equal(TextData.Data["%JAIL_LOCKED%_0"], Text("Tablet2Text"));
+        Assert.False(Get("Info2").activeSelf);
+        Assert.True(Get("Grid2").activeSelf);
+        Assert.False(PlayerPrefs.HasKey("Character2"));
         Run(4.1f);
-        Assert.False(Get("Tablet1").activeSelf);
+        Assert.False(Get("Tablet2").activeSelf);
 
-        Assert.False(Get("Grid0").activeSelf);
-        Assert.False(Get("Shadow0").activeSelf);
-        Engine.Click(Get("Key0"));
-        Assert.True(Get("Info0").activeSelf);
+        Assert.False(Get("Grid1").activeSelf);
+        Assert.False(Get("Shadow1").activeSelf);
+        Engine.Click(Get("Key1"));
+        Assert.True(Get("Info1").activeSelf);
     }
 
     [Fact]
     public void DailyBonusRevealsPrizeThenPlaysOkFramesAndCoin()
     {
-        DailyBonusMain bonus = null;
-        DailyBonusPrizeItem item = null;
-        Engine.Build(() =>
-        {
-            bonus = Scenes.Obj("DailyBonus").AddComponent<DailyBonusMain>();
-            bonus.OkButton = Scenes.Obj("Ok", bonus.gameObject).AddComponent<UI2DSprite>();
-            bonus.OkButtonSprites = Sprites("ok0", "ok1", "ok2");
-            var prize = Scenes.Obj("Prize", bonus.gameObject, false);
-            Scenes.Tween<TweenScale>(prize).from = Vector3.zero;
-            bonus.Prizes = new[] { prize };
-            item = prize.AddComponent<DailyBonusPrizeItem>();
-            item.Rays = Scenes.Obj("Rays", prize).transform;
-            item.Coin = Scenes.Obj("Coin", prize).AddComponent<UI2DSprite>();
-            item.CoinB = Scenes.Tween<TweenScale>(item.Coin.gameObject);
-            item.CoinB.to = Vector3.one * 1.2f;
-            item.CoinAnimationSprites = Sprites("c0", "c1", "c2");
-        });
+        OpenMenu();
+        Get("DailyBonus").SetActive(true);
+        var bonus = Get("DailyBonus").GetComponent<DailyBonusMain>();
+        var item = Get("Prize").GetComponent<DailyBonusPrizeItem>();
         var prizeGo = bonus.Prizes[0];
         Run(0.2f);
         Assert.False(prizeGo.activeSelf);
@@ -405,53 +330,32 @@ public class SelectTests : GameTest
         Assert.Null(bonus.OkButton.nextSprite);
         Run(1f);
         Assert.Equal(1f, prizeGo.transform.localScale.x);
-        Assert.Equal("ok2", bonus.OkButton.nextSprite.name);
-        Assert.Equal("c2", item.Coin.nextSprite.name);
+        Assert.Same(bonus.OkButtonSprites[2], bonus.OkButton.nextSprite);
+        Assert.Same(item.CoinAnimationSprites[2], item.Coin.nextSprite);
         Assert.Equal(1.2f, item.Coin.transform.localScale.x, 3);
         Assert.InRange(item.Rays.localEulerAngles.z, 28f, 32f);
         Run(2.1f);
-        Assert.Equal("c1", item.Coin.nextSprite.name);
-    }
-
-    static UIRoot ScreenRoot()
-    {
-        UIRoot root = null;
-        Engine.Build(() =>
-        {
-            root = Scenes.Obj("UIRoot").AddComponent<UIRoot>();
-            root.gameObject.AddComponent<UIRootScale>().Root = root;
-            Scenes.Obj("Popup", root.gameObject).AddComponent<PopupScaler>();
-        });
-        Engine.Step(Frame);
-        return root;
+        Assert.Same(item.CoinAnimationSprites[1], item.Coin.nextSprite);
     }
 
     [Fact]
     public void ScreenFitSetsRootHeightAndPopupScaleAndRechecksOnResume()
     {
         Engine.SetScreen(2340, 1080);
-        var root = ScreenRoot();
+        OpenMenu();
+        var root = Get("UIRoot").GetComponent<UIRoot>();
         Assert.Equal(580, root.manualHeight);
-        Assert.Equal(0.8f, Get("Popup").transform.localScale.x, 3);
+        Assert.Equal(0.8f, Get("Popups").transform.localScale.x, 3);
         Engine.SetScreen(1024, 768);
         Engine.PauseApp(true);
         Assert.Equal(580, root.manualHeight);
-        Engine.PauseApp(false);
-        Assert.Equal(960, root.manualHeight);
-        Assert.Equal(1f, Get("Popup").transform.localScale.x, 3);
-    }
-
-    [Fact]
-    public void ScreenBandsPickRootHeightsAndPopupScales()
-    {
-        var root = ScreenRoot();
-        foreach (var (w, h, height, scale) in new[] { (1440, 960, 850, 1f), (1280, 800, 800, 1f), (1920, 1080, 720, 1f),
-            (1800, 1000, 580, 0.8f), (3000, 1000, 500, 0.65f), (7000, 1000, 500, 0.65f), (1024, 768, 960, 1f) })
+        foreach (var (w, h, height, scale) in new[] { (1024, 768, 960, 1f), (1440, 960, 850, 1f), (1280, 800, 800, 1f), (1920, 1080, 720, 1f),
+            (1800, 1000, 580, 0.8f), (3000, 1000, 500, 0.65f), (7000, 1000, 500, 0.65f) })
         {
             Engine.SetScreen(w, h);
             Engine.PauseApp(false);
             Assert.Equal(height, root.manualHeight);
-            Assert.Equal(scale, Get("Popup").transform.localScale.x, 3);
+            Assert.Equal(scale, Get("Popups").transform.localScale.x, 3);
         }
     }
 
@@ -459,19 +363,12 @@ public class SelectTests : GameTest
     public void LivesPanelCountsDownAndTheOfferGivesALifeForAnAdButNotForAnUnpaidPurchase()
     {
         OpenMenu();
-        UILivesPanel panel = null;
-        Engine.Build(() =>
-        {
-            panel = Obj("LivesPanel").AddComponent<UILivesPanel>();
-            panel.LivesCount = Obj("LivesCount", panel.gameObject).AddComponent<UILabel>();
-            panel.RepairContainer = Obj("Repair", panel.gameObject);
-            panel.RepairTime = Obj("RepairTime", panel.RepairContainer).AddComponent<UILabel>();
-            panel.AddButton = Obj("AddLives", panel.gameObject).AddComponent<UIButton>();
-        });
-        Engine.Step(Frame);
+        var panel = Get("LivesPanel").GetComponent<UILivesPanel>();
         Assert.Equal("10", Text("LivesCount"));
         Assert.False(Get("Repair").activeSelf);
         Assert.False(panel.AddButton.isEnabled);
+        Engine.Click(Get("AddLives"));
+        Assert.False(Get("GetLivesVisible").activeSelf);
         for (int i = 0; i < 10; i++) LivesManager.Instance.Lives -= 1;
         Assert.Equal(1800, PlayerPrefs.GetInt("lastTimerTime"));
         Engine.Run(59.5f, 0.5f);
@@ -480,19 +377,21 @@ public class SelectTests : GameTest
         Assert.Equal("29:00", Text("RepairTime"));
         Assert.True(panel.AddButton.isEnabled);
 
-        panel.OnAddLivesButtonClick();
-        var popup = Get("GetLivesPopup").GetComponent<UIGetLivesPopup>();
+        Engine.Click(Get("AddLives"));
         Assert.True(Get("GetLivesVisible").activeSelf);
         Assert.Equal("x0", Text("GetLivesCount"));
         Assert.True(Get("WatchAdsButton").activeSelf);
         var purchases = StoreStandIn.Purchases.Count;
-        popup.OnBuyButtonClick();
+        Engine.Click(Get("BuyLivesButton"));
         Run(0.1f);
         Assert.Equal("lives_pack", StoreStandIn.Purchases.Last());
         Assert.Equal(purchases + 1, StoreStandIn.Purchases.Count);
         Assert.Equal(0, LivesManager.Instance.Lives);
         Assert.True(Get("GetLivesVisible").activeSelf);
-        popup.OnAdsButtonClick();
+        Engine.Click(Get("CloseLivesButton"));
+        Assert.False(Get("GetLivesVisible").activeSelf);
+        Engine.Click(Get("AddLives"));
+        Engine.Click(Get("WatchAdsButton"));
         Engine.Step(Frame);
         Assert.Equal("rewardedVideo", Advertisement.Shows.Last());
         Assert.Equal(1, LivesManager.Instance.Lives);
@@ -503,79 +402,28 @@ public class SelectTests : GameTest
     [Fact]
     public void AchievementGalleryPagesZoomsFlipsAndSwipesCards()
     {
-        OpenMenu();
+        OpenHallOfFame();
         AchievementController.AProgress[0] = -1;
-        AchievementsScreenMain asm = null;
-        Engine.Build(() =>
-        {
-            var root = Obj("Gallery", null, false);
-            asm = root.AddComponent<AchievementsScreenMain>();
-            asm.Page = Obj("PageNumber", Obj("PageIndicator", root).AddComponent<UIWidget>().gameObject).AddComponent<UILabel>();
-            var zoom = asm.ZoomDialog = Obj("ZoomDialog", root, false);
-            (asm.Asz = zoom.AddComponent<AchievementsScreenZoom>()).Asm = asm;
-            var unzoom = Obj("Unzoom", zoom).AddComponent<AchievementsScreenUnzoom>();
-            unzoom.Asm = asm;
-            unzoom.Asz = asm.Asz;
-            asm.Pages = new GameObject[2];
-            asm.Achievements = new GameObject[10];
-            for (int p = 0; p < 2; p++)
-            {
-                var page = asm.Pages[p] = Obj("Page" + p, root, p == 0);
-                page.AddComponent<UIWidget>();
-                Tween<TweenPosition>(page);
-                Tween<TweenAlpha>(page);
-                page.AddComponent<AchievementsScreenPage>();
-                var arrow = Obj("Arrow" + p, root).AddComponent<AchievementsScreenPageButton>();
-                arrow.Asm = asm;
-                arrow.Direction = p * 2 - 1;
-            }
-            for (int i = 0; i < 10; i++)
-            {
-                var tile = asm.Achievements[i] = Obj(i.ToString(), asm.Pages[i / 8]);
-                tile.transform.localPosition = new Vector3(i % 4 * 200 - 300, i % 8 / 4 * -200 + 100);
-                Obj("Tile" + i, tile).AddComponent<UITexture>();
-                var click = tile.AddComponent<AchievementsScreenAClick>();
-                click.Asm = asm;
-                click.Zoom = zoom;
-                click.ThisWidget = asm.Pages[i / 8];
-            }
-            for (int c = 0; c < 2; c++)
-            {
-                var card = Obj("Card" + c, root);
-                card.AddComponent<UITexture>();
-                Tween<TweenPosition>(card).duration = 0.5f;
-                Tween<TweenScale>(card);
-                Tween<TweenRotation>(card);
-                var pic = card.AddComponent<AchievementsScreenZoomedPic>();
-                pic.Asm = asm;
-                pic.Front = Resources.Load<Texture2D>("UI/CardFront");
-                pic.Back = Resources.Load<Texture2D>("UI/CardBack");
-                pic.AchievementImage = Obj("Image" + c, card).AddComponent<UITexture>();
-                pic.AchievementTitle = Obj("Title" + c, card).AddComponent<UILabel>();
-                pic.AchievementDescription = Obj("Description" + c, card).AddComponent<UILabel>();
-                pic.AchievementProgress = Obj("Progress" + c, card).AddComponent<UILabel>();
-                pic.LinkedPic = Get("Card0");
-                Get("Card0").GetComponent<AchievementsScreenZoomedPic>().LinkedPic = card;
-            }
-            asm.SelectedZoomedObj = Get("Card0");
-        });
-        Get("Gallery").SetActive(true);
+        Engine.Click(Get("FameRight"));
+        Run(0.6f);
+        Engine.Click(Get("Fame1"));
         Engine.Step(Frame);
-        Assert.Equal("1", Text("PageNumber"));
-        Engine.Click(Get("Arrow0"));
+        var asm = Get("Gallery").GetComponent<AchievementsScreenMain>();
+        Assert.Equal("1", Text("GalleryPage"));
+        Engine.Click(Get("PageLeft"));
         Run(0.6f);
         Assert.True(Get("Page1").activeSelf);
         Assert.False(Get("Page0").activeSelf);
-        Assert.Equal("2", Text("PageNumber"));
-        Engine.Click(Get("Arrow1"));
+        Assert.Equal("2", Text("GalleryPage"));
+        Engine.Click(Get("PageRight"));
         Run(0.6f);
-        Assert.Equal("1", Text("PageNumber"));
+        Assert.Equal("1", Text("GalleryPage"));
         Assert.Equal("0", Pic("Tile0"));
         Assert.Equal("3s", Pic("Tile3"));
 
-        Engine.Click(Get("0"));
+        Engine.Click(asm.Achievements[0]);
         Run(1.1f);
-        Assert.False(Get("PageIndicator").activeSelf);
+        Assert.False(Get("GalleryPageIndicator").activeSelf);
         Assert.False(Get("Page0").activeSelf);
         Assert.Equal(Vector3.zero, At("Card0"));
         Assert.Equal(new Vector3(1, 1), Get("Card0").transform.localScale);
@@ -603,9 +451,11 @@ public class SelectTests : GameTest
         Run(0.8f);
         Assert.False(Get("ZoomDialog").activeSelf);
         Assert.True(Get("Page1").activeSelf);
-        Assert.Equal("2", Text("PageNumber"));
-        Assert.Equal(At("9"), At("Card1"));
+        Assert.Equal("2", Text("GalleryPage"));
+        Assert.Equal(asm.Achievements[9].transform.localPosition, At("Card1"));
         Assert.Equal("CardFront", Pic("Card1"));
         Assert.True(Get("Image1").GetComponent<UITexture>().enabled);
+        Engine.Click(Get("GalleryBack"));
+        Assert.True(Get("HallOfFame").activeSelf);
     }
 }

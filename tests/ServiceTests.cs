@@ -5,7 +5,6 @@ using GooglePlayGames;
 using Portal;
 using UnityEngine;
 using Xunit;
-using static Scenes;
 
 public class ServiceTests : GameTest
 {
@@ -13,67 +12,17 @@ public class ServiceTests : GameTest
     static readonly string Key = ArenaPlug.GameKey;
     const float Net = 60f;
 
-    static GooglePlayButtonsPanel GpPanel()
+    static string Shown()
     {
-        GooglePlayButtonsPanel p = null;
-        Engine.Build(() =>
-        {
-            p = Obj("GooglePlay").AddComponent<GooglePlayButtonsPanel>();
-            p.loginButton = Obj("GpLogin", p.gameObject);
-            p.logoutButton = Obj("GpLogout", p.gameObject);
-            p.achievementsButton = Obj("GpAchievements", p.gameObject);
-            p.leaderboardButton = Obj("GpLeaderboard", p.gameObject);
-        });
-        return p;
+        return string.Concat(new[] { "GpLogin", "GpLogout", "GpAchievements", "GpLeaderboard" }.Select(b => Get(b).activeSelf ? 1 : 0));
     }
 
-    static string Shown(GooglePlayButtonsPanel p)
+    static LeaderboardMain OpenSurvival()
     {
-        return string.Concat(new[] { p.loginButton, p.logoutButton, p.achievementsButton, p.leaderboardButton }.Select(b => b.activeSelf ? 1 : 0));
-    }
-
-    // The survival seasons view with the friends leaderboard, wired as the menu scene holds it.
-    static LeaderboardMain Leaderboard()
-    {
-        LeaderboardMain lm = null;
-        Engine.Build(() =>
-        {
-            var view = Obj("SurvivalView", null, false);
-            var sss = view.AddComponent<SeasonSelectScroll>();
-            sss.SurvivalMode = true;
-            sss.MainMusic = view.AddComponent<AudioSource>();
-            sss.CameraTweenPosition = Tween<TweenPosition>(Obj("SCamera", view));
-            sss.KingTweenPosition = Tween<TweenPosition>(Obj("SKing", view));
-            sss.CameraPositions = Obj("SCameraPositions", view).transform;
-            sss.KingPositions = Obj("SKingPositions", view).transform;
-            foreach (var s in new[] { "1", "2" }) { Obj(s, sss.CameraPositions.gameObject); Obj(s, sss.KingPositions.gameObject); }
-            sss.Clouds = new[] { Obj("SCloud", view) };
-            var rope = Obj("SRope", view);
-            rope.AddComponent<UI2DSprite>();
-            (sss.ContainerRopeAnimator = rope.AddComponent<ContainerRopeAnimator>()).Sprites = new Sprite[2];
-            lm = view.AddComponent<LeaderboardMain>();
-            lm.Sss = sss;
-            var panel = Obj("LbPanel", view);
-            lm.LoginBoard = Obj("LoginBoard", panel);
-            Obj("LbLogin", lm.LoginBoard).AddComponent<LeaderboardLogin>().Lm = lm;
-            lm.LeaderBoard = Obj("Board", panel);
-            var rows = Obj("Rows", lm.LeaderBoard);
-            (lm.ElementsContainer = rows.transform).localPosition = new Vector3(0, 175);
-            lm.Element = Obj("Row", rows, false);
-            lm.Element.AddComponent<UITexture>();
-            var e = lm.Element.AddComponent<LeaderboardElement>();
-            e.Place = Obj("RowPlace", lm.Element).AddComponent<UILabel>();
-            e.Score = Obj("RowScore", lm.Element).AddComponent<UILabel>();
-            e.Img = Obj("RowImg", lm.Element).AddComponent<UITexture>();
-            e.PlaceIcon = Obj("RowMedal", lm.Element).AddComponent<UITexture>();
-            var scroll = Obj("RowsTouch", lm.LeaderBoard).AddComponent<LeaderboardElementsScroll>();
-            scroll.sss = sss; scroll.ScrollWidget = rows.transform; scroll.LeaderboardM = lm;
-            var tab = Obj("PullTab", view).AddComponent<LeaderboardShowButton>();
-            tab.Tp = Tween<TweenPosition>(panel);
-            tab.LeaderboardText = Obj("PullHint", view, false);
-            tab.ScrollArrows = Obj("ScrollArrows", view, false);
-        });
-        return lm;
+        Engine.Click(Get("SurvivalButton"));
+        Run(0.4f);
+        Engine.Click(Get("SurvivalButton"));
+        return Get("Survival").GetComponent<LeaderboardMain>();
     }
 
     // Rows top to bottom as "place|score|medal|avatar|background".
@@ -88,39 +37,41 @@ public class ServiceTests : GameTest
     [Fact]
     public void GooglePlayButtonsFollowSignInAndOpenTheScreens()
     {
-        Boot();
-        var panel = GpPanel();
-        Assert.Equal("0000", Shown(panel));
+        OpenMenu("");
+        Get("Main").SetActive(true);
+        Assert.Equal("0000", Shown());
         Engine.Step(Frame);
-        Assert.Equal("1000", Shown(panel));
-        panel.OnLoginButtonClick();
-        Assert.Equal("0111", Shown(panel));
+        Assert.Equal("1000", Shown());
+        Engine.Click(Get("GpLogin"));
+        Assert.Equal("0111", Shown());
         int achievements = Gp.AchievementsUIShown, leaderboard = Gp.LeaderboardUIShown;
-        panel.OnachievementsButtonClick();
-        panel.OnLeaderboardButtonClick();
+        Engine.Click(Get("GpAchievements"));
+        Engine.Click(Get("GpLeaderboard"));
         Assert.Equal(achievements + 1, Gp.AchievementsUIShown);
         Assert.Equal(leaderboard + 1, Gp.LeaderboardUIShown);
-        panel.OnLogOutButtonClick();
+        Engine.Click(Get("GpLogout"));
         Assert.False(PlayServicesController.IsLoggedIn);
-        Assert.Equal("1000", Shown(panel));
+        Assert.Equal("1000", Shown());
     }
 
     [Fact]
     public void GooglePlayLostSessionFallsBackToLoginAndProgressIsAShareOfTheGoal()
     {
-        Boot();
+        OpenMenu("");
         PlayServicesController.Login(true, null);
-        var panel = GpPanel();
+        Get("Main").SetActive(true);
         Engine.Step(Frame);
-        Assert.Equal("0111", Shown(panel));
-        PlayServicesController.LogOut();
+        Assert.Equal("0111", Shown());
         int shown = Gp.AchievementsUIShown + Gp.LeaderboardUIShown;
-        panel.OnachievementsButtonClick();
-        Assert.Equal("1000", Shown(panel));
-        panel.OnLeaderboardButtonClick();
+        foreach (var button in new[] { "GpAchievements", "GpLeaderboard" })
+        {
+            PlayServicesController.LogOut();
+            Engine.Click(Get(button));
+            Assert.Equal("1000", Shown());
+            Engine.Click(Get("GpLogin"));
+        }
         Assert.Equal(shown, Gp.AchievementsUIShown + Gp.LeaderboardUIShown);
 
-        PlayServicesController.Login(true, null);
         var ids = AchievementController.GooglePlayAchievementIds;
         PlayServicesController.ReportAchievements(ids[1], 25);
         PlayServicesController.ReportAchievements(ids[2], -1);
@@ -146,25 +97,20 @@ public class ServiceTests : GameTest
             Assert.Equal(portal.BaseUrl, ArenaPlug.BaseUrl);
             Assert.Equal(2, GameController.OptLangId);
             SavesManager.SetInt("S2SurvivalHighscore", 50);
-            var lm = Leaderboard();
-            var icon = Obj("FacebookLogin").AddComponent<MenuFacebookLogin>();
-            icon.Texture = icon.gameObject.AddComponent<UITexture>();
-            icon.on = Resources.Load<Texture2D>("Fb/on");
-            icon.off = Resources.Load<Texture2D>("Fb/off");
-            Engine.Step(Frame);
-            Assert.Equal("off", icon.Texture.mainTexture.name);
+            var icon = Get("FacebookLogin").GetComponent<UITexture>();
+            Assert.Equal("off", icon.mainTexture.name);
 
             Engine.Click(icon.gameObject);
             Assert.True(Until(() => AchievementController.AProgress[8] == 8, Net));
             Assert.Equal(7, GameController.S1LevelsCompleted);
             Assert.Equal(new[] { 0, 1, 2, 3, 4, 0, 0, 7, 8, 0 }, AchievementController.AProgress);
             Engine.Step(Frame);
-            Assert.Equal("on", icon.Texture.mainTexture.name);
+            Assert.Equal("on", icon.mainTexture.name);
             GameController.S1LevelsCompleted = 8;
             GameController.SaveGameData();
             Assert.True(Until(() => SimpleJSON.JSONNode.Parse(portal.GetGameData("ann", Key))["s1progress"].AsInt == 8, Net));
 
-            Get("SurvivalView").SetActive(true);
+            var lm = OpenSurvival();
             Engine.Click(Get("PullTab"));
             Assert.True(Until(() => portal.GetScore("ann", Key, 2) == 50, Net));
             Assert.True(Until(() => Rows(lm).Length == 2 && Rows(lm).All(r => r.Contains("avatar")), Net));
@@ -173,11 +119,13 @@ public class ServiceTests : GameTest
             Assert.Equal(-600f, Get("LbPanel").transform.localPosition.y, 1);
             Assert.True(Get("ScrollArrows").activeSelf);
 
+            Engine.PressKey(KeyCode.Escape);
+            Run(2 * Frame);
             Engine.Click(icon.gameObject);
             Assert.True(Until(() => !ArenaPlug.IsLoggedIn, Net));
             Assert.Null(portal.SignedInNickname);
             Engine.Step(Frame);
-            Assert.Equal("off", icon.Texture.mainTexture.name);
+            Assert.Equal("off", icon.mainTexture.name);
         }
     }
 
@@ -195,10 +143,7 @@ public class ServiceTests : GameTest
             Assert.Contains("runningking/main_menu", page.PageViews);
             string opened = null;
             Application.OpenURLHandler = u => opened = u;
-            MoreGames more = null;
-            Engine.Build(() => { more = Obj("MoreGames").AddComponent<MoreGames>(); more.Cloud = more.gameObject.AddComponent<Animator>(); });
-            Engine.Step(Frame);
-            Engine.Click(more.gameObject);
+            Engine.Click(Get("MoreGames"));
             Assert.Equal("http://portal/games", opened);
         }
     }
@@ -246,10 +191,9 @@ public class ServiceTests : GameTest
             }
             portal.RouteGraphApiHere();
             page.Install();
+            PlayerPrefs.SetInt("Season2LevelsCompleted", 20);
             OpenMenu();
-            GameController.S2LevelsCompleted = 20;
-            var lm = Leaderboard();
-            Get("SurvivalView").SetActive(true);
+            var lm = OpenSurvival();
             Engine.Step(Frame);
             Assert.False(Get("Board").activeSelf);
             Engine.Click(Get("LbLogin"));
