@@ -237,7 +237,7 @@ public static class Scenes
         camera.Target = player.transform;
 
         var crowdGo = Obj("Crowd", null, false);
-        crowdGo.AddComponent<Rigidbody2D>();
+        crowdGo.AddComponent<Rigidbody2D>().isKinematic = true;
         var crowdCollider = crowdGo.AddComponent<BoxCollider2D>();
         crowdCollider.isTrigger = true;
         crowdCollider.size = new Vector2(2f, 2f);

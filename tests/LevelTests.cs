@@ -85,6 +85,7 @@ public class LevelTests : GameTest
             go.AddComponent<SpriteInit>().SpriteFolderPath = "Images/Floors/Floor";
             go.AddComponent<Animator>();
             go.AddComponent<SpriteAnimatorInit>();
+            go.AddComponent<BoxCollider2D>().size = new Vector2(1f, 0.5f);
         });
         Rig<CarpetMain>("Prefabs/Environment/Carpet", "Carpet", "Destination");
         Engine.Prefab("Backgrounds/Background2", go =>
@@ -217,7 +218,8 @@ public class LevelTests : GameTest
                 var feet = Put<PlayerFallController>("Feet", p + V(0, -0.4f), true, Get("Player").transform);
                 feet.Pl = Pc;
                 feet.Player = Get("Player").transform;
-                Box("Ground", p + V(0.5f, -2.5f)).tag = "Level";
+                Box("Ground", p + V(0.5f, -1)).tag = "Level";
+                Get("Player").transform.position += V(0, 2);
                 Body.velocity = new Vector2(2, -8);
             }),
             (null, 0, p => Get("Crowd").transform.position = p),
@@ -338,7 +340,7 @@ public class LevelTests : GameTest
         water.UseCollider = true;
         water.LifeTime = 2;
         pump.Pump = water.gameObject;
-        pump.Power = 5;
+        pump.Power = 50;
         var fire = Put<Fire>("Fire", k + V(2.5f, -1.5f), true);
         var rock = Put<Rigidbody2D>("Rock", k + V(4.5f, -1.5f));
         rock.tag = "Environment";
@@ -417,15 +419,16 @@ public class LevelTests : GameTest
         Assert.Equal(k.y - 0.5f, hook.Platform.position.y, 3);
         Assert.True(Anim(GameObject.Find("Barrel")).GetBool("Active"));
 
-        var straw = Put<Animator>("Straw", King + V(1, -2));
+        var straw = Put<Animator>("Straw", King + V(1, 0));
         Put<Stack>("Stack", straw.transform.position, true, straw.transform);
         Engine.Step(Frame);
+        Get("Player").transform.position += V(0, 4);
         Body.velocity = new Vector2(2, -8);
         Assert.True(Until(() => Pc.DieOnLanding, 1f));
+        Assert.True(Until(() => arrow.ThisSpriteRenderer.enabled, 3f));
         Assert.True(Until(() => !Pc.DieOnLanding, 1f));
         Assert.Equal(2.32f, Body.velocity.y);
         Assert.True(straw.GetBool("Deactivated"));
-        Assert.True(Until(() => arrow.ThisSpriteRenderer.enabled, 3f));
         Assert.True(LevelController.KingAlive);
 
         Body.velocity = new Vector2(Body.velocity.x, 0);

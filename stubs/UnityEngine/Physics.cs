@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine (2D physics and camera), plain: bodies move by their velocity,
-// with no gravity and no collision response; colliders are axis-aligned boxes in world space;
-// overlaps send the trigger and collision messages. The camera is orthographic.
+// Stand-in for the Unity engine (2D physics and camera), plain: colliders are axis-aligned boxes in
+// world space; each step gravity pulls the bodies that are not kinematic, bodies move by their
+// velocity, overlaps send the trigger and collision messages, and then a body is pushed out of a
+// solid that has no body or a kinematic one. A hinge holds its body still, a slider lets it move
+// along its angle, a relative joint pulls its connected body toward it. The camera is orthographic.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -14,6 +16,7 @@ namespace UnityEngine
         public bool isKinematic;
         public float gravityScale = 1f;
         public float mass = 1f;
+        internal Vector3 before;
 
         public void AddForce(Vector2 force) { velocity += force / (mass > 0 ? mass : 1f) * Time.fixedDeltaTime; }
     }
@@ -36,8 +39,6 @@ namespace UnityEngine
                 return new Rect(c.x - w / 2, c.y - h / 2, w, h);
             }
         }
-
-        internal bool Live { get { return !destroyed && enabled && gameObject.activeInHierarchy; } }
     }
 
     public class BoxCollider2D : Collider2D
@@ -98,6 +99,9 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+        // A solid contact lasts while the boxes are this close, so a body at rest (or paused) stays in it.
+        const float Touch = 0.01f;
         static readonly HashSet<KeyValuePair<Collider2D, Collider2D>> _contacts = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
 
         static List<Collider2D> Colliders()
@@ -124,41 +128,81 @@ namespace UnityEngine
 
         static bool Contains(Rect r, Vector2 p) { return p.x >= r.x && p.x <= r.x + r.width && p.y >= r.y && p.y <= r.y + r.height; }
 
-        static bool Overlap(Rect a, Rect b)
+        static bool Overlap(Rect a, Rect b, float margin = 0)
         {
-            return a.x < b.x + b.width && b.x < a.x + a.width && a.y < b.y + b.height && b.y < a.y + a.height;
+            return a.x - margin < b.x + b.width && b.x < a.x + a.width + margin && a.y - margin < b.y + b.height && b.y < a.y + a.height + margin;
         }
 
-        internal static void Reset() { _contacts.Clear(); }
+        static float Cover(float a, float aSize, float b, float bSize) { return Mathf.Min(a + aSize, b + bSize) - Mathf.Max(a, b); }
+
+        static bool On(Behaviour b) { return b != null && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
+
+        // A body that gravity, the joints and contacts move: a kinematic one only moves by its
+        // velocity, and one with an enabled hinge is held still.
+        static bool Free(Rigidbody2D body) { return body != null && !body.isKinematic && !On(body.GetComponent<HingeJoint2D>()); }
+
+        internal static void Reset() { _contacts.Clear(); gravity = new Vector2(0, -9.81f); }
 
         internal static void Simulate(float dt)
         {
-            foreach (var go in Engine.Live())
+            var live = Engine.Live().Where(g => g.activeInHierarchy).ToList();
+            var bodies = live.Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList();
+            foreach (var body in bodies)
             {
-                var body = go.GetComponent<Rigidbody2D>();
-                if (body == null || !go.activeInHierarchy) continue;
+                if (!Free(body))
+                {
+                    if (!body.isKinematic) body.velocity = Vector2.zero; // held by its hinge
+                    continue;
+                }
+                body.velocity += gravity * body.gravityScale * dt;
                 body.velocity *= Mathf.Clamp01(1f - body.drag * dt);
                 body.angularVelocity *= Mathf.Clamp01(1f - body.angularDrag * dt);
-                go.transform.position += (Vector3)(body.velocity * dt);
-                if (body.angularVelocity != 0) go.transform.Rotate(0, 0, body.angularVelocity * dt);
+                var slider = body.GetComponent<SliderJoint2D>();
+                if (On(slider))
+                {
+                    double angle = slider.angle * Mathf.Deg2Rad;
+                    var along = new Vector2((float)System.Math.Cos(angle), (float)System.Math.Sin(angle));
+                    body.velocity = along * (body.velocity.x * along.x + body.velocity.y * along.y);
+                }
             }
+            // A relative joint takes its connected body a share of the way to the joint's place.
+            foreach (var joint in live.SelectMany(g => g.GetComponents<RelativeJoint2D>()))
+            {
+                var target = joint.connectedBody;
+                if (!On(joint) || dt <= 0 || target == null || !target.gameObject.activeInHierarchy || !Free(target)) continue;
+                var gap = (Vector2)joint.transform.position + joint.linearOffset - (Vector2)target.transform.position;
+                target.velocity = gap * joint.correctionScale / dt;
+            }
+            foreach (var body in bodies)
+            {
+                body.before = body.transform.position;
+                if (!body.isKinematic && !Free(body)) continue;
+                body.transform.position += (Vector3)(body.velocity * dt);
+                if (body.angularVelocity != 0) body.transform.Rotate(0, 0, body.angularVelocity * dt);
+            }
+            Contacts();
+        }
 
+        static void Contacts()
+        {
             var colliders = Colliders();
+            var owners = colliders.Select(c => c.GetComponentInParent<Rigidbody2D>()).ToArray();
+            var rects = colliders.Select(c => c.Bounds).ToArray();
             var now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
+            var solids = new List<KeyValuePair<int, int>>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    var ba = a.GetComponentInParent<Rigidbody2D>();
-                    var bb = b.GetComponentInParent<Rigidbody2D>();
+                    Rigidbody2D ba = owners[i], bb = owners[j];
                     if ((ba == null && bb == null) || ReferenceEquals(ba, bb)) continue;
-                    Rect ra = a.Bounds, rb = b.Bounds;
-                    if (!Overlap(ra, rb)) continue;
                     var pair = new KeyValuePair<Collider2D, Collider2D>(a, b);
+                    bool trigger = a.isTrigger || b.isTrigger, was = _contacts.Contains(pair);
+                    Rect ra = rects[i], rb = rects[j];
+                    if (!Overlap(ra, rb, was && !trigger ? Touch : 0)) continue;
                     now.Add(pair);
-                    bool trigger = a.isTrigger || b.isTrigger;
-                    if (!_contacts.Contains(pair))
+                    if (!was)
                     {
                         if (trigger) Send(a, b, "OnTriggerEnter2D", b, a);
                         else
@@ -170,7 +214,17 @@ namespace UnityEngine
                         }
                     }
                     else if (trigger) Send(a, b, "OnTriggerStay2D", b, a);
+                    if (!trigger) solids.Add(new KeyValuePair<int, int>(i, j));
                 }
+            }
+            // Once the messages are out, a free body is pushed out of a solid that has no body or a kinematic one.
+            foreach (var pair in solids)
+            {
+                int i = pair.Key, j = pair.Value;
+                Rigidbody2D ba = owners[i], bb = owners[j];
+                if (!On(colliders[i]) || !On(colliders[j])) continue;
+                if (Free(ba) && (bb == null || bb.isKinematic)) PushOut(ba, i, j, colliders, owners, rects);
+                else if (Free(bb) && (ba == null || ba.isKinematic)) PushOut(bb, j, i, colliders, owners, rects);
             }
             // Contacts that ended, also by a collider that was disabled or destroyed.
             foreach (var pair in _contacts)
@@ -180,6 +234,34 @@ namespace UnityEngine
             }
             _contacts.Clear();
             _contacts.UnionWith(now);
+        }
+
+        // Along the axis it came in by this step, or when that is not plain, the axis of least
+        // overlap; the body loses its velocity into the solid.
+        static void PushOut(Rigidbody2D body, int mine, int solid, List<Collider2D> colliders, Rigidbody2D[] owners, Rect[] rects)
+        {
+            rects[mine] = colliders[mine].Bounds;
+            Rect r = rects[mine], s = rects[solid];
+            float dx = Cover(r.x, r.width, s.x, s.width), dy = Cover(r.y, r.height, s.y, s.height);
+            if (dx <= 0 || dy <= 0) return;
+            var moved = body.transform.position - body.before;
+            bool wasX = Cover(r.x - moved.x, r.width, s.x, s.width) > 0, wasY = Cover(r.y - moved.y, r.height, s.y, s.height) > 0;
+            var v = body.velocity;
+            if (wasX != wasY ? wasY : dx < dy)
+            {
+                float side = r.x + r.width / 2 < s.x + s.width / 2 ? -1 : 1;
+                body.transform.position += new Vector3(side * dx, 0);
+                if (v.x * side < 0) v.x = 0;
+            }
+            else
+            {
+                float side = r.y + r.height / 2 < s.y + s.height / 2 ? -1 : 1;
+                body.transform.position += new Vector3(0, side * dy);
+                if (v.y * side < 0) v.y = 0;
+            }
+            body.velocity = v;
+            for (int k = 0; k < colliders.Count; k++)
+                if (ReferenceEquals(owners[k], body)) rects[k] = colliders[k].Bounds;
         }
 
         // Each side hears of the other, on its own object and on its body's object.
