@@ -363,7 +363,7 @@ public static class Scenes
         {
             var button = Obj("S" + s + "Button", view);
             button.AddComponent<UI2DSprite>().depth = 5;
-            Text("Text", button, "%SURVIVAL%");
+            Text("Text", button, "%SURVIVAL%");   // the lock hint finds the label by this name
             var run = button.AddComponent<SurvivalSeasonSelect>();
             run.SeasonId = s;
             run.TargetKey = "Season" + s + "LevelsCompleted";
