@@ -165,6 +165,12 @@ public class LevelTests : GameTest
                 Get("Player").transform.position += V(0, 3);
                 Body.velocity = new Vector2(2, -8);
             }),
+            ("Death_Fall", () =>
+            {
+                var floor = Find("StaticLevel").transform.GetChild(1);
+                Get("Player").transform.position = new Vector3(floor.position.x + floor.localScale.x / 2 - 0.5f, King.y);
+                Assert.True(Until(() => King.y < -4, 3f));
+            }),
             (null, () => Get("Crowd").transform.position = King),
         };
         for (int i = 0; i < cases.Length; i++)
@@ -211,6 +217,8 @@ public class LevelTests : GameTest
         Assert.Equal(down + 1, lift.ColliderPlatform.transform.position.y, 3);
         Assert.Equal(36f, ramp.AxisCollider.localEulerAngles.z, 1);
         Assert.True(!rope && !fire && crate.GetComponent<HingeJoint2D>() == null);
+        Assert.True(Find("CrateDrop(Clone)") && crate.GetComponent<Rigidbody2D>().velocity.y == 0);
+        Assert.Equal(-0.35f, crate.transform.position.y, 3);
         Assert.True(Anim(bellows).GetBool("Activated") && Anim(lever).GetBool("Active"));
         Assert.Equal(0f, bridge.Trigger.transform.localEulerAngles.z, 1);
         foreach (var go in new[] { lift.gameObject, ramp.gameObject, lever }) Tap(go);
@@ -275,12 +283,17 @@ public class LevelTests : GameTest
         Assert.Equal(10f, rock.drag);
         Assert.NotNull(rock.transform.Find("DragTrail"));
         var to = Screen(rock.transform.position + V(1, 1));
+        var rest = rock.transform.position;
         Engine.MouseMove(to);
         Engine.Step(Frame);
         Assert.Equal(Camera.main.ScreenToWorldPoint(to).x, joint.transform.position.x, 3);
+        Run(1f);
+        Assert.True(rock.transform.position.y > rest.y + 0.8f && rock.transform.position.x > rest.x + 1);
         Engine.MouseUp();
         Run(0.2f);
         Assert.True(rock.drag == 0 && joint.connectedBody == null);
+        Assert.True(Until(() => rock.velocity.y == 0, 2f));
+        Assert.Equal(rest.y, rock.transform.position.y, 3);
     }
 
     [Fact]
@@ -329,10 +342,12 @@ public class LevelTests : GameTest
         Engine.MouseDown(Screen(fan.transform.position));
         Assert.True(Until(() => Body.velocity.y > 1f, 1f));
         Engine.MouseUp();
-        Run(0.2f);
-        Body.velocity = new Vector2(Body.velocity.x, 0);
+        Assert.True(Until(() => Body.velocity.y == 0, 2f));
         Find("RampJump").transform.position = King + V(1, 0);
         Assert.True(Until(() => Body.velocity.y == 7f, 2f));
+        Assert.True(Until(() => Body.velocity.y == 0, 3f));
+        Assert.Equal(-0.25f, King.y, 3);
+        Assert.True(LevelController.KingAlive);
     }
 
     [Fact]

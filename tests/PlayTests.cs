@@ -278,6 +278,14 @@ public class PlayTests : GameTest
         Assert.Equal("SeasonSelect", GameController.LoadMenuState);
     }
 
+    // The menu's survival view with season 1 done, so its run button opens.
+    static void OpenSurvival()
+    {
+        PlayerPrefs.SetInt("Season1LevelsCompleted", GameController.SeasonLevels[0]);
+        OpenMenu("Survival");
+        RegisterLevelPrefabs();
+    }
+
     static int RunAndDie(float seconds)
     {
         Engine.Step(Frame);
@@ -292,11 +300,9 @@ public class PlayTests : GameTest
     [Fact]
     public void SurvivalRunScoresItsDistanceAndSavesAndPostsANewBest()
     {
-        Boot();
-        RegisterLevelPrefabs();
+        OpenSurvival();
         PlayServicesController.Login(true, null);
-        LevelController.SeasonId = 1;
-        Application.LoadLevel("SurvivalMode");
+        Engine.Click(Get("S1Button"));
         int score = RunAndDie(3f);
         Assert.Equal("SurvivalMode", Application.loadedLevelName);
         Assert.Null(GameObject.Find("LevelLoader"));
@@ -312,13 +318,12 @@ public class PlayTests : GameTest
     {
         var page = new WebPage(null);
         page.Install();
-        Boot();
-        RegisterLevelPrefabs();
+        OpenSurvival();
         SavesManager.SetInt("S2SurvivalHighscore", 100000);
-        LevelController.SeasonId = 1;
-        Application.LoadLevel("SurvivalMode");
+        Engine.Click(Get("S1Button"));
         int best = RunAndDie(3f);
-        Application.LoadLevel("SurvivalMode");
+        Assert.True(Until(() => Get("LosePopup").activeSelf, 2f));
+        Engine.Click(Get("LoseRestartButton"));
         int lower = RunAndDie(1.5f);
         Assert.InRange(lower, 1, best - 1);
         Assert.Equal(best, SavesManager.GetInt("S1SurvivalHighscore"));
@@ -326,6 +331,6 @@ public class PlayTests : GameTest
         Assert.Equal(new[] { best + " 1", lower + " 1" }, page.Events.Where(e => e.Category == "runningking/survival").Select(e => e.Param + " " + e.Value));
         Assert.DoesNotContain(page.PageViews, v => v.StartsWith("runningking/level_"));
         var runs = AppMetrica.Events.Where(e => e.Key == "survival").Select(e => string.Join(" ", e.Value.Values));
-        Assert.Equal(new[] { best + " 0 0 10", lower + " 0 1 10" }, runs);
+        Assert.Equal(new[] { best + " 100 0 10", lower + " 100 1 10" }, runs);
     }
 }
