@@ -546,9 +546,13 @@ public static class Scenes
         item.CoinAnimationSprites = Frames("Images/UI/DailyBonus/Coin/", 3);
     }
 
-    public static void BuildLevel() { BuildLevel(false); }
+    static void BuildLevel() { BuildLevel(false); }
 
-    /// <summary>The level scene; a survival run has no level text (nothing on its way sets a level name), so it lays its own floor.</summary>
+    /// <summary>
+    /// The level scene. A survival run has no level text (nothing on its way sets a level name) and no
+    /// door: it lays one long floor, off whose end the king falls if the crowd has not caught him, and
+    /// the season's background; the progress bar and the shortcut to the door are left out.
+    /// </summary>
     static void BuildLevel(bool survival)
     {
         var cameraGo = Obj("Camera");
