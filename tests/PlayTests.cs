@@ -205,7 +205,7 @@ public class PlayTests : GameTest
         Assert.True(Get("GetLivesVisible").activeSelf);
         Assert.False(Get("LosePopup").activeSelf);
         StoreStandIn.PayNextPurchase(0.99m, "USD");
-        Get("GetLivesPopup").GetComponent<UIGetLivesPopup>().OnBuyButtonClick();
+        Engine.Click(Get("BuyLivesButton"));
         Engine.Step(Frame);
         Assert.Equal(5, LivesManager.Instance.Lives);
         Assert.False(Get("GetLivesVisible").activeSelf);

@@ -232,7 +232,7 @@ public class ServiceTests : GameTest
         Engine.Step(Frame);
         Get("Player").GetComponent<PlayerController>().KillPlayer("Fire");
         Assert.True(Until(() => Get("LosePopup").activeSelf, 3f));
-        Get("LoseRestartButton").SendMessage("OnClick");
+        Engine.Click(Get("LoseRestartButton"));
         var expected = new[] { "level_start 1 0 10", "level_failded 1 1 9", "level_failed_postAction 1 0 9 restart" };
         foreach (var events in new[] { DevToDev.Analytics.Events, UnityEngine.Analytics.Analytics.Events, AppMetrica.Events })
             Assert.Equal(expected, events.Where(e => e.Key.StartsWith("level_")).Select(e => e.Key + " " + string.Join(" ", e.Value.Values)));
