@@ -151,7 +151,7 @@ public static class Scenes
 
     static void BuildComics(GameObject view, AudioSource music, GameObject next)
     {
-        view.AddComponent<AudioSource>();
+        view.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("Sound/Music/comics");
         var comics = view.AddComponent<Comics>();
         comics.MainMusic = music;
         comics.NextView = next;
@@ -350,7 +350,7 @@ public static class Scenes
 
     /// <summary>
     /// Survival: the seasons' floors, each with its run button that opens once the whole season is
-    /// played (a lock hint over it, which nothing in the scripts shows), the best scores, and the
+    /// played (its click also shows the lock hint over it), the best scores, and the
     /// friends leaderboard that pulls down over them.
     /// </summary>
     static void BuildSurvival(GameObject view, GameObject main, AudioSource music)
@@ -373,6 +373,7 @@ public static class Scenes
             hint.AddComponent<UITexture>();
             hint.AddComponent<MenuSurvivalLock>();
             Text("S" + s + "LockText", hint, "%SURVIVALLOCK%");
+            EventDelegate.Add(button.AddComponent<UIButton>().onClick, () => hint.SetActive(true));
         }
 
         var lm = view.AddComponent<LeaderboardMain>();
@@ -654,7 +655,9 @@ public static class Scenes
         next.AddComponent<UITexture>();
         next.AddComponent<GameNextLevelButton>();
         Label<UITexture>("FinishRestartButton", root.FinishPopup).gameObject.AddComponent<GameRestartButton>().ButtonType = GameToMenuButton.MenuButtomType.LevelFinish;
-        Label<UITexture>("FinishMenuButton", root.FinishPopup).gameObject.AddComponent<GameToMenuButton>().ButtonType = GameToMenuButton.MenuButtomType.LevelFinish;
+        var finishMenu = Label<UITexture>("FinishMenuButton", root.FinishPopup).gameObject.AddComponent<GameToMenuButton>();
+        finishMenu.ButtonType = GameToMenuButton.MenuButtomType.LevelFinish;
+        finishMenu.BackToLevelSelect = true;
         var coin = Label<UITexture>("FinishCoin", root.FinishPopup);
         coin.alpha = 0;
         Tween<TweenAlpha>(coin.gameObject);

@@ -49,6 +49,7 @@ public class MainScreen : MonoBehaviour
 
                 ExitPopupView.SetActive(false);
                 MenuView.SetActive(true);
+                MainMusic.volume = 1f;
             }
             else if (CreditsView.activeSelf)
             {

@@ -98,6 +98,7 @@ public class MenuTests : GameTest
         Esc();
         Assert.False(Get("ExitPopup").activeSelf);
         Assert.True(Get("MenuView").activeSelf);
+        Assert.Equal(1f, Music().volume);
         Esc();
         Click("No");
         Assert.False(Get("ExitPopup").activeSelf);
@@ -223,6 +224,7 @@ public class MenuTests : GameTest
         var start = Time.time;
         Assert.Equal(1, PlayerPrefs.GetInt("CampaignComicsViewed"));
         Assert.Equal(0f, Music().pitch);
+        Assert.True(Get("Comics").GetComponent<AudioSource>().isPlaying);
         Assert.True(Get("Slide0").activeSelf);
         // Each wait ends on a frame (a tenth of a second here), so a slide may come up to a frame late per wait.
         var at = new[] { 7f, 14.5f, 21.5f, 31.5f, 42.04f };

@@ -139,7 +139,7 @@ public class SelectTests : GameTest
         PlayerPrefs.SetInt("Season2LevelsCompleted", 19);
         LevelController.SeasonId = 0;
         Engine.Click(button);
-        Get("S2Lock").SetActive(true);
+        Assert.True(Get("S2Lock").activeSelf);
         Run(3 * Frame);
         Assert.Equal("Menu", Application.loadedLevelName);
         Assert.Equal(0, LevelController.SeasonId);

@@ -226,14 +226,21 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void LevelStartFailAndLosePopupActionReachEveryService()
+    public void LevelStartFailAndPopupActionsReachEveryService()
     {
         PlayLevel("1-1");
         Engine.Step(Frame);
         Get("Player").GetComponent<PlayerController>().KillPlayer("Fire");
         Assert.True(Until(() => Get("LosePopup").activeSelf, 3f));
         Engine.Click(Get("LoseRestartButton"));
-        var expected = new[] { "level_start 1 0 10", "level_failded 1 1 9", "level_failed_postAction 1 0 9 restart" };
+        Engine.Step(Frame);
+        Assert.True(Until(() => Get("Player").activeSelf, 5f));
+        Engine.GuiClick(new Vector2(250, 25));
+        Assert.True(Until(() => Get("FinishPopup").activeSelf, 3f));
+        Engine.Click(Get("FinishMenuButton"));
+        Assert.True(Until(() => Application.loadedLevelName == "Menu" && Get("Season1").activeSelf, 1f));
+        var expected = new[] { "level_start 1 0 10", "level_failded 1 1 9", "level_failed_postAction 1 0 9 restart",
+            "level_start 1 1 9", "level_succeed 1 2 9", "level_succeed_postAction 1 2 9 go_to_menu" };
         foreach (var events in new[] { DevToDev.Analytics.Events, UnityEngine.Analytics.Analytics.Events, AppMetrica.Events })
             Assert.Equal(expected, events.Where(e => e.Key.StartsWith("level_")).Select(e => e.Key + " " + string.Join(" ", e.Value.Values)));
     }

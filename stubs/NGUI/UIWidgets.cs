@@ -105,7 +105,8 @@ public class UIButton : MonoBehaviour
 
 /// <summary>
 /// A call of a public method with no parameters on a script, as a scene holds it in an onClick or
-/// onFinished list: the script and the method's name. A destroyed script is not called.
+/// onFinished list: the script and the method's name. A destroyed script is not called. A call
+/// on no script (an object the scene activates) is kept as it is.
 /// </summary>
 public class EventDelegate
 {
@@ -113,17 +114,21 @@ public class EventDelegate
 
     public MonoBehaviour target;
     public string methodName;
+    private readonly Callback _plain;
 
     public EventDelegate(Callback call)
     {
-        target = (MonoBehaviour)call.Target;
+        target = call.Target as MonoBehaviour;
         methodName = call.Method.Name;
+        if (target == null) _plain = call;
     }
 
     public void Execute()
     {
         if (target != null)
             ((Callback)Delegate.CreateDelegate(typeof(Callback), target, methodName))();
+        else if (_plain != null)
+            _plain();
     }
 
     public static void Execute(List<EventDelegate> list)

@@ -279,6 +279,7 @@ namespace UnityEngine
             var go = obj as GameObject;
             if (go != null)
             {
+                DisableTree(go);
                 foreach (var child in go.transform.children.ToList()) DestroyNow(child.gameObject);
                 foreach (var c in go.components.ToList()) DestroyComponent(c);
                 go.destroyed = true;
@@ -293,6 +294,14 @@ namespace UnityEngine
                 comp.gameObject.components.Remove(comp);
             }
             else if (comp == null) obj.destroyed = true;
+        }
+
+        // The whole tree hears OnDisable before any of it is taken apart, so a script may still look at its neighbours.
+        static void DisableTree(GameObject go)
+        {
+            foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
+                if (mb.enabledNotified) { mb.enabledNotified = false; Call(mb, "OnDisable", null); }
+            foreach (var child in go.transform.children.ToList()) DisableTree(child.gameObject);
         }
 
         static void DestroyComponent(Component c)
