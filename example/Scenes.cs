@@ -921,13 +921,14 @@ public static class Scenes
             lift.ColliderPlatform = Part(go, "Platform", 0, -3.375f);
             Box(lift.ColliderPlatform, 2f, 0.25f);
         });
+        // The ramp's axis turns about its low end, which sits a little below the floor, so the king runs onto its slope.
         Piece("TriggerSystems/Ramp", go =>
         {
             Box(go, 1f, 1f, true);
             go.AddComponent<Animator>();
             var axis = Part(go, "Axis");
             axis.transform.localEulerAngles = new Vector3(0, 0, 9);
-            Box(axis, 2f, 0.2f);
+            Box(axis, 3f, 0.2f).offset = new Vector2(1.5f, 0);
             go.AddComponent<Ramp>().AxisCollider = axis.transform;
         });
         Piece<Ramp02>("TriggerSystems/RampJump", 1f, 1f, true);
@@ -1087,9 +1088,10 @@ public static class Scenes
             go.AddComponent<Death>().SlashParticle = Asset("Particles/Slash");
         });
         Piece<Tar>("Obstacles/Tar", 2f, 0.3f, true);
+        // The pendulum's object is its pivot; its polygon is the blade hanging below it.
         Piece("Obstacles/Pendulum", go =>
         {
-            go.AddComponent<PolygonCollider2D>();
+            go.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.3f, -2.2f), new Vector2(0.3f, -2.2f), new Vector2(0.4f, -3f), new Vector2(-0.4f, -3f) };
             go.AddComponent<Pendulum>();
         });
         Piece<Halberd>("Obstacles/Halberd", 0.5f, 2f, true);

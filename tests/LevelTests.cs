@@ -33,9 +33,11 @@ public class LevelTests : GameTest
         return new Vector2(v.x * UnityEngine.Screen.width, v.y * UnityEngine.Screen.height);
     }
 
-    static void Tap(GameObject go)
+    static void Tap(GameObject go) { Tap(go.transform.position); }
+
+    static void Tap(Vector3 world)
     {
-        Engine.MouseDown(Screen(go.transform.position));
+        Engine.MouseDown(Screen(world));
         Engine.Step(Frame);
         Engine.MouseUp();
         Engine.Step(Frame);
@@ -228,14 +230,80 @@ public class LevelTests : GameTest
         Assert.Equal(270f, bridge.Trigger.transform.localEulerAngles.z, 1);
         Assert.True(!near && far);
 
-        var pendulum = Find("Pendulum");
-        Assert.True(Until(() => pendulum.GetComponent<iTween>() != null, 3f));
-        pendulum.transform.position = King + V(2.5f, 0);
-        Tap(pendulum);
-        var angle = pendulum.transform.eulerAngles.z;
+        // Frozen at the end of a swing, then hung so that its blade stands in the king's path: it stuns him.
+        var pendulum = Find("Pendulum").transform;
+        Get("Player").transform.position = V(9.5f, -0.25f);
+        Assert.True(Until(() => Swing(pendulum) > 85, 3f));
+        Tap(Blade(pendulum));
+        var angle = pendulum.eulerAngles.z;
+        pendulum.position += King + V(2, 0) - Blade(pendulum);
         Assert.True(Until(() => AchievementController.AProgress[4] == 1, 2f));
-        Assert.Equal(angle, pendulum.transform.eulerAngles.z);
+        Assert.Equal(angle, pendulum.eulerAngles.z);
         Assert.True(LevelController.KingAlive);
+    }
+
+    static float Swing(Transform pendulum) => Mathf.Abs(Mathf.DeltaAngle(0, pendulum.eulerAngles.z));
+
+    // The middle of the pendulum's blade, which hangs below its pivot.
+    static Vector3 Blade(Transform pendulum) => pendulum.TransformPoint(V(0, -2.6f));
+
+    // Taps the things of level 1-2 as a player does, each once the king has come so far; the
+    // pendulum while it is up at the end of its swing. Gives the king's highest point over the ramp.
+    static float Play12(bool ramp, bool lever)
+    {
+        float top = King.y;
+        var pendulum = Find("Pendulum").transform;
+        var bells = All("Triggers", "Bell");
+        var taps = new (float x, Func<Vector3> at)[]
+        {
+            (ramp ? 0 : 99, () => Find("Ramp").transform.position), (3, () => Find("Bellows").transform.position),
+            (10, () => Find("Elevator").transform.position), (16, () => bells[0].transform.position),
+            (lever ? 18 : 99, () => Find("Lever").transform.position), (27, () => Swing(pendulum) > 80 ? Blade(pendulum) : V(0, 99)),
+            (33, () => bells[1].transform.position),
+        }.ToList();
+        Until(() =>
+        {
+            if (King.x < 6) top = Mathf.Max(top, King.y);
+            var tap = taps.FirstOrDefault(t => King.x >= t.x && t.at().y < 99);
+            if (tap.at != null)
+            {
+                taps.Remove(tap);
+                Tap(tap.at());
+            }
+            return !LevelController.IsPlaying;
+        });
+        return top;
+    }
+
+    [Fact]
+    public void Level12IsWonFromLevelSelectWithTheRightTaps()
+    {
+        PlayerPrefs.SetInt("Season1LevelsCompleted", 1);
+        SavesManager.SetInt("FUE1", 1);
+        OpenMenu("Season1");
+        Scenes.RegisterLevelPrefabs();
+        Engine.Click(Get("1-2"));
+        Assert.True(Until(() => Application.loadedLevelName == "Level" && Get("Player").activeSelf, 5f));
+        Play12(true, true);
+        Assert.True(LevelController.KingAlive);
+        Assert.True(Until(() => Get("KeyPopup").activeSelf, 3f));
+        Assert.Equal(2, PlayerPrefs.GetInt("Season1LevelsCompleted"));
+    }
+
+    [Fact]
+    public void RampThrowsHigherTurnedUpAndTheRaisedBridgeDropsTheKingIntoItsPit()
+    {
+        SavesManager.SetInt("FUE1", 1);
+        PlayLevel("1-2");
+        Assert.True(Play12(true, false) > 1.3f);
+        Assert.True(Anim(Get("King")).GetBool("Death_Fall"));
+        Assert.InRange(King.x, 25, 27);
+        Assert.Equal(9, LivesManager.Instance.Lives);
+        Assert.True(Until(() => Get("LosePopup").activeSelf, 2f));
+
+        LoadLevel("1-2");
+        Assert.True(Play12(false, true) < 0.2f);
+        Assert.True(King.x < 6 && Anim(Get("King")).GetBool("Death_Fall"));
     }
 
     [Fact]

@@ -1,7 +1,10 @@
-// Stand-in for the Unity engine (2D physics and camera), plain: colliders are axis-aligned boxes in
-// world space; each step gravity pulls the bodies that are not kinematic, bodies move by their
-// velocity, overlaps send the trigger and collision messages, and then a body is pushed out of a
-// solid that has no body or a kinematic one. A hinge holds its body still, a slider lets it move
+// Stand-in for the Unity engine (2D physics and camera), plain: a collider is a box that turns with
+// its object (a box with its offset, a circle as its square, a polygon as the box around its
+// points); each step gravity pulls the bodies that are not kinematic, bodies move by their
+// velocity, overlaps of the turned boxes (separating axes) send the trigger and collision messages,
+// and then a body is pushed out of a solid that has no body or a kinematic one, along the axis it
+// came in by or else of least overlap, losing only its velocity into that axis (so it slides up a
+// slope). Point hits use the turned boxes too. A hinge holds its body still, a slider lets it move
 // along its angle, a relative joint pulls its connected body toward it. The camera is orthographic.
 using System.Collections.Generic;
 using System.Linq;
@@ -27,18 +30,54 @@ namespace UnityEngine
         public Vector2 offset;
 
         internal virtual Vector2 Size { get { return Vector2.one; } }
+        internal virtual Vector2 Centre { get { return offset; } }
 
-        internal Rect Bounds
+        // The box in the world: turned, moved and scaled with its object.
+        internal Box Shape
         {
             get
             {
                 var s = transform.lossyScale;
+                var q = transform.rotation;
                 var size = Size;
-                float w = Mathf.Abs(size.x * s.x), h = Mathf.Abs(size.y * s.y);
-                var c = transform.position + new Vector3(offset.x * s.x, offset.y * s.y);
-                return new Rect(c.x - w / 2, c.y - h / 2, w, h);
+                return new Box
+                {
+                    c = transform.TransformPoint(Centre),
+                    u = q * Vector3.right,
+                    v = q * Vector3.up,
+                    hu = Mathf.Abs(size.x * s.x) / 2,
+                    hv = Mathf.Abs(size.y * s.y) / 2,
+                };
             }
         }
+    }
+
+    // A turned box: its centre, its two unit axes and its half sizes along them.
+    internal struct Box
+    {
+        public Vector2 c, u, v;
+        public float hu, hv;
+
+        static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
+
+        public bool Contains(Vector2 p) { return Mathf.Abs(Dot(p - c, u)) <= hu && Mathf.Abs(Dot(p - c, v)) <= hv; }
+
+        // How far the two boxes overlap along an axis (at or below zero they are apart on it).
+        public float Depth(Box b, Vector2 n)
+        {
+            return hu * Mathf.Abs(Dot(u, n)) + hv * Mathf.Abs(Dot(v, n)) + b.hu * Mathf.Abs(Dot(b.u, n)) + b.hv * Mathf.Abs(Dot(b.v, n)) - Mathf.Abs(Dot(b.c - c, n));
+        }
+
+        public Vector2[] Axes(Box b) { return new[] { u, v, b.u, b.v }; }
+
+        // Separating axes: they overlap when no axis has them apart (by more than the margin).
+        public bool Overlaps(Box b, float margin = 0)
+        {
+            foreach (var n in Axes(b)) if (Depth(b, n) <= -margin) return false;
+            return true;
+        }
+
+        public bool Side(Box b, Vector2 n) { return Dot(c - b.c, n) < 0; }
     }
 
     public class BoxCollider2D : Collider2D
@@ -53,8 +92,16 @@ namespace UnityEngine
         internal override Vector2 Size { get { return new Vector2(radius * 2, radius * 2); } }
     }
 
-    // Taken as the object's unit box.
-    public class PolygonCollider2D : Collider2D { }
+    // Taken as the box around its points.
+    public class PolygonCollider2D : Collider2D
+    {
+        public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+
+        float Min(bool x) { return points.Min(p => x ? p.x : p.y); }
+        float Max(bool x) { return points.Max(p => x ? p.x : p.y); }
+        internal override Vector2 Size { get { return new Vector2(Max(true) - Min(true), Max(false) - Min(false)); } }
+        internal override Vector2 Centre { get { return offset + new Vector2(Max(true) + Min(true), Max(false) + Min(false)) / 2; } }
+    }
 
     public struct ContactPoint2D
     {
@@ -123,17 +170,8 @@ namespace UnityEngine
 
         public static Collider2D[] OverlapPointAll(Vector2 point)
         {
-            return Colliders().Where(c => Contains(c.Bounds, point)).ToArray();
+            return Colliders().Where(c => c.Shape.Contains(point)).ToArray();
         }
-
-        static bool Contains(Rect r, Vector2 p) { return p.x >= r.x && p.x <= r.x + r.width && p.y >= r.y && p.y <= r.y + r.height; }
-
-        static bool Overlap(Rect a, Rect b, float margin = 0)
-        {
-            return a.x - margin < b.x + b.width && b.x < a.x + a.width + margin && a.y - margin < b.y + b.height && b.y < a.y + a.height + margin;
-        }
-
-        static float Cover(float a, float aSize, float b, float bSize) { return Mathf.Min(a + aSize, b + bSize) - Mathf.Max(a, b); }
 
         static bool On(Behaviour b) { return b != null && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 
@@ -187,7 +225,7 @@ namespace UnityEngine
         {
             var colliders = Colliders();
             var owners = colliders.Select(c => c.GetComponentInParent<Rigidbody2D>()).ToArray();
-            var rects = colliders.Select(c => c.Bounds).ToArray();
+            var rects = colliders.Select(c => c.Shape).ToArray();
             var now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
             var solids = new List<KeyValuePair<int, int>>();
             for (int i = 0; i < colliders.Count; i++)
@@ -199,17 +237,17 @@ namespace UnityEngine
                     if ((ba == null && bb == null) || ReferenceEquals(ba, bb)) continue;
                     var pair = new KeyValuePair<Collider2D, Collider2D>(a, b);
                     bool trigger = a.isTrigger || b.isTrigger, was = _contacts.Contains(pair);
-                    Rect ra = rects[i], rb = rects[j];
-                    if (!Overlap(ra, rb, was && !trigger ? Touch : 0)) continue;
+                    Box ra = rects[i], rb = rects[j];
+                    if (!ra.Overlaps(rb, was && !trigger ? Touch : 0)) continue;
                     now.Add(pair);
                     if (!was)
                     {
                         if (trigger) Send(a, b, "OnTriggerEnter2D", b, a);
                         else
                         {
-                            var point = new Vector2((Mathf.Max(ra.x, rb.x) + Mathf.Min(ra.x + ra.width, rb.x + rb.width)) / 2,
-                                                    (Mathf.Max(ra.y, rb.y) + Mathf.Min(ra.y + ra.height, rb.y + rb.height)) / 2);
-                            var contacts = new[] { new ContactPoint2D { point = point } };
+                            // Between the centres, weighted toward the smaller box.
+                            float wa = ra.hu + ra.hv, wb = rb.hu + rb.hv;
+                            var contacts = new[] { new ContactPoint2D { point = (ra.c * wb + rb.c * wa) / (wa + wb) } };
                             Send(a, b, "OnCollisionEnter2D", new Collision2D { collider = b, contacts = contacts }, new Collision2D { collider = a, contacts = contacts });
                         }
                     }
@@ -236,32 +274,30 @@ namespace UnityEngine
             _contacts.UnionWith(now);
         }
 
-        // Along the axis it came in by this step, or when that is not plain, the axis of least
-        // overlap; the body loses its velocity into the solid.
-        static void PushOut(Rigidbody2D body, int mine, int solid, List<Collider2D> colliders, Rigidbody2D[] owners, Rect[] rects)
+        // Along the axis it came in by this step (of the two boxes' axes), or when that is not
+        // plain, the axis of least overlap; the body loses only its velocity into the solid.
+        static void PushOut(Rigidbody2D body, int mine, int solid, List<Collider2D> colliders, Rigidbody2D[] owners, Box[] rects)
         {
-            rects[mine] = colliders[mine].Bounds;
-            Rect r = rects[mine], s = rects[solid];
-            float dx = Cover(r.x, r.width, s.x, s.width), dy = Cover(r.y, r.height, s.y, s.height);
-            if (dx <= 0 || dy <= 0) return;
-            var moved = body.transform.position - body.before;
-            bool wasX = Cover(r.x - moved.x, r.width, s.x, s.width) > 0, wasY = Cover(r.y - moved.y, r.height, s.y, s.height) > 0;
+            rects[mine] = colliders[mine].Shape;
+            Box r = rects[mine], s = rects[solid], before = r;
+            before.c -= (Vector2)(body.transform.position - body.before);
+            Vector2 axis = Vector2.zero;
+            float depth = 0;
+            bool cameIn = false;
+            foreach (var n in r.Axes(s))
+            {
+                float d = r.Depth(s, n);
+                if (d <= 0) return;
+                bool came = before.Depth(s, n) <= 1e-4f;
+                if (axis == Vector2.zero || (came && !cameIn) || (came == cameIn && d < depth)) { axis = n; depth = d; cameIn = came; }
+            }
+            if (r.Side(s, axis)) axis = -axis;
+            body.transform.position += (Vector3)(axis * depth);
             var v = body.velocity;
-            if (wasX != wasY ? wasY : dx < dy)
-            {
-                float side = r.x + r.width / 2 < s.x + s.width / 2 ? -1 : 1;
-                body.transform.position += new Vector3(side * dx, 0);
-                if (v.x * side < 0) v.x = 0;
-            }
-            else
-            {
-                float side = r.y + r.height / 2 < s.y + s.height / 2 ? -1 : 1;
-                body.transform.position += new Vector3(0, side * dy);
-                if (v.y * side < 0) v.y = 0;
-            }
-            body.velocity = v;
+            float into = v.x * axis.x + v.y * axis.y;
+            if (into < 0) body.velocity = v - axis * into;
             for (int k = 0; k < colliders.Count; k++)
-                if (ReferenceEquals(owners[k], body)) rects[k] = colliders[k].Bounds;
+                if (ReferenceEquals(owners[k], body)) rects[k] = colliders[k].Shape;
         }
 
         // Each side hears of the other, on its own object and on its body's object.
