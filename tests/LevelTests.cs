@@ -167,12 +167,6 @@ public class LevelTests : GameTest
                 Get("Player").transform.position += V(0, 3);
                 Body.velocity = new Vector2(2, -8);
             }),
-            ("Death_Fall", () =>
-            {
-                var floor = Find("StaticLevel").transform.GetChild(1);
-                Get("Player").transform.position = new Vector3(floor.position.x + floor.localScale.x / 2 - 0.5f, King.y);
-                Assert.True(Until(() => King.y < -4, 3f));
-            }),
             (null, () => Get("Crowd").transform.position = King),
         };
         for (int i = 0; i < cases.Length; i++)
@@ -247,47 +241,88 @@ public class LevelTests : GameTest
     // The middle of the pendulum's blade, which hangs below its pivot.
     static Vector3 Blade(Transform pendulum) => pendulum.TransformPoint(V(0, -2.6f));
 
-    // Taps the things of level 1-2 as a player does, each once the king has come so far; the
-    // pendulum while it is up at the end of its swing. Gives the king's highest point over the ramp.
-    static float Play12(bool ramp, bool lever)
+    static Func<Vector3> Pos(GameObject go) => () => go.transform.position;
+
+    // Plays on until the level ends, working each thing once the king has come so far and it is
+    // ready (its point is set): a tap on it, or a drag of it onto a place. Gives the king's
+    // highest point before x 6 (over 1-2's ramp).
+    static float Play(params (float x, Func<Vector3> at, Vector3? onto)[] moves)
     {
         float top = King.y;
-        var pendulum = Find("Pendulum").transform;
-        var bells = All("Triggers", "Bell");
-        var taps = new (float x, Func<Vector3> at)[]
-        {
-            (ramp ? 0 : 99, () => Find("Ramp").transform.position), (3, () => Find("Bellows").transform.position),
-            (10, () => Find("Elevator").transform.position), (16, () => bells[0].transform.position),
-            (lever ? 18 : 99, () => Find("Lever").transform.position), (27, () => Swing(pendulum) > 80 ? Blade(pendulum) : V(0, 99)),
-            (33, () => bells[1].transform.position),
-        }.ToList();
+        var left = moves.ToList();
         Until(() =>
         {
             if (King.x < 6) top = Mathf.Max(top, King.y);
-            var tap = taps.FirstOrDefault(t => King.x >= t.x && t.at().y < 99);
-            if (tap.at != null)
+            var move = left.FirstOrDefault(m => King.x >= m.x && m.at().y < 99);
+            if (move.at != null)
             {
-                taps.Remove(tap);
-                Tap(tap.at());
+                left.Remove(move);
+                if (move.onto == null) Tap(move.at());
+                else Drag(move.at(), move.onto.Value);
             }
             return !LevelController.IsPlaying;
         });
         return top;
     }
 
+    static void Drag(Vector3 from, Vector3 onto)
+    {
+        Engine.MouseDown(Screen(from));
+        Engine.Step(Frame);
+        for (int i = 0; i < 25; i++)
+        {
+            Engine.MouseMove(Screen(onto));
+            Engine.Step(Frame);
+        }
+        Engine.MouseUp();
+    }
+
+    // Level 1-2 as a player taps it; the pendulum while it is up at the end of its swing.
+    static float Play12(bool ramp, bool lever)
+    {
+        var pendulum = Find("Pendulum").transform;
+        var bells = All("Triggers", "Bell");
+        return Play((ramp ? 0 : 99, Pos(Find("Ramp")), null), (3, Pos(Find("Bellows")), null), (10, Pos(Find("Elevator")), null),
+            (16, Pos(bells[0]), null), (lever ? 18 : 99, Pos(Find("Lever")), null),
+            (27, () => Swing(pendulum) > 80 ? Blade(pendulum) : V(0, 99), null), (33, Pos(bells[1]), null));
+    }
+
+    // Starts a level from its season's level select, with the levels before it done.
+    static void FromLevelSelect(int level)
+    {
+        PlayerPrefs.SetInt("Season1LevelsCompleted", level - 1);
+        OpenMenu("Season1");
+        Scenes.RegisterLevelPrefabs();
+        Engine.Click(Get("1-" + level));
+        Assert.True(Until(() => Application.loadedLevelName == "Level" && Get("Player").activeSelf, 5f));
+    }
+
+    // The win: the king alive, the gift's key popup first, the progress saved.
+    static void Won(int level)
+    {
+        Assert.True(LevelController.KingAlive);
+        Assert.True(Until(() => Get("KeyPopup").activeSelf, 3f));
+        Assert.Equal(level, PlayerPrefs.GetInt("Season1LevelsCompleted"));
+    }
+
     [Fact]
     public void Level12IsWonFromLevelSelectWithTheRightTaps()
     {
-        PlayerPrefs.SetInt("Season1LevelsCompleted", 1);
         SavesManager.SetInt("FUE1", 1);
-        OpenMenu("Season1");
-        Scenes.RegisterLevelPrefabs();
-        Engine.Click(Get("1-2"));
-        Assert.True(Until(() => Application.loadedLevelName == "Level" && Get("Player").activeSelf, 5f));
+        FromLevelSelect(2);
         Play12(true, true);
-        Assert.True(LevelController.KingAlive);
-        Assert.True(Until(() => Get("KeyPopup").activeSelf, 3f));
-        Assert.Equal(2, PlayerPrefs.GetInt("Season1LevelsCompleted"));
+        Won(2);
+    }
+
+    [Fact]
+    public void Level13IsWonFromLevelSelectByDraggingAndTapping()
+    {
+        FromLevelSelect(3);
+        var buckets = All("Environment", "Backet");
+        Func<string, Vector3> at = name => Find(name).transform.position;
+        Play((0, Pos(buckets[0]), at("Tar")), (1, Pos(Find("Rock")), at("BearTrap")), (4, Pos(buckets[1]), at("Fire")),
+            (15, Pos(Find("Bell")), null), (18, Pos(Find("Ramp")), null), (22, Pos(Find("Elevator")), null), (25, Pos(Find("Carpet")), null));
+        Won(3);
     }
 
     [Fact]

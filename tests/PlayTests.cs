@@ -49,6 +49,29 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void EveryOfferedLevelHasItsTextEachGiftOnceAndNextAfterTheLastOpensSeasonSelect()
+    {
+        for (int season = 1; season <= 2; season++)
+        {
+            var gifts = Enumerable.Range(1, GameController.SeasonLevels[season - 1])
+                .SelectMany(l => System.Text.RegularExpressions.Regex.Matches(Resources.Load<TextAsset>("Levels/" + season + "-" + l).text, "S(\\d)Gifts\\|(\\d)"))
+                .Select(m => m.Groups[1].Value + m.Groups[2].Value).OrderBy(g => g);
+            Assert.Equal(Enumerable.Range(0, 5).Select(i => season + "" + i), gifts);
+        }
+
+        PlayerPrefs.SetInt("Season2LevelsCompleted", 19);
+        OpenMenu("Season2");
+        RegisterLevelPrefabs();
+        Engine.Click(Get("2-20"));
+        Assert.True(Until(() => Application.loadedLevelName == "Level" && Get("AchievementPopup1").activeSelf, 20f));
+        Assert.Equal(-1, AchievementController.AProgress[9]);   // the season's last level: unlocked
+        Engine.Click(Get("AchievementPopup1Ok"));
+        Assert.True(Until(() => Get("FinishPopup").activeSelf, 3f));
+        Engine.Click(Get("NextLevelButton"));
+        Assert.True(Until(() => Application.loadedLevelName == "Menu" && Get("SeasonSelect").activeSelf, 1f));
+    }
+
+    [Fact]
     public void PauseFreezesTheLevelWithAMessageAndResumePlaysOn()
     {
         PlayLevel("1-1");
