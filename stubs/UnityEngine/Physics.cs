@@ -282,14 +282,14 @@ namespace UnityEngine
             Box r = rects[mine], s = rects[solid], before = r;
             before.c -= (Vector2)(body.transform.position - body.before);
             Vector2 axis = Vector2.zero;
-            float depth = 0;
+            float depth = float.MaxValue;
             bool cameIn = false;
             foreach (var n in r.Axes(s))
             {
                 float d = r.Depth(s, n);
                 if (d <= 0) return;
                 bool came = before.Depth(s, n) <= 1e-4f;
-                if (axis == Vector2.zero || (came && !cameIn) || (came == cameIn && d < depth)) { axis = n; depth = d; cameIn = came; }
+                if ((came && !cameIn) || (came == cameIn && d < depth)) { axis = n; depth = d; cameIn = came; }
             }
             if (r.Side(s, axis)) axis = -axis;
             body.transform.position += (Vector3)(axis * depth);
