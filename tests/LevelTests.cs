@@ -204,6 +204,9 @@ public class LevelTests : GameTest
         var bell = Find("Bell");
         var deaths = All("Obstacles", "Death");
         GameObject near = deaths[0], far = deaths[1];
+        var pendulum = Find("Pendulum").transform;
+        Assert.True(Until(() => Swing(pendulum) > 85, 3f));
+        Assert.False(Find("CrateDrop(Clone)"));
         var down = lift.ColliderPlatform.transform.position.y;
         Assert.Equal(line.transform.Find("rope_fragment1").position + new Vector3(0, 0, -2), line.positions[1]);
         foreach (var go in new[] { lift.gameObject, ramp.gameObject, rope.gameObject, bellows, lever, bell, lift.gameObject }) Tap(go);
@@ -225,7 +228,6 @@ public class LevelTests : GameTest
         Assert.True(!near && far);
 
         // Frozen at the end of a swing, then hung so that its blade stands in the king's path: it stuns him.
-        var pendulum = Find("Pendulum").transform;
         Get("Player").transform.position = V(9.5f, -0.25f);
         Assert.True(Until(() => Swing(pendulum) > 85, 3f));
         Tap(Blade(pendulum));
