@@ -145,12 +145,6 @@ namespace Portal
             }
         }
 
-        public string AccountIdOf(string nickname)
-        {
-            lock (_lock)
-                return Need(nickname).AccountId;
-        }
-
         public void SignIn(string nickname)
         {
             lock (_lock)
