@@ -138,7 +138,7 @@ public class AchievementController : MonoBehaviour {
 
 		for (int i = 0; i < AchievementController.ACount; i++) {
 			double progress = (double)AchievementController.AProgress[i] / (double)AchievementController.AchievementGoals[i];
-			if (progress < 100 && AchievementController.AProgress[i] != -1)
+			if (progress < 1 && AchievementController.AProgress[i] != -1)
 			{
 				var achievement = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement(AchievementController.GooglePlayAchievementIds[i]);
 

@@ -93,14 +93,14 @@ public class DragRigidbody2D : MonoBehaviour
 			StartCoroutine(DragObject()); // Start dragging the object
 		}
 
-	    // Release clears the touch flag only when a trail exists, and the drag loop ends only once
-	    // that flag is cleared.
+	    // Release clears the touch flag, which ends the drag loop, even when the trail went with a
+	    // destroyed object.
 	    if (!_ready && Input.GetMouseButtonUp(0))
 	    {
 			_ready = true;
+	        _touch = false;
 	        if (trail)
 	        {
-	            _touch = false;
 	            trail.GetComponent<ParticleSystem>().Stop();
 	            Destroy(trail, 0.5f);
 	        }

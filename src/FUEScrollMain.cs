@@ -103,6 +103,7 @@ public class FUEScrollMain : MonoBehaviour
     private void TimerCallback(object obj)
     {
         _ready = true;
-        _timer.Dispose();
+        // The timer made without a state object is handed in as its own state.
+        ((Timer)obj).Dispose();
     }
 }

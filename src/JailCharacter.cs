@@ -33,9 +33,9 @@ public class JailCharacter : MonoBehaviour
         SavesManager.SetInt(CharacterID, 1);
         iTween.MoveTo(Grid, iTween.Hash("y", Grid.transform.localPosition.y + 250, "time", Time, "easetype", "easeInQuad", "islocal", true));
         yield return new WaitForSeconds(Time);
-        // Both blind targets derive from BlindLeft's local y, not x.
-        iTween.MoveTo(BlindLeft, iTween.Hash("x", BlindLeft.transform.localPosition.y - 300, "time", Time, "easetype", "easeInQuad", "islocal", true));
-        iTween.MoveTo(BlindRight, iTween.Hash("x", BlindLeft.transform.localPosition.y + 300, "time", Time, "easetype", "easeInQuad", "islocal", true));
+        // Both blind targets derive from BlindLeft's local x.
+        iTween.MoveTo(BlindLeft, iTween.Hash("x", BlindLeft.transform.localPosition.x - 300, "time", Time, "easetype", "easeInQuad", "islocal", true));
+        iTween.MoveTo(BlindRight, iTween.Hash("x", BlindLeft.transform.localPosition.x + 300, "time", Time, "easetype", "easeInQuad", "islocal", true));
         yield return new WaitForSeconds(Time);
         iTween.MoveTo(Blind, iTween.Hash("y", Blind.transform.localPosition.y + 250, "time", Time, "easetype", "linear", "islocal", true));
         iTween.MoveTo(Shadow, iTween.Hash("y", Shadow.transform.localPosition.y - 250, "time", Time, "easetype", "linear", "islocal", true));

@@ -24,7 +24,7 @@ public class LeaderboardShowButton : MonoBehaviour
     /// </summary>
     private void OnPress(bool isDown)
     {
-        if (isDown)
+        if (!isDown)
         {
             
             if (!_lbOnScreen)

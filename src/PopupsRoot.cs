@@ -80,6 +80,8 @@ public class PopupsRoot : MonoBehaviour
         tp.from = new Vector3(1000, 30);
         tp.to = new Vector3(0, 30);
         tp.delay = 0;
+        // A popup shown before ends its slide out at its tween's end, so the tween starts over.
+        tp.ResetToBeginning();
         tp.PlayForward();
     }
 

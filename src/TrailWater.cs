@@ -50,7 +50,7 @@ public class TrailWater : MonoBehaviour {
 
 			//Orientation
 			ParticleObj.transform.position = transform.position;
-			if (_parentName != null)
+			if (_parent != null)
 			{
 				ParticleObj.transform.parent = _parent.transform;
 			}
