@@ -60,11 +60,14 @@ public class ArenaPlug : MonoBehaviour {
 	//Get screen shot.
 	public static Texture2D GetScreenshot (int a_Width, int a_Height) {
 		var _Screenshot = RenderTexture.GetTemporary (a_Width, a_Height, 24);
+		Camera.main.targetTexture = _Screenshot;
+		Camera.main.Render ();
 		RenderTexture.active = _Screenshot;
 		var _Texture = new Texture2D (a_Width, a_Height, TextureFormat.ARGB32, false);
 		_Texture.ReadPixels (new Rect(0, 0, a_Width, a_Height), 0, 0, false);
 		_Texture.Apply ();
 		RenderTexture.active = null;
+		Camera.main.targetTexture = null;
 		RenderTexture.ReleaseTemporary (_Screenshot);
 		return _Texture;
 	}
@@ -73,6 +76,7 @@ public class ArenaPlug : MonoBehaviour {
 		string url = ArenaPlug.BaseUrl + "me";
 		WWW www = new WWW(url);
 		yield return www;
+		if (!String.IsNullOrEmpty(www.error)) yield break;
 		SimpleJSON.JSONNode Userdata = SimpleJSON.JSONNode.Parse(www.text);
 		FBAccessToken = Userdata["social"]["access_token"].Value;
 		UserName = Userdata["nickname"].Value;
@@ -81,6 +85,7 @@ public class ArenaPlug : MonoBehaviour {
 			url = ArenaPlug.BaseUrl + "my/gamedata/" + GameKey;
 			www = new WWW(url);
 			yield return www;
+			if (!String.IsNullOrEmpty(www.error)) yield break;
 
 			//Get Data
 			Userdata = SimpleJSON.JSONNode.Parse(www.text);
@@ -90,10 +95,11 @@ public class ArenaPlug : MonoBehaviour {
 			if (temp > GameController.S1LevelsCompleted)
 				GameController.S1LevelsCompleted = temp;
 
-			//Get Achievements data
+			//Get Achievements data; a missing or short list keeps the local values past its end
 			string[] ach = Userdata["ach"].Value.Split(' ');
-			for (int i = 0; i < AchievementController.ACount; i++)
-				AchievementController.AProgress[i] = Int32.Parse(ach[i]);
+			int value;
+			for (int i = 0; i < AchievementController.ACount && i < ach.Length; i++)
+				if (Int32.TryParse(ach[i], out value)) AchievementController.AProgress[i] = value;
 		}
 	}
 

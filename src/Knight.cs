@@ -24,10 +24,10 @@ public class Knight : MonoBehaviour {
 			part.GetComponent<Rigidbody2D>().angularVelocity = Random.Range(-30f, 30f);
 			part.GetChild(0).gameObject.GetComponent<BoxCollider2D>().enabled = true;
 		}
-		// Unparenting is a separate loop because changing parent while iterating the transform
-		// would skip children.
-		foreach(Transform part in transform) {
-			part.parent = null;
+		// Unparenting is a separate loop that always takes the first child, because changing
+		// parent while iterating the transform would skip children.
+		while(transform.childCount > 0) {
+			transform.GetChild(0).parent = null;
 		}
 	}
 

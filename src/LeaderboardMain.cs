@@ -31,6 +31,8 @@ public class LeaderboardMain : MonoBehaviour
     private Dictionary<string, string> _internalToExternal = new Dictionary<string, string>();
     private Dictionary<string, string> _externalToPic = new Dictionary<string, string>();
 
+    private Coroutine _fetch;
+
     private void OnEnable()
     {
         // A reset to 0 makes Update refetch the selected season after every enable.
@@ -62,7 +64,9 @@ public class LeaderboardMain : MonoBehaviour
         {
             _currentSeason = Sss.SelectedSeason;
 
-            StartCoroutine(GetUserData());
+            // A fetch still running for the season before stops, so that two never fill the maps.
+            if (_fetch != null) StopCoroutine(_fetch);
+            _fetch = StartCoroutine(GetUserData());
         }
     }
 
@@ -82,6 +86,9 @@ public class LeaderboardMain : MonoBehaviour
         var www = new WWW(url, null, headers);
 
         yield return www;
+
+        // A failed request (offline, say) leaves the board as it was.
+        if (!string.IsNullOrEmpty(www.error)) yield break;
 
         var response = SimpleJSON.JSONNode.Parse(www.text);
 
@@ -104,7 +111,7 @@ public class LeaderboardMain : MonoBehaviour
         }
 
         // The leaderboard request needs the friend ids, so it runs only after they are parsed.
-        StartCoroutine(GetLeaderboard());
+        _fetch = StartCoroutine(GetLeaderboard());
     }
 
     public void LeaderBoardInit()
@@ -165,6 +172,8 @@ public class LeaderboardMain : MonoBehaviour
 
         Debug.Log("Response : " + www.text);
 
+        if (!string.IsNullOrEmpty(www.error)) yield break;
+
         List<string> internalIdList = new List<string>();
 
         var response = SimpleJSON.JSONNode.Parse(www.text);
@@ -196,6 +205,8 @@ public class LeaderboardMain : MonoBehaviour
 
         Debug.Log("Response : " + www.text);
 
+        if (!string.IsNullOrEmpty(www.error)) yield break;
+
         response = SimpleJSON.JSONNode.Parse(www.text);
 
         // LeaderboardSize also sets the scroll limits in LeaderboardElementsScroll.
@@ -205,9 +216,11 @@ public class LeaderboardMain : MonoBehaviour
         {
             Destroy(e);
         }
+        _leaderboardElemets.Clear();
 
-        // The template itself becomes row 0, and clones become rows 1 and up.
-        Element.SetActive(true);
+        // The template itself becomes row 0, hidden when there is no row, and clones become rows
+        // 1 and up.
+        Element.SetActive(LeaderboardSize > 0);
 
         var playerFound = false;
 
@@ -249,7 +262,10 @@ public class LeaderboardMain : MonoBehaviour
         }
         // Row 0 is filled last. It gets the player background exactly when no later row matched
         // the user.
-        Element.GetComponent<LeaderboardElement>().Init(response[0]["position"].ToString().Trim('\"'), _externalToPic[_internalToExternal[response[0]["account_id"].ToString().Trim('\"')]],
-        response[0]["score"].ToString().Trim('\"'), !playerFound);
+        if (LeaderboardSize > 0)
+        {
+            Element.GetComponent<LeaderboardElement>().Init(response[0]["position"].ToString().Trim('\"'), _externalToPic[_internalToExternal[response[0]["account_id"].ToString().Trim('\"')]],
+            response[0]["score"].ToString().Trim('\"'), !playerFound);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -38,11 +39,11 @@ public class LevelLoader : MonoBehaviour
         String[] d = g[0].Split('|');
         String _objName = d[0];
         _v2 = d[1].Split(',');
-        _position = new Vector3(float.Parse(_v2[0]),
-                                float.Parse(_v2[1]), 0);
-        _rotation = new Vector3(0, 0, float.Parse(d[2]));
+        _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture),
+                                float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
+        _rotation = new Vector3(0, 0, float.Parse(d[2], CultureInfo.InvariantCulture));
         // The width scales x only; y and z stay at 1.
-        _scale = new Vector3(float.Parse(d[3]), 1, 1);
+        _scale = new Vector3(float.Parse(d[3], CultureInfo.InvariantCulture), 1, 1);
 
         GameObject _ref;
         _ref = (GameObject)Instantiate(Resources.
@@ -63,21 +64,21 @@ public class LevelLoader : MonoBehaviour
                 BridgeMain _scr = _ref.
                         GetComponent<BridgeMain>();
                 _v2 = _par[0].Split(',');
-                _position = new Vector3(float.Parse(_v2[0]),
-                                        float.Parse(_v2[1]), 0);
+                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture),
+                                        float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
                 
                 // Lever settings: the first group is position, angle and scale (L*); the next
                 // three are the same for T*.
                 _scr.LPos = _position;
-                _scr.LRot = float.Parse(_par[1]);
-                _scr.LSc = float.Parse(_par[2]);
+                _scr.LRot = float.Parse(_par[1], CultureInfo.InvariantCulture);
+                _scr.LSc = float.Parse(_par[2], CultureInfo.InvariantCulture);
 
                 _v2 = _par[3].Split(',');
-                _position = new Vector3(float.Parse(_v2[0]),
-                                        float.Parse(_v2[1]), 0);
+                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture),
+                                        float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
                 _scr.TPos = _position;
-                _scr.TRot = float.Parse(_par[4]);
-                _scr.TSc = float.Parse(_par[5]);
+                _scr.TRot = float.Parse(_par[4], CultureInfo.InvariantCulture);
+                _scr.TSc = float.Parse(_par[5], CultureInfo.InvariantCulture);
             }
             
             if (_objName == "PlatformHook")
@@ -85,18 +86,18 @@ public class LevelLoader : MonoBehaviour
                 PlatformMain _scr = _ref.
                         GetComponent<PlatformMain>();
                 _v2 = _par[0].Split(',');
-                _position = new Vector3(float.Parse(_v2[0]),
-                                        float.Parse(_v2[1]), 0);
+                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture),
+                                        float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
                 // Three points in order: H, P, then D.
                 _scr.HPos = _position;
 
                 _v2 = _par[1].Split(',');
-                _position = new Vector3(float.Parse(_v2[0]),
-                                        float.Parse(_v2[1]), 0);
+                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture),
+                                        float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
                 _scr.PPos = _position;
 
                 _v2 = _par[2].Split(',');
-                _position = new Vector3(float.Parse(_v2[0]), float.Parse(_v2[1]), 0);
+                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
                 _scr.DPos = _position;
             }
 
@@ -104,11 +105,11 @@ public class LevelLoader : MonoBehaviour
             {
                 CarpetMain _scr = _ref.GetComponent<CarpetMain>();
                 _v2 = _par[0].Split(',');
-                _position = new Vector3(float.Parse(_v2[0]), float.Parse(_v2[1]), 0);
+                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
                 _scr.CPos = _position;
 
                 _v2 = _par[1].Split(',');
-                _position = new Vector3(float.Parse(_v2[0]), float.Parse(_v2[1]), 0);
+                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
                 _scr.DPos = _position;
             }
 
@@ -116,11 +117,11 @@ public class LevelLoader : MonoBehaviour
             {
                 SPlatformMain _scr = _ref.GetComponent<SPlatformMain>();
                 _v2 = _par[0].Split(',');
-                _position = new Vector3(float.Parse(_v2[0]), float.Parse(_v2[1]), 0);
+                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
                 _scr.PPos = _position;
 
                 _v2 = _par[1].Split(',');
-                _position = new Vector3(float.Parse(_v2[0]), float.Parse(_v2[1]), 0);
+                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
                 _scr.DPos = _position;
             }
 
@@ -128,11 +129,11 @@ public class LevelLoader : MonoBehaviour
             {
                 RCMain _scr = _ref.GetComponent<RCMain>();
                 _v2 = _par[0].Split(',');
-                _position = new Vector3(float.Parse(_v2[0]), float.Parse(_v2[1]), 0);
+                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
                 _scr.PPos = _position;
 
                 _v2 = _par[1].Split(',');
-                _position = new Vector3(float.Parse(_v2[0]), float.Parse(_v2[1]), 0);
+                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
                 _scr.DPos = _position;
             }
 

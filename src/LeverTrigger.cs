@@ -14,8 +14,9 @@ public class LeverTrigger : MonoBehaviour {
 	private GameObject _switchSound;
 	//Что будет с конкретным триггером
 	public void RaycastHit() {
-		// _ready is set but never checked here, so each hit flips the lever; the bridge ignores
-		// hits during its own 0.75 s lockout.
+		// Hits during the lever's 0.75 s lockout are ignored, as the bridge ignores them during
+		// its own.
+		if(!_ready) return;
 		StartCoroutine(Switch());
 		// A TriggerObject with no Bridge only flips the lever.
 		if(TriggerObject.GetComponent<Bridge>() != null) StartCoroutine(TriggerObject.GetComponent<Bridge>().Switch());

@@ -29,9 +29,9 @@ public class MenuScrollButton : MonoBehaviour
 
     void OnEnable()
     {
-        // Snaps to the slot named by CurrentPosition without tweening.
-        transform.position = Positions.Find(CurrentPosition.ToString()).transform.position;
-        transform.localScale = Positions.Find(CurrentPosition.ToString()).transform.localScale;
+        // Snaps to the slot named by CurrentPosition without tweening, clamped as in Move.
+        transform.position = Positions.Find(Mathf.Clamp(CurrentPosition, -2, 2).ToString()).transform.position;
+        transform.localScale = Positions.Find(Mathf.Clamp(CurrentPosition, -2, 2).ToString()).transform.localScale;
     }
 
     public void OnClick()

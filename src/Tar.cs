@@ -16,11 +16,11 @@ public class Tar : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Runs every frame, so it overrides any other SpeedFactor set earlier in the frame.
+	/// Slows only while touched, so a patch the player is not in leaves another's slowing be.
 	/// </summary>
 	void LateUpdate () {
 		if (Player == null) return;
-		Player.SpeedFactor = _slowing ? 0.5f : 1;
+		if (_slowing) Player.SpeedFactor = 0.5f;
 	}
 
 	private IEnumerator ReturnSpeed() {
@@ -28,6 +28,7 @@ public class Tar : MonoBehaviour {
 		// once.
 		yield return new WaitForSeconds(0.05f);
 		_slowing = false;
+		Player.SpeedFactor = 1;
 	}
 
 	private void OnTriggerStay2D(Collider2D col) {

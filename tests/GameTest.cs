@@ -48,6 +48,17 @@ public abstract class GameTest : IDisposable
     protected static void Run(float seconds) { Engine.Run(seconds, Frame); }
     protected static bool Until(Func<bool> condition, float maxSeconds = 30f) { return Engine.RunUntil(condition, maxSeconds, Frame); }
 
+    /// <summary>A vertical drag from the screen's middle, let go a frame later.</summary>
+    protected static void Drag(float dy)
+    {
+        Engine.MouseDown(new Vector2(500, 500));
+        Engine.Step(Frame);
+        Engine.MouseMove(new Vector2(500, 500 + dy));
+        Engine.Step(Frame);
+        Engine.MouseUp();
+        Engine.Step(Frame);
+    }
+
     /// <summary>The game set up as its first scene does it: saves, settings, data, texts, kept objects.</summary>
     protected static void Boot()
     {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -88,6 +89,15 @@ public class LevelTests : GameTest
 
     [Fact]
     public void LineFormatPlacesEachObjectAndHandsItsSettings()
+    {
+        // Level files write a decimal point, whatever the player's locale.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { LineFormat(); }
+        finally { CultureInfo.CurrentCulture = culture; }
+    }
+
+    void LineFormat()
     {
         Boot();
         Scenes.RegisterLevelPrefabs();
@@ -209,7 +219,7 @@ public class LevelTests : GameTest
         Assert.False(Find("CrateDrop(Clone)"));
         var down = lift.ColliderPlatform.transform.position.y;
         Assert.Equal(line.transform.Find("rope_fragment1").position + new Vector3(0, 0, -2), line.positions[1]);
-        foreach (var go in new[] { lift.gameObject, ramp.gameObject, rope.gameObject, bellows, lever, bell, lift.gameObject }) Tap(go);
+        foreach (var go in new[] { lift.gameObject, ramp.gameObject, rope.gameObject, bellows, lever, lever, bell, lift.gameObject }) Tap(go);
         Assert.Equal(1, Anim(near).GetInteger("State"));
         Assert.Equal(0, Anim(far).GetInteger("State"));
         Run(1.2f);
@@ -363,7 +373,7 @@ public class LevelTests : GameTest
         var spAt = sp.transform.position;
         foreach (var c in new Component[] { carpet, halberd, knight, mill, rc, sp, pump }) Tap(c.gameObject);
         var turn = wheel.eulerAngles.z;
-        Assert.True(part.transform.parent == null && !part.GetComponent<Rigidbody2D>().isKinematic);
+        Assert.True(knight.transform.childCount == 0 && !part.GetComponent<Rigidbody2D>().isKinematic);
         Assert.True(part.transform.GetChild(0).GetComponent<BoxCollider2D>().enabled);
         Assert.True(rc.Anim.GetBool("Active"));
         Assert.NotEqual(spAt, sp.transform.position);

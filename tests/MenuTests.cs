@@ -78,6 +78,9 @@ public class MenuTests : GameTest
         for (int i = 0; i < 3; i++) b[i].CurrentPosition = i + 1;
         Run(1f);
         Assert.Equal("1,2,3", Slots());
+        Esc();
+        Esc();
+        Assert.Equal(new Vector3(600, 0), b[2].transform.localPosition);
         Engine.MouseUp();
         Run(1.2f);
         Assert.Equal("0,1,2", Slots());

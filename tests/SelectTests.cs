@@ -6,16 +6,6 @@ using Xunit;
 
 public class SelectTests : GameTest
 {
-    static void Drag(float dy)
-    {
-        Engine.MouseDown(new Vector2(500, 500));
-        Engine.Step(Frame);
-        Engine.MouseMove(new Vector2(500, 500 + dy));
-        Engine.Step(Frame);
-        Engine.MouseUp();
-        Engine.Step(Frame);
-    }
-
     static void Progress(int s1, int s2)
     {
         GameController.S1LevelsCompleted = s1;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using GooglePlayGames;
 using Portal;
 using UnityEngine;
@@ -156,7 +157,7 @@ public class ServiceTests : GameTest
         {
             portal.Start();
             portal.AddUser("ann", "fb1", "tok1");
-            portal.SetGameData("ann", Key, "{\"s1progress\": 2, \"ach\": \"0 3 0 0 0 0 0 0 0 0\"}");
+            portal.SetGameData("ann", Key, "{\"s1progress\": 2, \"ach\": \"0 3\"}");
             page.Install();
             SavesManager.SetInt("Season1LevelsCompleted", 5);
             OpenMenu();
@@ -180,7 +181,6 @@ public class ServiceTests : GameTest
             portal.Start();
             var friends = new[] { "fb2", "fb3", "fb4", "fb5", "fb6" };
             portal.AddUser("ann", "fb1", "tok1", friends);
-            portal.SetGameData("ann", Key, "{\"s1progress\": 0, \"ach\": \"0 0 0 0 0 0 0 0 0 0\"}");
             portal.SetScore("ann", Key, 1, 1000);
             portal.SetScore("ann", Key, 2, 10);
             for (int i = 2; i <= 6; i++)
@@ -222,6 +222,47 @@ public class ServiceTests : GameTest
             Assert.Equal(2, lm.Sss.SelectedSeason);
             Assert.True(Until(() => Rows(lm).Length == 6 && Rows(lm)[0].StartsWith("1|60|"), Net));
             Assert.Equal("playerback", Rows(lm)[5].Split('|')[4]);
+        }
+    }
+
+    [Fact]
+    public void LeaderboardShowsTheLastSeasonAskedNoRowForAnEmptyOneAndOutlastsAFailedFetch()
+    {
+        using (var portal = new PortalServer())
+        using (var page = new WebPage(portal, "ann"))
+        {
+            portal.Start();
+            portal.AddUser("ann", "fb1", "tok1", "fb2");
+            portal.AddUser("bob", "fb2", "tok2", "fb1");
+            portal.SetScore("bob", Key, 1, 900);
+            portal.RouteGraphApiHere();
+            page.Install();
+            PlayerPrefs.SetInt("Season2LevelsCompleted", 20);
+            OpenMenu();
+            var lm = OpenSurvival();
+            Engine.Click(Get("LbLogin"));
+            Assert.True(Until(() => Get("Row").activeSelf && Rows(lm)[0].StartsWith("1|900|"), Net));
+
+            // Season 2 asked for, then season 1 again while the first answers are still on their way.
+            portal.SetScore("ann", Key, 1, 950);
+            portal.ReplyDelay = 300;
+            Drag(50);
+            Run(1.6f);
+            Drag(-50);
+            Assert.True(Until(() => Rows(lm).Length == 2 && Rows(lm)[0].StartsWith("1|950|"), Net));
+            portal.ReplyDelay = 0;
+
+            Drag(50);
+            Assert.True(Until(() => !Get("Row").activeSelf, Net));
+            Assert.Single(Rows(lm));
+
+            portal.Stop();
+            Run(1.6f);
+            Drag(-50);
+            Assert.Equal(1, lm.Sss.SelectedSeason);
+            Thread.Sleep(500);
+            Run(0.2f);
+            Assert.False(Get("Row").activeSelf);
         }
     }
 

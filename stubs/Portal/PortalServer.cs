@@ -51,6 +51,9 @@ namespace Portal
 
         public bool IsListening { get { return _listener != null && _listener.IsListening; } }
 
+        /// <summary>Real milliseconds each answer waits, as over a slow network.</summary>
+        public int ReplyDelay;
+
         /// <summary>Picks a free port on 127.0.0.1 (or uses the one given); Start() begins serving.</summary>
         public PortalServer(int port = 0)
         {
@@ -294,6 +297,7 @@ namespace Portal
                     using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
                         body = reader.ReadToEnd();
                 }
+                System.Threading.Thread.Sleep(ReplyDelay);
                 reply = Route(request.HttpMethod, path, request, body);
             }
             catch (Exception e)

@@ -33,11 +33,11 @@ namespace SimpleJSON
             this.element = element;
         }
 
-        /// <summary>Parses JSON text. Empty or invalid text gives an empty node.</summary>
+        /// <summary>Parses JSON text. Empty text gives no node (null); invalid text an empty node.</summary>
         public static JSONNode Parse(string text)
         {
             if (string.IsNullOrWhiteSpace(text))
-                return Wrap(default(JsonElement));
+                return null;
             try
             {
                 using (JsonDocument doc = JsonDocument.Parse(text, ParseOptions))

@@ -212,6 +212,7 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
+        public void StopCoroutine(Coroutine routine) { routine.done = true; }
 
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
     }
@@ -304,7 +305,9 @@ namespace UnityEngine
             return t;
         }
 
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+        // As the engine's: walks the children by index, so a child moved out during the walk
+        // shifts the next one into its place.
+        public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
     }
 
     // Copies a hierarchy as Instantiate does: new objects and components, the fields the engine

@@ -320,6 +320,10 @@ namespace UnityEngine
     {
         public bool orthographic = true;
         public float orthographicSize = 5f;
+        public RenderTexture targetTexture;
+
+        // Nothing is drawn.
+        public void Render() { }
 
         float aspect { get { return (float)Screen.width / Screen.height; } }
 
