@@ -214,11 +214,7 @@ public class ServiceTests : GameTest
             Engine.Step(Frame);
             Assert.Equal(1, lm.Sss.SelectedSeason);
 
-            Engine.MouseDown(Vector2.zero);
-            Engine.Step(Frame);
-            Engine.MouseMove(new Vector2(0, 50));
-            Engine.Step(Frame);
-            Engine.MouseUp();
+            Drag(50);
             Assert.Equal(2, lm.Sss.SelectedSeason);
             Assert.True(Until(() => Rows(lm).Length == 6 && Rows(lm)[0].StartsWith("1|60|"), Net));
             Assert.Equal("playerback", Rows(lm)[5].Split('|')[4]);
