@@ -83,25 +83,25 @@ public class AchievementsScreenMain : MonoBehaviour
         Instantiate(_scrollSound);
         // Resets the swipe origin so a single drag does not trigger a second move.
         _touchX = Input.mousePosition.x;
-        var destinaton = SelectedPage + direction;
+        var destination = SelectedPage + direction;
 
         // Wraps around: with LastPageId 1, moving +1 from page 1 lands on 0, and moving -1 from
         // page 0 lands on 1.
-        if (destinaton > LastPageId)
+        if (destination > LastPageId)
         {
-            destinaton = 0;
+            destination = 0;
         }
-        else if (destinaton < 0)
+        else if (destination < 0)
         {
-            destinaton = LastPageId;
+            destination = LastPageId;
         }
 
-        Page.text = (destinaton+1).ToString();
+        Page.text = (destination+1).ToString();
 
-        Pages[destinaton].SetActive(true);
+        Pages[destination].SetActive(true);
 
         var mainTweenPosition = Pages[SelectedPage].GetComponent<TweenPosition>();
-        var tweenPosition = Pages[destinaton].GetComponent<TweenPosition>();
+        var tweenPosition = Pages[destination].GetComponent<TweenPosition>();
 
         mainTweenPosition.from = Vector3.zero;
         // The old page slides 1500 units opposite the travel direction while the new one enters
@@ -117,7 +117,7 @@ public class AchievementsScreenMain : MonoBehaviour
         tweenPosition.ResetToBeginning();
         tweenPosition.PlayForward();
 
-        Pages[destinaton].GetComponent<AchievementsScreenPage>().TweenStart();
+        Pages[destination].GetComponent<AchievementsScreenPage>().TweenStart();
 
         // SelectedPage must still point at the old page until the tween ends, so the old page can
         // be deactivated here.
@@ -125,7 +125,7 @@ public class AchievementsScreenMain : MonoBehaviour
 
         Pages[SelectedPage].SetActive(false);
 
-        SelectedPage = destinaton;
+        SelectedPage = destination;
 
         Ready = true;
     }

@@ -115,12 +115,12 @@ public static class AnalyticsManager
         TrackCustomEvent(name, parameters);
     }
 
-    public static void TrackRewardVideo(bool succes)
+    public static void TrackRewardVideo(bool success)
     {
         string name = "video_reward";
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         //Закончил или нет
-        parameters.Add("finished", succes);
+        parameters.Add("finished", success);
         //Кол-во пройденных уровней
         parameters.Add("level", PlayerLevel);
         //Является ли задонатившимся
@@ -149,7 +149,7 @@ public static class AnalyticsManager
 
     public static void TrackCustomEvent(string name, Dictionary<string, object> parameters)
     {
-        DevToDev.Analytics.CustomEvent(name, ToDev2DevParams(parameters));
+        DevToDev.Analytics.CustomEvent(name, ToDevToDevParams(parameters));
         UnityEngine.Analytics.Analytics.CustomEvent(name, parameters);
         AppMetrica.Instance.ReportEvent(name, parameters);
     }
@@ -175,7 +175,7 @@ public static class AnalyticsManager
         }
     }
 
-    public static CustomEventParams ToDev2DevParams(Dictionary<string, object> dictionary)
+    public static CustomEventParams ToDevToDevParams(Dictionary<string, object> dictionary)
     {
         CustomEventParams customEventParams = new CustomEventParams();
         foreach (KeyValuePair<string, object> kvp in dictionary)

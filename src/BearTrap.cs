@@ -56,14 +56,14 @@ public class BearTrap : MonoBehaviour
                         switch (col.transform.parent.name)
                         {
                             case "Rock":
-                                Instantiate(Resources.Load<GameObject>(SoundData.GameRockDestoySound), transform.position, transform.rotation);
+                                Instantiate(Resources.Load<GameObject>(SoundData.GameRockDestroySound), transform.position, transform.rotation);
                                 break;
                             case "Jar":
-                                Instantiate(Resources.Load<GameObject>(SoundData.GameJarDestoySound), transform.position, transform.rotation);
+                                Instantiate(Resources.Load<GameObject>(SoundData.GameJarDestroySound), transform.position, transform.rotation);
                                 break;
 
                             default:
-                                Instantiate(Resources.Load<GameObject>(SoundData.GameVegetableDestoySound), transform.position, transform.rotation);
+                                Instantiate(Resources.Load<GameObject>(SoundData.GameVegetableDestroySound), transform.position, transform.rotation);
                                 break;
                         }
 

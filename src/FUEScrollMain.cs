@@ -60,23 +60,23 @@ public class FUEScrollMain : MonoBehaviour
         // Resets the swipe origin so one long drag scrolls one page per 25 px only after _ready is
         // set again.
         _touchX = Input.mousePosition.x;
-        var destinaton = SelectedId + direction;
+        var destination = SelectedId + direction;
 
         // Wraps around: past id 10 goes back to 0.
-        if (destinaton > _lastId)
+        if (destination > _lastId)
         {
-            destinaton = 0;
+            destination = 0;
         }
-        else if (destinaton < 0)
+        else if (destination < 0)
         {
-            destinaton = _lastId;
+            destination = _lastId;
         }
 
-        PageLabel.text = "- " + (destinaton + 1) + " -";
+        PageLabel.text = "- " + (destination + 1) + " -";
 
         var mainTweenPosition = SelectedElement.GetComponent<TweenPosition>();
         var tweenPosition = SelectedElement.GetComponent<FUEScrollElement>().LinkedElement.GetComponent<TweenPosition>();
-        tweenPosition.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture2D>("Images/UI/FUE/" + (destinaton + 1));
+        tweenPosition.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture2D>("Images/UI/FUE/" + (destination + 1));
 
         mainTweenPosition.from = Vector3.zero;
         mainTweenPosition.to = new Vector3(-1500 * direction, 0);
@@ -96,7 +96,7 @@ public class FUEScrollMain : MonoBehaviour
         _timer.Change(500, 0);
 
         SelectedElement = tweenPosition.gameObject;
-        SelectedId = destinaton;
+        SelectedId = destination;
 
 
     }

@@ -18,7 +18,7 @@ public class GameCamera : MonoBehaviour
 
 	private float _touchDistance;
 	private bool _zooming;
-	private int _zoomdirection = 1;
+	private int _zoomDirection = 1;
 
 	public bool LevelFinished;
 
@@ -45,7 +45,7 @@ public class GameCamera : MonoBehaviour
 		{
 			// Size moves 1.5 units per second within 3 to 3.5; at size 3 the border is 0.5 and the
 			// anchor 3.5.
-			_camSize += 1.5f * Time.deltaTime * _zoomdirection;
+			_camSize += 1.5f * Time.deltaTime * _zoomDirection;
 			_camSize = Mathf.Clamp(_camSize, 3f, 3.5f);
 
 			GetComponent<Camera>().orthographicSize = _camSize;
@@ -63,7 +63,7 @@ public class GameCamera : MonoBehaviour
 	public void Click()
 	{
 		_zooming = true;
-		_zoomdirection *= -1;
+		_zoomDirection *= -1;
 	}
 	
 	void LateUpdate () 

@@ -15,7 +15,7 @@ public class LeaderboardMain : MonoBehaviour
     public GameObject LeaderBoard;
     public GameObject LoginBoard;
 
-    private List<GameObject> _leaderboardElemets = new List<GameObject>();
+    private List<GameObject> _leaderboardElements = new List<GameObject>();
 
     public SeasonSelectScroll Sss;
     private int _currentSeason;
@@ -212,11 +212,11 @@ public class LeaderboardMain : MonoBehaviour
         // LeaderboardSize also sets the scroll limits in LeaderboardElementsScroll.
         LeaderboardSize = response.Count;
 
-        foreach (GameObject e in _leaderboardElemets)
+        foreach (GameObject e in _leaderboardElements)
         {
             Destroy(e);
         }
-        _leaderboardElemets.Clear();
+        _leaderboardElements.Clear();
 
         // The template itself becomes row 0, hidden when there is no row, and clones become rows
         // 1 and up.
@@ -258,7 +258,7 @@ public class LeaderboardMain : MonoBehaviour
                 response[i]["score"].ToString().Trim('\"'), false);
             }
 
-            _leaderboardElemets.Add(go);
+            _leaderboardElements.Add(go);
         }
         // Row 0 is filled last. It gets the player background exactly when no later row matched
         // the user.

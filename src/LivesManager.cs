@@ -4,13 +4,13 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Lives are static, so every instance shares one count. Below START_LIVES_COUNT a timer adds one
-/// life every LIVE_REFILE_TIME seconds, and LoadData credits time spent away from the saved
+/// life every LIFE_REFILL_TIME seconds, and LoadData credits time spent away from the saved
 /// timestamp.
 /// </summary>
 public class LivesManager : MonoBehaviour
 {
     private const int START_LIVES_COUNT = 10;
-    private const int LIVE_REFILE_TIME = 1800; //30 minutes
+    private const int LIFE_REFILL_TIME = 1800; //30 minutes
 
     private static int _lives;
     public static readonly UnityEvent LivesChanged = new UnityEvent();
@@ -80,7 +80,7 @@ public class LivesManager : MonoBehaviour
             TimeToNextLife -= _lastDeltaTime;
             if (TimeToNextLife <= 0)
             {
-                // This goes through the setter, which restarts the timer at LIVE_REFILE_TIME while
+                // This goes through the setter, which restarts the timer at LIFE_REFILL_TIME while
                 // still below the cap.
                 Lives++;
             }
@@ -123,18 +123,18 @@ public class LivesManager : MonoBehaviour
 
                     if (lastLives < START_LIVES_COUNT)
                     {
-                        if (realElapsedTime < LIVE_REFILE_TIME)
+                        if (realElapsedTime < LIFE_REFILL_TIME)
                         {
-                            TimeToNextLife = LIVE_REFILE_TIME - realElapsedTime;
+                            TimeToNextLife = LIFE_REFILL_TIME - realElapsedTime;
                             _lives = lastLives;
                         }
                         else
                         {
-                            int livesToAdd = realElapsedTime / LIVE_REFILE_TIME;
+                            int livesToAdd = realElapsedTime / LIFE_REFILL_TIME;
                             if (livesToAdd + lastLives < START_LIVES_COUNT)
                             {
                                 _lives = livesToAdd + lastLives;
-                                TimeToNextLife = LIVE_REFILE_TIME - realElapsedTime % LIVE_REFILE_TIME;
+                                TimeToNextLife = LIFE_REFILL_TIME - realElapsedTime % LIFE_REFILL_TIME;
                             }
                             else
                             {
@@ -168,7 +168,7 @@ public class LivesManager : MonoBehaviour
         {
             if (TimeToNextLife <= 0)
             {
-                TimeToNextLife = LIVE_REFILE_TIME;
+                TimeToNextLife = LIFE_REFILL_TIME;
             }
         }
         else

@@ -66,6 +66,6 @@ public class PlayfabStoredValue {
 
         // The previous value goes under "old_" plus the key before the new value is passed on.
         _value = value;
-        SavesManager.SaveParametr(_key, value);
+        SavesManager.SaveParameter(_key, value);
     }
 }

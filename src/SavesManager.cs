@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Each setter hands the key and value to a PlayfabStoredValue, which keeps the previous value
-/// under "old_" plus the key and passes the new one to SaveParametr, which writes it to PlayerPrefs.
+/// under "old_" plus the key and passes the new one to SaveParameter, which writes it to PlayerPrefs.
 /// </summary>
 public static class SavesManager {
     public enum ValueType
@@ -58,7 +58,7 @@ public static class SavesManager {
         _changed = false;
     }
 
-    public static void SaveParametr(string key, object value)
+    public static void SaveParameter(string key, object value)
     {
         if (value is int)
             PlayerPrefs.SetInt(key, (int)value);

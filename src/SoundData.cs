@@ -42,9 +42,9 @@ public class SoundData : MonoBehaviour
     /// </summary>
     public static string GameSpecialItemCollect     	= "Prefabs/Sound/Effects/specialitemcollect";
     public static string GameBeartrapActivate	        = "Prefabs/Sound/Effects/beartrap_activate";
-    public static string GameRockDestoySound	        = "Prefabs/Sound/Effects/rock_destroy";  
-    public static string GameJarDestoySound		        = "Prefabs/Sound/Effects/jar_destroy";  
-    public static string GameVegetableDestoySound       = "Prefabs/Sound/Effects/vegetable_destroy"; 
+    public static string GameRockDestroySound	        = "Prefabs/Sound/Effects/rock_destroy";  
+    public static string GameJarDestroySound		        = "Prefabs/Sound/Effects/jar_destroy";  
+    public static string GameVegetableDestroySound       = "Prefabs/Sound/Effects/vegetable_destroy"; 
     public static string GameRampSwitch			        = "Prefabs/Sound/Effects/ramp_switch"; 
     public static string GameDecorationCharacter01      = "Prefabs/Sound/Effects/dec_char01"; 
 

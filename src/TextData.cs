@@ -100,7 +100,7 @@ public class TextData
         Data.Add("%CHAR2_DESCRIPTION%_2", "Засуджений: за пияцтво, злодiйство i брехню\n\nПокарання: заслiпити… нi, спалити на багаттi\n\nТюремний статус: Баландер");
         #endregion
 
-        #region achivments
+        #region achievements
         // Each achievement An has four tokens: NAME, DESCRIPTION, POPUP and SHARE, with n starting
         // at 0.
         Data.Add("%A0_NAME%_0", "Rookie");

@@ -90,9 +90,9 @@ public class UIGetLivesPopup : MonoBehaviour
     {
         // On success the popup closes; on failure the view is refreshed so the ad button matches
         // current ad readiness.
-        AdsManager.Instance.ShowRewardAds((bool succes) =>
+        AdsManager.Instance.ShowRewardAds((bool success) =>
         {
-            if (succes)
+            if (success)
             {
                 OnCloseButtonClick();
             }            
