@@ -1,6 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
-using devtodev.Analytics;
+using DevToDev;
 
 public class GameCamera : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using DG.Tweening;
-using devtodev.Analytics;
+using DevToDev;
 
 /// <summary>
 /// Drives the king: forward speed ramping toward MaxSpeed, stuns from obstacle contact, the level

@@ -94,12 +94,3 @@ namespace DevToDev
         }
     }
 }
-
-// The lower-case namespace is only imported by the game (GameCamera, PlayerController), never called.
-namespace devtodev.Analytics
-{
-    /// <summary>Placeholder so that `using devtodev.Analytics;` compiles.</summary>
-    public static class DevToDevNamespacePlaceholder
-    {
-    }
-}
