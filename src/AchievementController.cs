@@ -36,7 +36,7 @@ public class AchievementController : MonoBehaviour {
 
 		if (PlayServicesController.IsLoggedIn)
 		{
-			CheckLocalAchievementsForSteam();
+			CheckLocalAchievements();
 		}
 	}
 
@@ -44,7 +44,7 @@ public class AchievementController : MonoBehaviour {
 	{
 		if (!_localAchievementsChecked)
 		{
-			CheckLocalAchievementsForSteam();
+			CheckLocalAchievements();
 		}
 
 		if (!_googleAchievementsChecked)
@@ -56,7 +56,7 @@ public class AchievementController : MonoBehaviour {
 			if (AProgress[i] < AchievementGoals[i] || AProgress[i] == -1)
 				continue;
 
-			TryUnlockSteamAchievement(i);
+			TryUnlockAchievement(i);
 			GameObject popupsGO = GameObject.Find("FinishPopups");
 
 			if (popupsGO != null)
@@ -91,7 +91,7 @@ public class AchievementController : MonoBehaviour {
 		}
 	}
 
-	void CheckLocalAchievementsForSteam()
+	void CheckLocalAchievements()
 	{
 		if (!PlayServicesController.IsLoggedIn)
 			return;
@@ -104,7 +104,7 @@ public class AchievementController : MonoBehaviour {
 
 			if (AchievementController.AchievementGoals[i] <= progress || progress == -1)
 			{
-				TryUnlockSteamAchievement(i);
+				TryUnlockAchievement(i);
 			} 
 			else if (AchievementController.AchievementGoals[i] > 1)
 			{
@@ -113,7 +113,7 @@ public class AchievementController : MonoBehaviour {
 		}
 	}
 
-	void TryUnlockSteamAchievement(int i)
+	void TryUnlockAchievement(int i)
 	{
 		if (!PlayServicesController.IsLoggedIn)
 			return;
@@ -137,7 +137,7 @@ public class AchievementController : MonoBehaviour {
 			return;
 
 		for (int i = 0; i < AchievementController.ACount; i++) {
-			double progress = (double)AchievementController.AProgress[i] / (double)AchievementController.AchievementGoals[i];
+			double progress = (double)AchievementController.AProgress[i] / AchievementController.AchievementGoals[i];
 			if (progress < 1 && AchievementController.AProgress[i] != -1)
 			{
 				var achievement = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement(AchievementController.GooglePlayAchievementIds[i]);
@@ -149,19 +149,19 @@ public class AchievementController : MonoBehaviour {
 
 				Debug.Log("gp_achievement:" + achievement.Id);
 
-				double AProgress = 0;
+				double onlineProgress = 0;
 
 				if (achievement.IsUnlocked)
 				{
-					AProgress = 100;
+					onlineProgress = 100;
 				}
 
 				if (achievement.IsIncremental)
 				{
-					AProgress = (double)achievement.CurrentSteps / (double)achievement.TotalSteps;
+					onlineProgress = (double)achievement.CurrentSteps / achievement.TotalSteps;
 				}
 
-				AchievementController.AProgress[i] = Mathf.RoundToInt((float)AProgress * AchievementController.AchievementGoals[i]);
+				AchievementController.AProgress[i] = Mathf.RoundToInt((float)onlineProgress * AchievementController.AchievementGoals[i]);
 			}
 		}
 

@@ -90,12 +90,12 @@ public class AchievementsScreenZoom : MonoBehaviour
 
             Asm.SelectedZoomedObj.GetComponent<UITexture>().mainTexture = Asm.SelectedZoomedObj.GetComponent<AchievementsScreenZoomedPic>().Front;
 
-            var Asz = Asm.SelectedZoomedObj.GetComponent<AchievementsScreenZoomedPic>();
+            var zoomedPic = Asm.SelectedZoomedObj.GetComponent<AchievementsScreenZoomedPic>();
 
-            Asz.AchievementImage.enabled = true;
-            Asz.AchievementDescription.enabled = false;
-            Asz.AchievementProgress.enabled = false;
-            Asz.AchievementTitle.enabled = false;
+            zoomedPic.AchievementImage.enabled = true;
+            zoomedPic.AchievementDescription.enabled = false;
+            zoomedPic.AchievementProgress.enabled = false;
+            zoomedPic.AchievementTitle.enabled = false;
         }
 
         yield return new WaitForSeconds(.5f);

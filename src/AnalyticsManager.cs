@@ -180,8 +180,8 @@ public static class AnalyticsManager
         CustomEventParams customEventParams = new CustomEventParams();
         foreach (KeyValuePair<string, object> kvp in dictionary)
         {
-            var keyType = kvp.Value.GetType();
-            var typeCode = System.Type.GetTypeCode(keyType);
+            var valueType = kvp.Value.GetType();
+            var typeCode = System.Type.GetTypeCode(valueType);
 
             switch (typeCode)
             {

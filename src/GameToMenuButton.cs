@@ -53,14 +53,14 @@ public class GameToMenuButton : MonoBehaviour
         {
             LivesManager.Instance.Lives -= 1;
         }
-        string levelToLoad;
+        string menuState;
         if (BackToLevelSelect)
         {
             // Campaign levels return to their season screen, e.g. "3-2" opens "Season3"; other
             // scenes return to survival.
             if (Application.loadedLevelName == "Level")
             {
-                levelToLoad = ("Season" + GameController.LoadLevelName.Split('-')[0]);
+                menuState = ("Season" + GameController.LoadLevelName.Split('-')[0]);
 
                 switch (ButtonType)
                 {
@@ -74,15 +74,15 @@ public class GameToMenuButton : MonoBehaviour
             }
             else
             {
-                levelToLoad = "Survival";
+                menuState = "Survival";
             }
         }
         else
         {
-            levelToLoad = "Main";
+            menuState = "Main";
         }
         // The menu scene reads this state to open the right screen.
-        GameController.LoadMenuState = levelToLoad;
+        GameController.LoadMenuState = menuState;
         Application.LoadLevel("Menu");
     }
 }

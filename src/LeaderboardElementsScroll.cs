@@ -27,10 +27,10 @@ public class LeaderboardElementsScroll : MonoBehaviour
         // Only lists of more than four entries scroll.
         if (_isScrolling&&LeaderboardM.LeaderboardSize>4)
         {
-            float newScrollWidget = ScrollWidget.localPosition.y + Input.mousePosition.y - _startY;
+            float newScrollY = ScrollWidget.localPosition.y + Input.mousePosition.y - _startY;
             // Rows are 110 apart. With 8 entries the range is 175 to 175 + 110 × 3 = 505.
-            newScrollWidget=Mathf.Clamp(newScrollWidget,175 ,175+110*(LeaderboardM.LeaderboardSize-5));
-            ScrollWidget.localPosition = new Vector3(ScrollWidget.localPosition.x, newScrollWidget);
+            newScrollY=Mathf.Clamp(newScrollY,175 ,175+110*(LeaderboardM.LeaderboardSize-5));
+            ScrollWidget.localPosition = new Vector3(ScrollWidget.localPosition.x, newScrollY);
             // Moves by the per-frame mouse delta, not by the total drag.
             _startY = Input.mousePosition.y;
         }

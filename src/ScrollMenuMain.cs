@@ -34,9 +34,9 @@ public class ScrollMenuMain : MonoBehaviour
     /// Button names pick the view. Campaign shows the comics until the save value
     /// "CampaignComicsViewed" is non-zero.
     /// </summary>
-    public void Click(string s, GameObject from)
+    public void Click(string buttonName, GameObject from)
     {
-        switch (s)
+        switch (buttonName)
         {
             case "CampaignButton":
                 ArenaPlug.TrackPageView("runningking/main_menu/campaign");
@@ -82,25 +82,23 @@ public class ScrollMenuMain : MonoBehaviour
         // moves everything by -1. This needs at least three Buttons.
         if (Ready && !_touchStarted)
         {
-            var button = Buttons[0].CurrentPosition;
-            if (button > 0)
+            var position = Buttons[0].CurrentPosition;
+            if (position > 0)
             {
-                var i = -button;
                 Instantiate(_scrollSound);
                 foreach (var item in Buttons)
                 {
-                    StartCoroutine(item.Move(i));
+                    StartCoroutine(item.Move(-position));
                 }
             }
 
-            button = Buttons[2].CurrentPosition;
-            if (button < 0)
+            position = Buttons[2].CurrentPosition;
+            if (position < 0)
             {
-                var i = -button;
                 Instantiate(_scrollSound);
                 foreach (var item in Buttons)
                 {
-                    StartCoroutine(item.Move(i));
+                    StartCoroutine(item.Move(-position));
                 }
             }
         }
