@@ -58,18 +58,18 @@ public class ArenaPlug : MonoBehaviour {
 	}
 
 	//Get screen shot.
-	public static Texture2D GetScreenshot (int a_Width, int a_Height) {
-		var _Screenshot = RenderTexture.GetTemporary (a_Width, a_Height, 24);
-		Camera.main.targetTexture = _Screenshot;
+	public static Texture2D GetScreenshot (int width, int height) {
+		var renderTexture = RenderTexture.GetTemporary (width, height, 24);
+		Camera.main.targetTexture = renderTexture;
 		Camera.main.Render ();
-		RenderTexture.active = _Screenshot;
-		var _Texture = new Texture2D (a_Width, a_Height, TextureFormat.ARGB32, false);
-		_Texture.ReadPixels (new Rect(0, 0, a_Width, a_Height), 0, 0, false);
-		_Texture.Apply ();
+		RenderTexture.active = renderTexture;
+		var texture = new Texture2D (width, height, TextureFormat.ARGB32, false);
+		texture.ReadPixels (new Rect(0, 0, width, height), 0, 0, false);
+		texture.Apply ();
 		RenderTexture.active = null;
 		Camera.main.targetTexture = null;
-		RenderTexture.ReleaseTemporary (_Screenshot);
-		return _Texture;
+		RenderTexture.ReleaseTemporary (renderTexture);
+		return texture;
 	}
 
 	public static IEnumerator GetUserData() {
@@ -77,9 +77,9 @@ public class ArenaPlug : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		if (!String.IsNullOrEmpty(www.error)) yield break;
-		SimpleJSON.JSONNode Userdata = SimpleJSON.JSONNode.Parse(www.text);
-		FBAccessToken = Userdata["social"]["access_token"].Value;
-		UserName = Userdata["nickname"].Value;
+		SimpleJSON.JSONNode userData = SimpleJSON.JSONNode.Parse(www.text);
+		FBAccessToken = userData["social"]["access_token"].Value;
+		UserName = userData["nickname"].Value;
 		if (FBAccessToken != String.Empty) {
 			IsLoggedIn = true;
 			url = ArenaPlug.BaseUrl + "my/gamedata/" + GameKey;
@@ -88,15 +88,15 @@ public class ArenaPlug : MonoBehaviour {
 			if (!String.IsNullOrEmpty(www.error)) yield break;
 
 			//Get Data
-			Userdata = SimpleJSON.JSONNode.Parse(www.text);
+			userData = SimpleJSON.JSONNode.Parse(www.text);
 
 			//Get LevelsCompleted
-			int temp = Userdata["s1progress"].AsInt;
-			if (temp > GameController.S1LevelsCompleted)
-				GameController.S1LevelsCompleted = temp;
+			int s1Progress = userData["s1progress"].AsInt;
+			if (s1Progress > GameController.S1LevelsCompleted)
+				GameController.S1LevelsCompleted = s1Progress;
 
 			//Get Achievements data; a missing or short list keeps the local values past its end
-			string[] ach = Userdata["ach"].Value.Split(' ');
+			string[] ach = userData["ach"].Value.Split(' ');
 			int value;
 			for (int i = 0; i < AchievementController.ACount && i < ach.Length; i++)
 				if (Int32.TryParse(ach[i], out value)) AchievementController.AProgress[i] = value;

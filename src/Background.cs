@@ -17,40 +17,40 @@ public class Background : MonoBehaviour
 
     public Sprite[] Env;
 
-    GameObject temp;
+    GameObject tile;
     /// <summary>
     /// Index of the next tile to spawn; Start places tiles 0 and 1.
     /// </summary>
-    int i = 2;
+    int nextTile = 2;
 
     void Start()
     {
         Camera = GameObject.Find("Camera").GetComponent<GameCamera>(); 
-        for (int l = 0; l < 2; l++)
+        for (int i = 0; i < 2; i++)
         {    
-            temp = new GameObject("Background");
-            temp.transform.parent = transform;
+            tile = new GameObject("Background");
+            tile.transform.parent = transform;
             
-            temp.AddComponent<SpriteRenderer>().sprite = Env[Random.Range(0, Env.Length)];
-            temp.GetComponent<SpriteRenderer>().sortingOrder = Layer;
+            tile.AddComponent<SpriteRenderer>().sprite = Env[Random.Range(0, Env.Length)];
+            tile.GetComponent<SpriteRenderer>().sortingOrder = Layer;
             // Spacing is rounded to one decimal, so Distance 4.27 places tiles at 0 and 4.3.
-            temp.transform.position = new Vector3(l * (Mathf.Round(Distance * 10) / 10), 0, 0);
+            tile.transform.position = new Vector3(i * (Mathf.Round(Distance * 10) / 10), 0, 0);
         }
     }
     void Update()
     {
         // A new tile is added once the camera is within one Distance of the next slot. Tiles are
         // never removed.
-        if (Camera.transform.position.x + Distance >= i * Distance)
+        if (Camera.transform.position.x + Distance >= nextTile * Distance)
         {
-            temp = new GameObject("Background");
-            temp.transform.parent = transform;
+            tile = new GameObject("Background");
+            tile.transform.parent = transform;
             
-            temp.AddComponent<SpriteRenderer>().sprite = Env[Random.Range(0, Env.Length)];
-            temp.GetComponent<SpriteRenderer>().sortingOrder = Layer;
-            temp.transform.position = new Vector3(i * (Mathf.Round(Distance * 10) / 10), 0, 0);
+            tile.AddComponent<SpriteRenderer>().sprite = Env[Random.Range(0, Env.Length)];
+            tile.GetComponent<SpriteRenderer>().sortingOrder = Layer;
+            tile.transform.position = new Vector3(nextTile * (Mathf.Round(Distance * 10) / 10), 0, 0);
 
-            i++;
+            nextTile++;
         }
         speed = Camera.Velocity.x;
         transform.position -= new Vector3(speed * SpeedMultiplier * Time.deltaTime, 0);

@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class Comics : MonoBehaviour
 {
-    private TweenPosition _tempTweenPosition;
-    private TweenAlpha _tempTweenAlpha;
+    private TweenPosition _slideTweenPosition;
+    private TweenAlpha _slideTweenAlpha;
     
     public AudioSource MainMusic;
     public GameObject NextView;
@@ -50,126 +50,126 @@ public class Comics : MonoBehaviour
         
 
         Slides[0].SetActive(true);
-        _tempTweenAlpha = Slides[0].GetComponent<TweenAlpha>();
-        _tempTweenPosition = Slides[0].GetComponent<TweenPosition>();
+        _slideTweenAlpha = Slides[0].GetComponent<TweenAlpha>();
+        _slideTweenPosition = Slides[0].GetComponent<TweenPosition>();
 
-        _tempTweenPosition.from = new Vector3(300, 0, 0);
-        _tempTweenPosition.to = new Vector3(0, 0, 0);
-        _tempTweenPosition.ResetToBeginning();
-        _tempTweenPosition.PlayForward();
+        _slideTweenPosition.from = new Vector3(300, 0, 0);
+        _slideTweenPosition.to = new Vector3(0, 0, 0);
+        _slideTweenPosition.ResetToBeginning();
+        _slideTweenPosition.PlayForward();
 
         // Alpha 1 to 1 only resets a fade that may be left over from an earlier run.
-        _tempTweenAlpha.from = 1;
-        _tempTweenAlpha.to = 1;
-        _tempTweenAlpha.ResetToBeginning();
-        _tempTweenAlpha.PlayForward();
+        _slideTweenAlpha.from = 1;
+        _slideTweenAlpha.to = 1;
+        _slideTweenAlpha.ResetToBeginning();
+        _slideTweenAlpha.PlayForward();
 
         yield return new WaitForSeconds(6);
 
-        _tempTweenAlpha.from = 1;
-        _tempTweenAlpha.to = 0;
+        _slideTweenAlpha.from = 1;
+        _slideTweenAlpha.to = 0;
 
-        _tempTweenAlpha.ResetToBeginning();
-        _tempTweenAlpha.PlayForward();
+        _slideTweenAlpha.ResetToBeginning();
+        _slideTweenAlpha.PlayForward();
 
         yield return new WaitForSeconds(1);
 
         Slides[1].SetActive(true);
-        _tempTweenPosition = Slides[1].GetComponent<TweenPosition>();
-        _tempTweenAlpha = Slides[1].GetComponent<TweenAlpha>();
+        _slideTweenPosition = Slides[1].GetComponent<TweenPosition>();
+        _slideTweenAlpha = Slides[1].GetComponent<TweenAlpha>();
 
-        _tempTweenAlpha.from = 0;
-        _tempTweenAlpha.to = 1;
+        _slideTweenAlpha.from = 0;
+        _slideTweenAlpha.to = 1;
 
-        _tempTweenAlpha.ResetToBeginning();
-        _tempTweenAlpha.PlayForward();
+        _slideTweenAlpha.ResetToBeginning();
+        _slideTweenAlpha.PlayForward();
 
-        _tempTweenPosition.from = new Vector3(0, 0, 0);
-        _tempTweenPosition.to = new Vector3(-600, 0, 0);
+        _slideTweenPosition.from = new Vector3(0, 0, 0);
+        _slideTweenPosition.to = new Vector3(-600, 0, 0);
 
-        _tempTweenPosition.ResetToBeginning();
-        _tempTweenPosition.PlayForward();
+        _slideTweenPosition.ResetToBeginning();
+        _slideTweenPosition.PlayForward();
 
         yield return new WaitForSeconds(6.5f);
 
-        _tempTweenAlpha.from = 1;
-        _tempTweenAlpha.to = 0;
+        _slideTweenAlpha.from = 1;
+        _slideTweenAlpha.to = 0;
 
-        _tempTweenAlpha.ResetToBeginning();
-        _tempTweenAlpha.PlayForward();
+        _slideTweenAlpha.ResetToBeginning();
+        _slideTweenAlpha.PlayForward();
 
         yield return new WaitForSeconds(1);
 
         Slides[2].SetActive(true);
-        _tempTweenAlpha = Slides[2].GetComponent<TweenAlpha>();
+        _slideTweenAlpha = Slides[2].GetComponent<TweenAlpha>();
 
-        _tempTweenAlpha.from = 0;
-        _tempTweenAlpha.to = 1;
+        _slideTweenAlpha.from = 0;
+        _slideTweenAlpha.to = 1;
 
-        _tempTweenAlpha.ResetToBeginning();
-        _tempTweenAlpha.PlayForward();
+        _slideTweenAlpha.ResetToBeginning();
+        _slideTweenAlpha.PlayForward();
 
-        _tempTweenPosition = Slides[2].GetComponent<TweenPosition>();
+        _slideTweenPosition = Slides[2].GetComponent<TweenPosition>();
 
-        _tempTweenPosition.from = new Vector3(300, 0, 0);
-        _tempTweenPosition.to = new Vector3(0, 0, 0);
+        _slideTweenPosition.from = new Vector3(300, 0, 0);
+        _slideTweenPosition.to = new Vector3(0, 0, 0);
 
-        _tempTweenPosition.ResetToBeginning();
-        _tempTweenPosition.PlayForward();
+        _slideTweenPosition.ResetToBeginning();
+        _slideTweenPosition.PlayForward();
 
         yield return new WaitForSeconds(6f);
 
-        _tempTweenAlpha.from = 1;
-        _tempTweenAlpha.to = 0;
+        _slideTweenAlpha.from = 1;
+        _slideTweenAlpha.to = 0;
 
-        _tempTweenAlpha.ResetToBeginning();
-        _tempTweenAlpha.PlayForward();
+        _slideTweenAlpha.ResetToBeginning();
+        _slideTweenAlpha.PlayForward();
 
         yield return new WaitForSeconds(1);
 
         Slides[3].SetActive(true);
-        _tempTweenAlpha = Slides[3].GetComponent<TweenAlpha>();
+        _slideTweenAlpha = Slides[3].GetComponent<TweenAlpha>();
 
-        _tempTweenAlpha.from = 0;
-        _tempTweenAlpha.to = 1;
+        _slideTweenAlpha.from = 0;
+        _slideTweenAlpha.to = 1;
 
-        _tempTweenAlpha.ResetToBeginning();
-        _tempTweenAlpha.PlayForward();
+        _slideTweenAlpha.ResetToBeginning();
+        _slideTweenAlpha.PlayForward();
 
-        _tempTweenPosition = Slides[3].GetComponent<TweenPosition>();
+        _slideTweenPosition = Slides[3].GetComponent<TweenPosition>();
 
-        _tempTweenPosition.from = new Vector3(90, 0, 0);
-        _tempTweenPosition.to = new Vector3(-1500, 0, 0);
+        _slideTweenPosition.from = new Vector3(90, 0, 0);
+        _slideTweenPosition.to = new Vector3(-1500, 0, 0);
 
-        _tempTweenPosition.ResetToBeginning();
-        _tempTweenPosition.PlayForward();
+        _slideTweenPosition.ResetToBeginning();
+        _slideTweenPosition.PlayForward();
 
         yield return new WaitForSeconds(9);
 
-        _tempTweenAlpha.from = 1;
-        _tempTweenAlpha.to = 0;
+        _slideTweenAlpha.from = 1;
+        _slideTweenAlpha.to = 0;
 
-        _tempTweenAlpha.ResetToBeginning();
-        _tempTweenAlpha.PlayForward();
+        _slideTweenAlpha.ResetToBeginning();
+        _slideTweenAlpha.PlayForward();
 
         yield return new WaitForSeconds(1);
 
         Slides[4].SetActive(true);
-        _tempTweenAlpha = Slides[4].GetComponent<TweenAlpha>();
+        _slideTweenAlpha = Slides[4].GetComponent<TweenAlpha>();
 
-        _tempTweenAlpha.from = 0;
-        _tempTweenAlpha.to = 1;
+        _slideTweenAlpha.from = 0;
+        _slideTweenAlpha.to = 1;
 
-        _tempTweenAlpha.ResetToBeginning();
-        _tempTweenAlpha.PlayForward();
+        _slideTweenAlpha.ResetToBeginning();
+        _slideTweenAlpha.PlayForward();
 
-        _tempTweenPosition = Slides[4].GetComponent<TweenPosition>();
+        _slideTweenPosition = Slides[4].GetComponent<TweenPosition>();
 
-        _tempTweenPosition.from = new Vector3(450, 0, 0);
-        _tempTweenPosition.to = new Vector3(-750, 0, 0);
+        _slideTweenPosition.from = new Vector3(450, 0, 0);
+        _slideTweenPosition.to = new Vector3(-750, 0, 0);
 
-        _tempTweenPosition.ResetToBeginning();
-        _tempTweenPosition.PlayForward();
+        _slideTweenPosition.ResetToBeginning();
+        _slideTweenPosition.PlayForward();
 
         yield return new WaitForSeconds(9);
 

@@ -8,7 +8,7 @@ public class ContainerRopeAnimator : MonoBehaviour
     public float Delay = 0.1f;
     public float AnimationTime = 1f;
 
-    private int i;
+    private int _frame;
     private float _currentTime;
     private UI2DSprite _sprite;
     // Start is called before the first frame update
@@ -20,12 +20,12 @@ public class ContainerRopeAnimator : MonoBehaviour
     public IEnumerator Animate()
     {
         yield return new WaitForSeconds(Delay);
-        i++;
-        if (i == Sprites.Length)
+        _frame++;
+        if (_frame == Sprites.Length)
         {
-            i = 0;
+            _frame = 0;
         }
-        _sprite.nextSprite = Sprites[i];
+        _sprite.nextSprite = Sprites[_frame];
         _currentTime += Delay;
         // Each step chains a new coroutine; the step that passes AnimationTime still shows its
         // frame, then resets the timer so Animate can run again.

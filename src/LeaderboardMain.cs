@@ -100,11 +100,11 @@ public class LeaderboardMain : MonoBehaviour
         
         for (int i = 0; i < response["friends"]["data"].Count; i++)
         {
-            SimpleJSON.JSONClass tempData = response["friends"]["data"][i].AsObject;
+            SimpleJSON.JSONClass friend = response["friends"]["data"][i].AsObject;
             // Trim strips the quotes the node's text carries.
-            string id = tempData["id"].ToString().Trim('\"');
+            string id = friend["id"].ToString().Trim('\"');
             _friendsId.Add(id);
-            string imgUrl = tempData["picture"]["data"]["url"].ToString().Trim('\"');
+            string imgUrl = friend["picture"]["data"]["url"].ToString().Trim('\"');
             _friendsImageUrls.Add(imgUrl);
 
             _externalToPic.Add(id, imgUrl);

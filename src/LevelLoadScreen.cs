@@ -18,7 +18,7 @@ public class LevelLoadScreen : MonoBehaviour {
 
     private float _time;
 
-    private const float _delay = 2.0f;
+    private const float Delay = 2.0f;
 
     private bool _loaded;
 
@@ -42,7 +42,7 @@ public class LevelLoadScreen : MonoBehaviour {
         Light.transform.eulerAngles += new Vector3(0, 0, -20) * Time.deltaTime;
         _time += Time.deltaTime;
         // Runs once, guarded by _loaded, 2 seconds after the first frame.
-        if (_time > _delay && !_loaded)
+        if (_time > Delay && !_loaded)
         {
             _loaded = true;
             Player.SetActive(true);

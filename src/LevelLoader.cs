@@ -16,7 +16,7 @@ public class LevelLoader : MonoBehaviour
     private Transform _decorationsParent;
 
     private String[] _level;
-    private String[] _v2;
+    private String[] _xy;
     private Vector3 _position;
     private Vector3 _rotation;
     private Vector3 _scale;
@@ -33,126 +33,125 @@ public class LevelLoader : MonoBehaviour
     /// Line format is "Name|x,y|angle|width", optionally followed by ":" and extra settings
     /// separated by '|'. Position z is always 0, and rotation is only about z.
     /// </summary>
-    private void Spawn(String par, Transform parent, String _objType)
+    private void Spawn(String line, Transform parent, String objType)
     {
-        String[] g = par.Split(':');
-        String[] d = g[0].Split('|');
-        String _objName = d[0];
-        _v2 = d[1].Split(',');
-        _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture),
-                                float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
-        _rotation = new Vector3(0, 0, float.Parse(d[2], CultureInfo.InvariantCulture));
+        String[] sections = line.Split(':');
+        String[] fields = sections[0].Split('|');
+        String objName = fields[0];
+        _xy = fields[1].Split(',');
+        _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture),
+                                float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
+        _rotation = new Vector3(0, 0, float.Parse(fields[2], CultureInfo.InvariantCulture));
         // The width scales x only; y and z stay at 1.
-        _scale = new Vector3(float.Parse(d[3], CultureInfo.InvariantCulture), 1, 1);
+        _scale = new Vector3(float.Parse(fields[3], CultureInfo.InvariantCulture), 1, 1);
 
-        GameObject _ref;
-        _ref = (GameObject)Instantiate(Resources.
-                                       Load("Prefabs/" + _objType + "/" + _objName));
-        _ref.name = _objName;
-        _ref.transform.position = _position;
-        _ref.transform.eulerAngles = _rotation;
-        _ref.transform.localScale = _scale;
+        GameObject obj = (GameObject)Instantiate(Resources.
+                                       Load("Prefabs/" + objType + "/" + objName));
+        obj.name = objName;
+        obj.transform.position = _position;
+        obj.transform.eulerAngles = _rotation;
+        obj.transform.localScale = _scale;
         // Set after the world position, angle and scale, and parenting keeps the world transform.
-        _ref.transform.parent = parent;
+        obj.transform.parent = parent;
 
-        if (par.Contains(":"))
+        if (line.Contains(":"))
         {
             // Only text after the first ':' is read; any further ':' sections are ignored.
-            String[] _par = g[1].Split('|');
-            if (_objName == "LeverBridge" || _objName == "LeverBridgeA")
+            String[] settings = sections[1].Split('|');
+            if (objName == "LeverBridge" || objName == "LeverBridgeA")
             {
-                BridgeMain _scr = _ref.
+                BridgeMain script = obj.
                         GetComponent<BridgeMain>();
-                _v2 = _par[0].Split(',');
-                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture),
-                                        float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
+                _xy = settings[0].Split(',');
+                _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture),
+                                        float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
                 
                 // Lever settings: the first group is position, angle and scale (L*); the next
                 // three are the same for T*.
-                _scr.LPos = _position;
-                _scr.LRot = float.Parse(_par[1], CultureInfo.InvariantCulture);
-                _scr.LSc = float.Parse(_par[2], CultureInfo.InvariantCulture);
+                script.LPos = _position;
+                script.LRot = float.Parse(settings[1], CultureInfo.InvariantCulture);
+                script.LSc = float.Parse(settings[2], CultureInfo.InvariantCulture);
 
-                _v2 = _par[3].Split(',');
-                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture),
-                                        float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
-                _scr.TPos = _position;
-                _scr.TRot = float.Parse(_par[4], CultureInfo.InvariantCulture);
-                _scr.TSc = float.Parse(_par[5], CultureInfo.InvariantCulture);
+                _xy = settings[3].Split(',');
+                _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture),
+                                        float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
+                script.TPos = _position;
+                script.TRot = float.Parse(settings[4], CultureInfo.InvariantCulture);
+                script.TSc = float.Parse(settings[5], CultureInfo.InvariantCulture);
             }
             
-            if (_objName == "PlatformHook")
+            if (objName == "PlatformHook")
             {
-                PlatformMain _scr = _ref.
+                PlatformMain script = obj.
                         GetComponent<PlatformMain>();
-                _v2 = _par[0].Split(',');
-                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture),
-                                        float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
+                _xy = settings[0].Split(',');
+                _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture),
+                                        float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
                 // Three points in order: H, P, then D.
-                _scr.HPos = _position;
+                script.HPos = _position;
 
-                _v2 = _par[1].Split(',');
-                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture),
-                                        float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
-                _scr.PPos = _position;
+                _xy = settings[1].Split(',');
+                _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture),
+                                        float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
+                script.PPos = _position;
 
-                _v2 = _par[2].Split(',');
-                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
-                _scr.DPos = _position;
+                _xy = settings[2].Split(',');
+                _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture), float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
+                script.DPos = _position;
             }
 
-            if (_objName == "Carpet")
+            if (objName == "Carpet")
             {
-                CarpetMain _scr = _ref.GetComponent<CarpetMain>();
-                _v2 = _par[0].Split(',');
-                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
-                _scr.CPos = _position;
+                CarpetMain script = obj.GetComponent<CarpetMain>();
+                _xy = settings[0].Split(',');
+                _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture), float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
+                script.CPos = _position;
 
-                _v2 = _par[1].Split(',');
-                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
-                _scr.DPos = _position;
+                _xy = settings[1].Split(',');
+                _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture), float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
+                script.DPos = _position;
             }
 
-            if (_objName == "SPlatform")
+            if (objName == "SPlatform")
             {
-                SPlatformMain _scr = _ref.GetComponent<SPlatformMain>();
-                _v2 = _par[0].Split(',');
-                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
-                _scr.PPos = _position;
+                SPlatformMain script = obj.GetComponent<SPlatformMain>();
+                _xy = settings[0].Split(',');
+                _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture), float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
+                script.PPos = _position;
 
-                _v2 = _par[1].Split(',');
-                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
-                _scr.DPos = _position;
+                _xy = settings[1].Split(',');
+                _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture), float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
+                script.DPos = _position;
             }
 
-            if (_objName == "RopeCage")
+            if (objName == "RopeCage")
             {
-                RCMain _scr = _ref.GetComponent<RCMain>();
-                _v2 = _par[0].Split(',');
-                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
-                _scr.PPos = _position;
+                RCMain script = obj.GetComponent<RCMain>();
+                _xy = settings[0].Split(',');
+                _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture), float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
+                script.PPos = _position;
 
-                _v2 = _par[1].Split(',');
-                _position = new Vector3(float.Parse(_v2[0], CultureInfo.InvariantCulture), float.Parse(_v2[1], CultureInfo.InvariantCulture), 0);
-                _scr.DPos = _position;
+                _xy = settings[1].Split(',');
+                _position = new Vector3(float.Parse(_xy[0], CultureInfo.InvariantCulture), float.Parse(_xy[1], CultureInfo.InvariantCulture), 0);
+                script.DPos = _position;
             }
 
             // Matched on the prefab folder, not the name, so every "[SP]" line with a ':' needs a
             // gift type and an integer id.
-            if (_objType == "SpecialItems")
+            if (objType == "SpecialItems")
             {
-                SpecialItem _scr = _ref.GetComponent<SpecialItem>();
-                _scr.GiftType = _par[0];
-                _scr.GiftId = int.Parse(_par[1]);
+                SpecialItem script = obj.GetComponent<SpecialItem>();
+                script.GiftType = settings[0];
+                script.GiftId = int.Parse(settings[1]);
             }
         }
     }
 
     private void LoadBackground(String id)
     {
-        GameObject _ref = (GameObject)Instantiate(Resources.
+        GameObject obj = (GameObject)Instantiate(Resources.
                                        Load("Backgrounds/Background" + id.Trim()));
-        _ref.name = "Background";
+        obj.name = "Background";
         // Parsed untrimmed, unlike the resource path above.
         LevelController.SeasonId = int.Parse(id);
     }
@@ -172,12 +171,12 @@ public class LevelLoader : MonoBehaviour
     {
         UpdateParents();
         Debug.Log(level);
-        TextAsset _textAsset = (TextAsset)Resources.
+        TextAsset textAsset = (TextAsset)Resources.
             Load("Levels/" + level);
         // Splitting on '\n' keeps any '\r' from CRLF files; the later Trim calls remove it before
         // parsing.
-        _level = _textAsset.text.Split("\n"[0]);
-        // The season id is the text before the first '-' of the level name, e.g. "2-7" gives
+        _level = textAsset.text.Split("\n"[0]);
+        // The season id is the text before the first '-' of the level name, e.sections. "2-7" gives
         // background "Background2" and SeasonId 2.
         LoadBackground(GameController.LoadLevelName.Split('-')[0]);
 

@@ -8,7 +8,7 @@ public class MenuAnimatedKing : MonoBehaviour
     public MenuScrollButton LastButton;
     private UI2DSprite _sprite;
     public float Time = 0.05f;
-    int i;
+    int _frame;
     private Animator _anim;
 
     void OnEnable()
@@ -26,12 +26,12 @@ public class MenuAnimatedKing : MonoBehaviour
     public IEnumerator Animation()
     {
         yield return new WaitForSeconds(Time);
-        i = ++i;
-        if (i == Sprites.Length)
+        _frame++;
+        if (_frame == Sprites.Length)
         {
-            i = 0;
+            _frame = 0;
         }
-        _sprite.nextSprite = Sprites[i];
+        _sprite.nextSprite = Sprites[_frame];
         StartCoroutine(Animation());
     }
 

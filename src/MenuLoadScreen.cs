@@ -64,10 +64,7 @@ public class MenuLoadScreen : MonoBehaviour
     public void Shake(float min, float max, float time, GameObject target)
     {
         Hashtable hashtable = new Hashtable();
-        float value = Random.Range(min, max);
-        float value2 = Random.Range(min, max);
-        float value3 = Random.Range(min, max);
-        hashtable["amount"] = new Vector3(value, value2, value3);
+        hashtable["amount"] = new Vector3(Random.Range(min, max), Random.Range(min, max), Random.Range(min, max));
         hashtable["time"] = time;
 
         iTween.ShakeRotation(target, hashtable);

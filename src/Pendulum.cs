@@ -23,8 +23,8 @@ public class Pendulum : MonoBehaviour {
 		// The first move uses speed rather than time, since the start angle may differ; later
 		// swings take 1.2 s each.
 		iTween.RotateTo(gameObject, iTween.Hash("z", 89f, "speed", 100f, "easetype", "easeInOutQuart", "oncomplete", "RotateToRight"));
-		GameObject thing = (GameObject)Instantiate(Resources.Load(SoundData.GamePendulum), transform.position, transform.rotation);
-		_audioSource = thing.GetComponent<AudioSource>();
+		GameObject sound = (GameObject)Instantiate(Resources.Load(SoundData.GamePendulum), transform.position, transform.rotation);
+		_audioSource = sound.GetComponent<AudioSource>();
 	}
 
 	private void RotateToRight() {

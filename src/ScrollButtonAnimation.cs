@@ -6,7 +6,7 @@ public class ScrollButtonAnimation : MonoBehaviour
     public Sprite[] Sprites;
     private UI2DSprite _sprite;
     public float Time = 0.05f;
-    int i;
+    int _frame;
 
     void Start()
     {
@@ -26,12 +26,12 @@ public class ScrollButtonAnimation : MonoBehaviour
         // running.
         if (GetComponent<MenuScrollButton>().CurrentPosition == 0)
         {
-            i = ++i;
-            if (i == Sprites.Length)
+            _frame++;
+            if (_frame == Sprites.Length)
             {
-                i = 0;
+                _frame = 0;
             }
-            _sprite.nextSprite = Sprites[i];
+            _sprite.nextSprite = Sprites[_frame];
         }
         StartCoroutine(Animation());
     }

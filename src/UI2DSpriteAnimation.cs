@@ -8,7 +8,7 @@ public class UI2DSpriteAnimation : MonoBehaviour
 
     private UI2DSprite _sprite;
 
-    private int i;
+    private int _frame;
     private void OnEnable()
     {
         _sprite = GetComponent<UI2DSprite>();
@@ -16,17 +16,17 @@ public class UI2DSpriteAnimation : MonoBehaviour
     }
     
     /// <summary>
-    /// Advances one frame per Delay seconds and restarts itself. Disabling stops the chain, and i
-    /// keeps its last frame, so the next enable resumes from there.
+    /// Advances one frame per Delay seconds and restarts itself. Disabling stops the chain, and
+    /// _frame keeps its last value, so the next enable resumes from there.
     /// </summary>
     private IEnumerator Animation()
     {
         yield return new WaitForSeconds(Delay);
-        i++;
-        if (i == Sprites.Length)
-            i = 0;
+        _frame++;
+        if (_frame == Sprites.Length)
+            _frame = 0;
 
-        _sprite.nextSprite = Sprites[i];
+        _sprite.nextSprite = Sprites[_frame];
 
         StartCoroutine(Animation());
     }

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class dec_barrel02 : MonoBehaviour {
 
-    bool Activate_;
+    bool Activated;
 
     /// <summary>
     /// The flag is set before the wait, so a second visibility event during the delay starts no
@@ -11,14 +11,14 @@ public class dec_barrel02 : MonoBehaviour {
     /// </summary>
     IEnumerator Activate()
     {
-        Activate_ = true;
+        Activated = true;
         yield return new WaitForSeconds(Random.Range(0.5f, 2.5f));
         GetComponent<Animator>().SetBool("Active", true);
     }
 
     void OnBecameVisible()
     {
-        if (!Activate_)
+        if (!Activated)
             StartCoroutine(Activate());
     }
 }
