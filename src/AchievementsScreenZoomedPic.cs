@@ -22,7 +22,7 @@ public class AchievementsScreenZoomedPic : MonoBehaviour
     void OnEnable()
     {
 
-        _thisUiTexture = GetComponent<UITexture>() as UITexture;
+        _thisUiTexture = GetComponent<UITexture>();
         FrontSide = true;
         _thisUiTexture.mainTexture = Front;
         AchievementImage.enabled = true;
@@ -113,9 +113,6 @@ public class AchievementsScreenZoomedPic : MonoBehaviour
         AchievementTitle.enabled = true;
         AchievementDescription.enabled = true;
 
-        if (SavesManager.GetInt("AProgress_" + Asm.SelectedAchievement, 0) == -1)
-        {
-        }
         AchievementProgress.enabled = true;
         _thisUiTexture.mainTexture = Back;
 

@@ -32,8 +32,7 @@ public class CrateDrop : MonoBehaviour
 
             // The particle is placed at the crate's x and the contact's y, so it sits under the
             // crate's centre.
-            Vector2 pos = col.contacts[0].point;
-            pos = new Vector2(transform.position.x, pos.y);
+            Vector2 pos = new Vector2(transform.position.x, col.contacts[0].point.y);
 
             Instantiate(Particle, pos, transform.rotation);
         }

@@ -24,7 +24,7 @@ public class DragRigidbody2D : MonoBehaviour
 
 	void Start()
 	{
-		_camera = (Camera)gameObject.GetComponent<Camera>(); // Set the camera
+		_camera = gameObject.GetComponent<Camera>(); // Set the camera
 	}
 	
 	void Update()
@@ -67,8 +67,8 @@ public class DragRigidbody2D : MonoBehaviour
 			{ // If there is no joint
 				GameObject go = new GameObject("[Rigidbody2D_dragger]"); // Create a new gameobject
 				go.AddComponent<Rigidbody2D>(); // Add a rigidbody
-				Rigidbody2D r = (go.GetComponent<Rigidbody2D>() as Rigidbody2D); // Get the rigidbody
-				_joint = (RelativeJoint2D)go.AddComponent<RelativeJoint2D>(); // Add the relative joint
+				Rigidbody2D r = go.GetComponent<Rigidbody2D>(); // Get the rigidbody
+				_joint = go.AddComponent<RelativeJoint2D>(); // Add the relative joint
 				// A low correction scale makes the joint pull softly, so the object trails the
 				// pointer instead of snapping to it.
 				_joint.correctionScale = 0.1f; // Set the joint correction scale

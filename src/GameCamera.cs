@@ -75,9 +75,6 @@ public class GameCamera : MonoBehaviour
 			// Until a zoom runs, the border is zero, so the camera stays at y 0.
 			CameraY = Mathf.Clamp(CameraY, -_camBorderY, _camBorderY);
 
-			Vector3 point = GetComponent<Camera>().WorldToViewportPoint(Target.position);
-			Vector3 delta = Target.position - GetComponent<Camera>().ViewportToWorldPoint(new Vector3(0.5f, 0.5f, point.z));
-			
 			Vector3 destination = new Vector3(Target.transform.position.x + _camKingAnchor, CameraY, transform.position.z);
 			transform.position = Vector3.SmoothDamp(transform.position, destination, ref Velocity, DampTime);
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class GameController : MonoBehaviour {
 	
@@ -39,8 +38,6 @@ public class GameController : MonoBehaviour {
 	public static void SaveSettings () {
 		SavesManager.SetInt("OptSound", OptSound);
 		SavesManager.SetInt("OptLangId", OptLangId);
-
-		List<int> levelsCompleted = new List<int>();
 	}
 
 	public static void LoadGameData () {
@@ -74,7 +71,7 @@ public class GameController : MonoBehaviour {
 	{
 		float rProportions;
 		Resolution screenResolution = Screen.currentResolution;
-		rProportions = (float)screenResolution.width/(float)Screen.currentResolution.height;
+		rProportions = (float)screenResolution.width/Screen.currentResolution.height;
 		if (rProportions < 1.34f)
 		{
 			return 43;

@@ -229,7 +229,7 @@ public class LeaderboardMain : MonoBehaviour
         for (int i = 1; i < LeaderboardSize; i++)
         {
             isPlayer = false;
-            var go = Instantiate(Element) as GameObject;
+            var go = Instantiate(Element);
 
             go.transform.parent = ElementsContainer;
             // Each row sits 110 below the previous one, matching the scroll step.

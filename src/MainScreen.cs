@@ -68,7 +68,7 @@ public class MainScreen : MonoBehaviour
     {
         yield return new WaitForSeconds(UnityEngine.Random.Range(1f, 2f));
 
-        var go = Instantiate(FlashParticle, FlashPositions.GetChild(UnityEngine.Random.Range(0, FlashPositions.childCount)).position, transform.rotation) as GameObject;
+        Instantiate(FlashParticle, FlashPositions.GetChild(UnityEngine.Random.Range(0, FlashPositions.childCount)).position, transform.rotation);
 
         StartCoroutine(Flash());
     }

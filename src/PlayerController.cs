@@ -31,7 +31,6 @@ public class PlayerController : MonoBehaviour
 
 	public LevelController LvlController;
 
-	private string p;
 	private string playerId;
 
 	private bool _jumpSoundReady = true;

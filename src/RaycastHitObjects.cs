@@ -8,7 +8,7 @@ public class RaycastHitObjects : MonoBehaviour
 		if(Input.GetMouseButtonDown(0))
 		{
 			//ray cast for 2d does not use game object
-			CheckHits(Physics2D.RaycastAll((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero));
+			CheckHits(Physics2D.RaycastAll(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero));
 		}
 	}
 	
