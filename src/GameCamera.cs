@@ -28,10 +28,10 @@ public class GameCamera : MonoBehaviour
 		_camSize = GetComponent<Camera>().orthographicSize;
 		IsMoving = true;
 
-		// Screen proportion id 43 uses a nearer anchor of 4.0; others keep 5.2.
+		// A 4:3 screen (p4X3) uses a nearer anchor of 4.0; others keep 5.2.
 		switch(GameController.ScreenProportionsId)
 		{
-			case 43:
+			case (int)Utils.ScreenProportions.p4X3:
 				_camKingAnchor = 4.0f;
 				break;
 		}

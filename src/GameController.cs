@@ -74,24 +74,24 @@ public class GameController : MonoBehaviour {
 		rProportions = (float)screenResolution.width/Screen.currentResolution.height;
 		if (rProportions < 1.34f)
 		{
-			return 43;
+			return (int)Utils.ScreenProportions.p4X3;
 		} 
 		else if (rProportions < 1.51f) 
 		{
-			return 32;
+			return (int)Utils.ScreenProportions.p3X2;
 		} 
 		else if (rProportions < 1.61f) 
 		{
-			return 1610;
+			return (int)Utils.ScreenProportions.p16X10;
 		} 
 		else if (rProportions < 1.78f) 
 		{
-			return 169;
+			return (int)Utils.ScreenProportions.p16X9;
 		} 
 		else if (rProportions < 3f) 
 		{
 			return -1;
 		} 
-		return 0;
+		return (int)Utils.ScreenProportions.pOther;
 	}
 }

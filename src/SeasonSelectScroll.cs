@@ -50,10 +50,10 @@ public class SeasonSelectScroll : MonoBehaviour
 
         // Finishing season 1 unlocks a second season only outside survival. Finishing season 2
         // unlocks two in both modes.
-        if(GameController.S1LevelsCompleted==100)
+        if(GameController.S1LevelsCompleted==GameController.SeasonLevels[0])
             SeasonsUnlocked = SurvivalMode ? 1 : 2;
 
-		if(GameController.S2LevelsCompleted==20)
+		if(GameController.S2LevelsCompleted==GameController.SeasonLevels[1])
 			SeasonsUnlocked = 2;
 
 		// Hides one cloud per unlocked season past the first, e.g. 2 unlocked hides Clouds[0].

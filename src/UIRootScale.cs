@@ -86,6 +86,6 @@ public class UIRootScale : MonoBehaviour
             return -2;
         }
 
-        return 0;
+        return (int)Utils.ScreenProportions.pOther;
     }
 }
