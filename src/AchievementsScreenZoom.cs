@@ -106,9 +106,9 @@ public class AchievementsScreenZoom : MonoBehaviour
         Asm.Ready = true;
     }
 
-    public int GetPage(int a)
+    public int GetPage(int achievementId)
     {
         // Indices 0-7 are on page 0 and 8 onward are on page 1.
-        return a >=  8 ? 1 : 0;
+        return achievementId >=  8 ? 1 : 0;
     }
 }

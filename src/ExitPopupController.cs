@@ -9,9 +9,9 @@ public class ExitPopupController : MonoBehaviour
     /// <summary>
     /// Any name other than "Yes" or "No" is ignored.
     /// </summary>
-    public void Click(string b)
+    public void Click(string command)
     {
-        switch (b)
+        switch (command)
         {
             case "Yes":
                 Application.Quit();
